@@ -1,0 +1,8 @@
+namespace KiltaMobiili.AppComponents
+{
+    public interface IUpdateBadge
+    {
+        void UpdateBadgeNumber(int number);
+        void ClearBadgeNumber();
+    }
+}

@@ -1,0 +1,7 @@
+namespace KiltaMobiili.AppComponents
+{
+    public interface IWebViewHandler
+    {
+        void ClearWebView();
+    }
+}

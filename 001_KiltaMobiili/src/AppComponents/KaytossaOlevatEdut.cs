@@ -1,0 +1,8 @@
+namespace KiltaMobiili.AppComponents
+{
+    public enum KaytossaOlevatEdut
+    {
+        LiitonEdut = 1,
+        YhdistyksenJaLiitonEdut
+    }
+}

@@ -1,0 +1,7 @@
+namespace KiltaMobiili.AppComponents
+{
+    public enum KyselyTyyppi
+    {
+        SurveyMonkey = 0
+    }
+}

@@ -1,0 +1,10 @@
+namespace KiltaMobiili.AppComponents
+{
+    public enum PaymentProvider
+    {
+        none,
+        paytrail,
+        checkout,
+        nordeaConnect
+    }
+}

@@ -1,0 +1,11 @@
+namespace KiltaMobiili.CustomControls
+{
+    public enum AspectEx
+    {
+        AspectFit,
+        AspectFill,
+        Fill,
+        Uniform,
+        None,
+    }
+}

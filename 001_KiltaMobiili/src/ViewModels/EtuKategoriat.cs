@@ -1,0 +1,9 @@
+namespace KiltaMobiili.ViewModels
+{
+    public enum EtuKategoriat
+    {
+        Valtakunnalliset,
+        Yhdistyskohtaiset,
+        Alueelliset
+    }
+}

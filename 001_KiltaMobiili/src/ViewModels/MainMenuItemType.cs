@@ -1,0 +1,9 @@
+namespace KiltaMobiili.ViewModels
+{
+    public enum MainMenuItemType
+    {
+        Huomio,
+        VaaliHuomio,
+        Muu
+    }
+}

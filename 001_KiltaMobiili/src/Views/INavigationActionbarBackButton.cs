@@ -1,0 +1,7 @@
+namespace KiltaMobiili.Views
+{
+    public interface INavigationActionbarBackButton
+    {
+        string BackButtonText { get; set; }
+    }
+}

@@ -1,0 +1,17 @@
+using KiltaMobiili.BasePages;
+using KiltaMobiili.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace KiltaMobiili.Views
+{
+    public partial class TietojaSovelluksesta : BaseContentPage
+    {
+        public TietojaSovelluksesta ()
+        {
+            InitializeComponent ();
+            AboutAppViewModel Kuvat = new AboutAppViewModel();
+            BindingContext = Kuvat;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using KiltaMobiili.BLL;
+
+namespace KiltaMobiili.DAL
+{
+    public class KayttajanAsetusProxy : KayttajanAsetus
+    {
+        public KayttajanAsetusProxy()
+        { }
+    }
+}

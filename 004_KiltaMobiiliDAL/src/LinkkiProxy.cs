@@ -1,0 +1,10 @@
+using KiltaMobiili.BLL;
+
+namespace KiltaMobiili.DAL
+{
+    public class LinkkiProxy : Linkki
+    {
+        public LinkkiProxy()
+        { }
+    }
+}

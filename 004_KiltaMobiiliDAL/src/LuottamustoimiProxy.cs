@@ -1,0 +1,10 @@
+using KiltaMobiili.BLL;
+using SQLite;
+
+namespace KiltaMobiili.DAL
+{
+    public class LuottamustoimiProxy : Luottamustoimi
+    {
+        [PrimaryKey] public override int Id { get => base.Id; set => base.Id = value; }
+    }
+}

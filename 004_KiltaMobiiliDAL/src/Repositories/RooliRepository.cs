@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using System.Linq;
+using KiltaMobiili.BLL;
+using KT.Utils.Mobile;
+using SQLiteRepository;
+
+namespace KiltaMobiili.DAL.Repositories
+{
+    public class RooliRepository : SQLiteRepositoryBase<Rooli, RooliProxy>
+    {
+        protected override void LoadSubEntities(IEnumerable<Rooli> entities)
+        {
+            var repo = new TahoRepository();
+            var liittyvaTahoIdLista = entities.Select(x => x.HenkiloId).CollectionToCsv(",");
+            var yhdistykset = repo.Query("TahoId IN (" + liittyvaTahoIdLista + ")");
+            CollectionUtils.JoinEntities(entities, yhdistykset,
+                                         (x, y) => x.HenkiloId == y.TahoId,
+                                         (a, b) => a.Henkilo = b);
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using KiltaMobiili.AppComponents;
+using Android.Content;
+using Xamarin.Forms;
+
+namespace KiltaMobiili.Droid.DependencyServices
+{
+    public class ClipboardService_Android : IClipboardService
+    {
+        public void CopyToClipboard(string text)
+        {
+            var clipboard = (ClipboardManager)Forms.Context.GetSystemService(Context.ClipboardService);
+
+            var clip = ClipData.NewPlainText("xxx_title", text);
+            clipboard.PrimaryClip = clip;
+        }
+
+    }
+}

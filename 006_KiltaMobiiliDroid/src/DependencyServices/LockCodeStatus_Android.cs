@@ -1,0 +1,15 @@
+using Android.App;
+using Android.OS;
+using KiltaMobiili.AppComponents;
+
+namespace KiltaMobiili.Droid.DependencyServices
+{
+    public class LockCodeStatus_Android : ILockCodeStatus
+    {
+        public bool IsLockCodeSet()
+        {
+            return Build.VERSION.SdkInt < BuildVersionCodes.M ||
+              ((KeyguardManager)Application.Context.GetSystemService("keyguard")).IsDeviceSecure;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using KiltaMobiili.AppComponents;
+using Android.App;
+using Android.Net;
+
+namespace KiltaMobiili.Droid.DependencyServices
+{
+    public class NetworkInfo_Android : INetworkInfo
+    {
+        public bool IsConnectionAvailable()
+        {
+            ConnectivityManager connectivityManager = (ConnectivityManager)Application.Context.GetSystemService("connectivity");
+            NetworkInfo activeNetworkInfo = connectivityManager.ActiveNetworkInfo;
+            return activeNetworkInfo != null && activeNetworkInfo.IsConnected;
+        }
+    }
+}

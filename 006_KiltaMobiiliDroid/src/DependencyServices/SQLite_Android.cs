@@ -1,0 +1,22 @@
+using KiltaMobiili.Asetukset;
+using SQLite;
+using SQLiteRepository;
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
+
+namespace KiltaMobiili.Droid.DependencyServices
+{
+    public class SQLite_Android : ISQLite
+    {
+        public SQLiteConnection GetConnection()
+        {
+            var sqliteFilename = AsetuksetBase.HaeAsetukset().DbName;
+            string documentsPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
+            var path = Path.Combine(documentsPath, sqliteFilename);
+
+            var conn = new SQLiteConnection(path, true);
+            return conn;
+        }
+    }
+}

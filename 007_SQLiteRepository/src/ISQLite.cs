@@ -1,0 +1,9 @@
+using SQLite;
+
+namespace SQLiteRepository
+{
+    public interface ISQLite
+    {
+        SQLiteConnection GetConnection();
+    }
+}
