@@ -9,7 +9,33 @@ namespace KiltaMobiili.BLL
     {
         stringLiteral,
         bearerToken,
-        refreshToken
+        refreshToken,
+        /// <summary>
+        /// Kiltan oma tunniste; kulkee kyselyparametrina authToken.
+        /// </summary>
+        Kilta,
+        /// <summary>
+        /// Laitetunnisteeseen sidottu tunniste; kulkee kyselyparametrina authToken.
+        /// </summary>
+        Deviceid,
+        /// <summary>
+        /// Tavallisella (ei OAuth) kirjautumisella saatu tunniste; kulkee kyselyparametrina authToken.
+        /// </summary>
+        Ordinary,
+        /// <summary>
+        /// OAuth-kirjautumisella saatu tunniste; kulkee Authorization: Bearer -otsakkeessa.
+        /// </summary>
+        OAuth,
+        /// <summary>
+        /// Merkkijonona annettu käyttöoikeustunniste; kulkee Authorization: Bearer -otsakkeessa.
+        /// </summary>
+        AccessToken,
+        Bearer = bearerToken,
+        Refresh = refreshToken,
+        /// <summary>
+        /// Sama kuin Ordinary.
+        /// </summary>
+        Normal = Ordinary
     }
 
     /// <summary>
@@ -43,6 +69,7 @@ namespace KiltaMobiili.BLL
     {
         YllapitoHuomio = 1,
         VaaliHuomio,
+        Huomio
     }
 
     public enum PlatformCode
@@ -58,7 +85,12 @@ namespace KiltaMobiili.BLL
         UpdateRequired = 3,
         Locked = 4,
         NotAvailable = 5,
-        InvalidVersionNumber = 6
+        InvalidVersionNumber = 6,
+        SuostutellaanPaivityksuetta = 7,
+        PaivitysVaaditaan = 8,
+        ViestiMista = 9,
+        JarjestelmaHairio = 10,
+        PaivitysEiTarvitse = 11
     }
 
     public enum ApiResultStatusCode
@@ -72,7 +104,26 @@ namespace KiltaMobiili.BLL
         NotRegistered,
         AlreadyExists,
         ItemExpired,
-        TokenExpired
+        TokenExpired,
+        /// <summary>
+        /// Palvelimeen ei saatu yhteyttä (ei verkkoa, palvelin ei vastaa).
+        /// </summary>
+        ConnectionError,
+        Error,
+        ErrorResponse,
+        ServerError,
+        ParsingFailed,
+        StatusErrorInvalidRequest,
+        MobiilikorttiKayttajaEiVielaRekisteroitynyt,
+        MobiilikorttiKayttajaUnconfirmed,
+        MobiilikorttiInvalidPhoneNumberOrEmail,
+        MobiilikorttiKayttajaDeleted,
+        MobiilikorttiKayttajaNotFound,
+        MobiilikorttiValidityExpired,
+        OK = Ok,
+        StatusOk = Ok,
+        Success = Ok,
+        JasenyysPaattynyt = MembershipExpired
     }
     
     /// <summary>
@@ -83,21 +134,30 @@ namespace KiltaMobiili.BLL
         EiAsetettu = 0,
         Yleinen = 1,
         Rajoitettu = 2,
-        Arvonta = 3
+        Arvonta = 3,
+        Palveluntarjoaja = 4,
+        Selaa = 5
     }
 
     public enum TapahtumaIlmoTyyppi
     {
         PikaIlmo = 1,
         NettiIlmo,
-        EiKaytossa
+        EiKaytossa,
+        EiMahdollista,
+        Jasenportaali,
+        Web,
+        CheckBox,
+        KutsumakuuTapahtumat
     }
 
     public enum IlmoittaumisTyyppiIdGarvivel
     {
         KillanKautta = 1,
         EiIlmoittautumista,
-        PoikkeavaUrl
+        PoikkeavaUrl,
+        Kaikki,
+        Jasenet_tai_ei_jasenet
     }
 
     /// <summary>
@@ -125,6 +185,7 @@ namespace KiltaMobiili.BLL
         Maksuvapautus,
         Palautus,
         Lasku,
-        Vuosikoonti
+        Vuosikoonti,
+        Vapautus = Maksuvapautus
     }
 }

@@ -17,6 +17,8 @@ namespace KiltaMobiili.BLL
 		public string Tilinumero { get; set; }
 
 		public string Virtuaaliviivakoodi { get; set; }
+
+		public Dictionary<string, string> MaksuParams { get; set; }
 	}
 
 	public class Jasenetu

@@ -13,9 +13,10 @@ namespace KiltaMobiili.WebApi
 
         }
         /// <summary>
-        /// Expiration defaults to 0 when the caller gives no expiry.
+        /// Expiration defaults to 0 when the caller gives no expiry, and the type to AccessToken
+        /// (as UnifiedRepositoryBase gives a token passed as a string).
         /// </summary>
-        public AuthenticationToken(string data, TokenType type, int expiration = 0)
+        public AuthenticationToken(string data, TokenType type = TokenType.AccessToken, int expiration = 0)
         {
             Data = data;
             Type = type;

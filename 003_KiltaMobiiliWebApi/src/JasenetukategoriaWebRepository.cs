@@ -21,7 +21,7 @@ namespace KiltaMobiili.WebApi
         private bool kieliasetuksetKaytossa;
         private string lang;
         private int jasenId;
-        public JasenetukategoriaWebRepository(string webApiUrl, AuthenticationToken authToken, int jasenId, bool kieliasetuksetKaytossa, string lang = null) : base(webApiUrl, "Jasenetukategoria", authToken)
+        public JasenetukategoriaWebRepository(string webApiUrl, AuthenticationToken authToken, int jasenId = 0, bool kieliasetuksetKaytossa = false, string lang = null) : base(webApiUrl, "Jasenetukategoria", authToken)
         {
             this.kieliasetuksetKaytossa = kieliasetuksetKaytossa;
             this.lang = lang;

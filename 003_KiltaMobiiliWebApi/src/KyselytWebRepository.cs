@@ -26,8 +26,8 @@ namespace KiltaMobiili.WebApi
         /// <returns></returns>
         public async Task<ApiResult<IEnumerable<Kysely>>> GetAll(int? TahoId = null)
         {
-            // A null TahoId is sent as 0.
-            return await GetAll(TahoId ?? 0);
+            // A null TahoId is sent as 0. base: GetAll(int) would bind to this method itself.
+            return await base.GetAll(TahoId ?? 0);
         }
 
         public async Task<bool> SetAnsweredAsync(int kyselyId, string kyselyHash, int? TahoId = null)

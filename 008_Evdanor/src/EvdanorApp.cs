@@ -1,8 +1,5 @@
 using KiltaMobiili;
 using KiltaMobiili.Language;
-using KiltaMobiili.Models;
-using KiltaMobiili.WebApi.Requests;
-using KiltaMobiili.WebApi.Responses;
 using Evdanor.Language;
 
 namespace Evdanor

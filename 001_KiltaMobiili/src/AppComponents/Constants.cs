@@ -31,7 +31,11 @@ namespace KiltaMobiili.AppComponents
         Recipe = 23,
         Digiguide = 24,
         PracticeEvents = 25,
-        Huomio = 26
+        Huomio = 26,
+        Discounts = 27,
+        MembershipCards = 28,
+        SuositteleJasenyytta = 29,
+        LisaaUusiJasen = 30
     }
 
     /// <summary>

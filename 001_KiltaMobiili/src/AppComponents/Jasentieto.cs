@@ -9,6 +9,8 @@ namespace KiltaMobiili.AppComponents
         Matkapuhelin,
         Email,
         Email2,
-        Syntymavuosi
+        Syntymavuosi,
+        Rekisteritilanne,
+        Sahkoposti
     }
 }

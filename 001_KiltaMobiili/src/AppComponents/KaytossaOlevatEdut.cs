@@ -3,6 +3,8 @@ namespace KiltaMobiili.AppComponents
     public enum KaytossaOlevatEdut
     {
         LiitonEdut = 1,
-        YhdistyksenJaLiitonEdut
+        YhdistyksenJaLiitonEdut,
+        Alueelliset,
+        Ammattiosastot
     }
 }

@@ -5,6 +5,7 @@ namespace KiltaMobiili.AppComponents
         none,
         paytrail,
         checkout,
-        nordeaConnect
+        nordeaConnect,
+        Bambora
     }
 }

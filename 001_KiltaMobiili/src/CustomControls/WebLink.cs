@@ -2,6 +2,7 @@ using System;
 
 using Xamarin.Forms;
 using KT.Utils.Mobile;
+using WebUtils = KT.Utils.Mobile.WebUtils;
 using Xamarin.Essentials;
 using KiltaMobiili.AppComponents;
 

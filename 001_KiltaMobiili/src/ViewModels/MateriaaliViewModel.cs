@@ -1,6 +1,5 @@
 using KiltaMobiili.Asetukset;
 using KiltaMobiili.BLL;
-using KiltaMobiili.Modules;
 using KiltaMobiili.Views;
 using Xamarin.Forms;
 

@@ -4,13 +4,13 @@ namespace KiltaMobiili.ViewModels
 {
     /// <summary>
     /// A notice received from the server. Type is a plain field, so a new instance starts as
-    /// NoData, the enum's first member.
+    /// NoNotification, the enum's first member.
     /// </summary>
     public class ServerNotificationData
     {
         public enum NotificationType
         {
-            NoData,
+            NoNotification,
             Blocked,
             UpdateRequired,
             UpdateAvailable, 

@@ -1,7 +1,5 @@
 using KiltaMobiili.BasePages;
 using KiltaMobiili.CustomControls;
-using KiltaMobiili.Helpers;
-using KiltaMobiili.OmatMobiiliAPI;
 using KiltaMobiili.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

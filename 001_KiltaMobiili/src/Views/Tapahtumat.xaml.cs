@@ -2,7 +2,6 @@ using System;
 using KiltaMobiili.AppComponents;
 using KiltaMobiili.BasePages;
 using KiltaMobiili.BLL;
-using KiltaMobiili.Properties.Strings;
 using KiltaMobiili.ViewModels;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;

@@ -4,6 +4,7 @@ using KiltaMobiili.BLL;
 using KiltaMobiili.Language;
 using KiltaMobiili.WebApi;
 using KT.Utils.Mobile;
+using WebUtils = KT.Utils.Mobile.WebUtils;
 using Plugin.Calendars;
 using Plugin.Calendars.Abstractions;
 using System;

@@ -44,7 +44,7 @@ namespace Garvivel.Asetukset
 
         #region Tunnuksen tunnistamiseen liittyvät asetukset
 
-        public override string WebApiUrl { get => "https://membercard-api.example/v2/api/"; }
+        public override string WebApiUrl { get => HaeOsoite("https://membercard-api.example/v2/api/"); }
 
         public override string KirjautumisenLinkki { get => "http://www.association.example/"; }
 

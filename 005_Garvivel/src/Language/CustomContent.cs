@@ -1,5 +1,4 @@
 using KiltaMobiili.BLL;
-using KiltaMobiili.CustomItems;
 using KiltaMobiili.Language;
 using KiltaMobiili.WebApi;
 using System.Net.Http;

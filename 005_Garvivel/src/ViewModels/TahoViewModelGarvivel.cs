@@ -1,7 +1,6 @@
 using KiltaMobiili.AppComponents;
 using KiltaMobiili.Asetukset;
 using KiltaMobiili.BLL;
-using KiltaMobiili.CustomItems;
 using KiltaMobiili.Language;
 using KiltaMobiili.ViewModels;
 using KiltaMobiili.WebApi;

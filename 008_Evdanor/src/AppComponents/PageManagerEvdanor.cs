@@ -2,7 +2,6 @@ using KiltaMobiili.AppComponents;
 using KiltaMobiili.Asetukset;
 using KiltaMobiili.BLL;
 using KiltaMobiili.Language;
-using KiltaMobiili.Repositories;
 using KiltaMobiili.ViewModels;
 using KiltaMobiili.Views;
 using Evdanor.ViewModels;

@@ -79,7 +79,7 @@ namespace Evdanor.Asetukset
 
         public override string KirjautumisenLinkki => "https://www.member-union.example/liity";
         public override string KirjautumisenLinkki2 => "https://sso.member-union.example/module.php/selfregister/lostPassword.php";
-        public override string UutisetRSSFeedUrl => "https://www.member-union.example/fi/appfeed.xml";
+        public override string UutisetRSSFeedUrl => HaeOsoite("https://www.member-union.example/fi/appfeed.xml", true);
         public override string LiittymislomakeUrlSuosittelja => "https://join.member-union.example/liittymislomake";
         /// <summary>
         /// Static, not an override, so it is read only where this class is named directly, never
@@ -96,7 +96,7 @@ namespace Evdanor.Asetukset
 
         #region API-ominaisuudet
 
-        public override string WebApiUrl => "https://mobilecard.member-union.example/v4/api/";
+        public override string WebApiUrl => HaeOsoite("https://mobilecard.member-union.example/v4/api/");
         public override string AbstractedStoreUrl => "https://app.member-union.example/";
 
         public override bool OAuthLoginInUse => true;

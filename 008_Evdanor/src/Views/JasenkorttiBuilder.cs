@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using KiltaMobiili.Device;
 using KiltaMobiili.ViewModels;
 using Xamarin.Forms;
 using Label = Xamarin.Forms.Label;

@@ -35,33 +35,33 @@ namespace KiltaMobiili.AppComponents.Repositories
 
         protected NetworkHelper NetworkHelper => _networkHelper ?? (_networkHelper = new NetworkHelper());
 
-        /// <param name="webLoadFunc">
+        /// <param name="webLoadAction">
         /// Funktio, joka lataa entiteetit web API:sta.
         /// </param>
-        /// <param name="localStorageLoadFunc">
+        /// <param name="localLoadAction">
         /// Funktio, joka hakee entiteetit sovelluksen tietokannasta.
         /// </param>
-        /// <param name="saveFunc">
+        /// <param name="saveToLocalCacheAction">
         /// Funktio, joka tallentaa entiteetit sovelluksen tietokantaan.
         /// </param>
         /// <param name="reloadFromWebApi">
         /// Ladataanko tiedot nimenomaan web API:sta. 
         /// Oletuksena tiedot ladataan vain, jos ne eivät ole sovelluksen paikallisessa tietokannassa. 
         /// </param>
-        protected async Task<ApiResult<IEnumerable<T>>> LoadEntities(Func<Task<ApiResult<IEnumerable<T>>>> webLoadFunc, Func<IEnumerable<T>> localStorageLoadFunc, Action<IEnumerable<T>> saveFunc, bool reloadFromWebApi)
+        protected async Task<ApiResult<IEnumerable<T>>> LoadEntities(Func<Task<ApiResult<IEnumerable<T>>>> webLoadAction, Func<IEnumerable<T>> localLoadAction, Action<IEnumerable<T>> saveToLocalCacheAction, bool reloadFromWebApi)
         {
             IEnumerable<T> localResult = null;
             ApiResult<IEnumerable<T>> result = null;
             if (!reloadFromWebApi)
             {
-                localResult = localStorageLoadFunc();
+                localResult = localLoadAction();
             }
 
             if (reloadFromWebApi || !localResult.Any())
             {
                 if (NetworkHelper.IsConnectionAvailable())
                 {
-                    result = await webLoadFunc();
+                    result = await webLoadAction();
                 }
             }
 
@@ -69,7 +69,7 @@ namespace KiltaMobiili.AppComponents.Repositories
             {
                 if (localResult == null)
                 {
-                    localResult = localStorageLoadFunc();
+                    localResult = localLoadAction();
                 }
 
                 return new ApiResult<IEnumerable<T>>
@@ -79,7 +79,7 @@ namespace KiltaMobiili.AppComponents.Repositories
                 };
             }
 
-            saveFunc(result.Result);
+            saveToLocalCacheAction(result.Result);
             return result;
         }
 
@@ -108,12 +108,12 @@ namespace KiltaMobiili.AppComponents.Repositories
         /// <param name="saveLocalOnWebError">
         /// Tallennetaanko tiedot paikalliseen tietokantaan myös silloin, kun Web API:sta saatu virhevastaus.
         /// </param>
-        public async Task<bool> SaveEntity(T entity, Func<T, Task<ApiResult<object>>> webSaveFunc, Action<T> localStorageSaveFunc, bool saveLocalOnWebError)
+        public async Task<bool> SaveEntity(T entity, Func<T, Task<ApiResult<object>>> webSaveAction, Action<T> localSaveAction, bool saveLocalOnWebError = false)
         {
-            var webSaved = (await webSaveFunc(entity)).StatusOk;
+            var webSaved = (await webSaveAction(entity)).StatusOk;
             if(webSaved || saveLocalOnWebError)
             {
-                localStorageSaveFunc(entity);
+                localSaveAction(entity);
             }
 
             return webSaved;

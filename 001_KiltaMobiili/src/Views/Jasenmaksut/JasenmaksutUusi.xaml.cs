@@ -6,6 +6,7 @@ using KiltaMobiili.AppComponents;
 using KiltaMobiili.BasePages;
 using KiltaMobiili.ViewModels.Jasenmaksut;
 using KT.Utils.Mobile;
+using WebUtils = KT.Utils.Mobile.WebUtils;
 using Xamarin.Essentials;
 using KiltaMobiili.WebApi;
 using System.Net;

@@ -1,0 +1,12 @@
+using KiltaMobiili.BasePages;
+
+namespace KiltaMobiili.Views.Jasenmaksut
+{
+    // Placeholder until its screen issue lands.
+    public class Jasenmaksuvapautukset : BaseContentPage
+    {
+        public Jasenmaksuvapautukset()
+        {
+        }
+    }
+}

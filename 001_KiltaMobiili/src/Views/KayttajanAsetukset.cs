@@ -1,0 +1,12 @@
+using KiltaMobiili.BasePages;
+
+namespace KiltaMobiili.Views
+{
+    // Placeholder until its screen issue lands.
+    public class KayttajanAsetukset : BaseContentPage
+    {
+        public KayttajanAsetukset()
+        {
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using KiltaMobiili.BasePages;
+using KiltaMobiili.ViewModels;
+
+namespace KiltaMobiili.Views
+{
+    // Placeholder until its screen issue lands.
+    public class Palautelomake : BaseContentPage
+    {
+        public Palautelomake(PalautelomakeViewModel viewModel)
+        {
+        }
+    }
+}

@@ -1,0 +1,151 @@
+// Stands in for Android.App of Mono.Android: activities (their lifecycle is run by the phone stand-in),
+// the application context, services, pending intents, notifications (printed and recorded), the keyguard
+// (which reports the phone's lock), the alarm manager and task stacks, and the manifest attributes.
+using System;
+using Android.Content;
+using Android.Content.PM;
+using Android.OS;
+using AndroidPhone;
+
+namespace Android.App
+{
+    public enum Result { Canceled = 0, Ok = -1, FirstUser = 1 }
+
+    public class Activity : Context
+    {
+        public Intent Intent { get; set; }
+
+        public ComponentName ComponentName => new ComponentName(PackageName, GetType().FullName);
+
+        public bool IsFinishing { get; private set; }
+
+        protected virtual void OnCreate(Bundle savedInstanceState) { }
+        protected virtual void OnStart() { }
+        protected virtual void OnResume() { }
+        protected virtual void OnPause() { }
+        protected virtual void OnStop() { }
+        protected virtual void OnDestroy() { }
+        protected virtual void OnNewIntent(Intent intent) { }
+        protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data) { }
+
+        public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults) { }
+
+        public Android.Views.View FindViewById(int id) => new Android.Views.View(this);
+
+        public void Finish() { IsFinishing = true; Phone.Current.Finish(this); }
+
+        public void FinishAffinity() { IsFinishing = true; Phone.Current.Close("the app closed itself"); }
+
+        internal void Create(Bundle bundle) => OnCreate(bundle);
+        internal void Start() => OnStart();
+        internal void Resume() => OnResume();
+        internal void Pause() => OnPause();
+        internal void Stop() => OnStop();
+        internal void Destroy() => OnDestroy();
+    }
+
+    public class Application : Context
+    {
+        public static Context Context => Phone.Current.AppContext;
+    }
+
+    public class Service : Context { }
+
+    public abstract class IntentService : Service
+    {
+        protected IntentService(string name) { }
+
+        protected abstract void OnHandleIntent(Intent intent);
+    }
+
+    [Flags]
+    public enum PendingIntentFlags { UpdateCurrent = 0x08000000, NoCreate = 0x20000000, OneShot = 0x40000000 }
+
+    public class PendingIntent : Java.Lang.Object
+    {
+        internal Intent Intent;
+
+        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) =>
+            new PendingIntent { Intent = intent };
+
+        /// <summary>No broadcast is ever registered on this phone, so NoCreate answers null.</summary>
+        public static PendingIntent GetBroadcast(Context context, int requestCode, Intent intent, PendingIntentFlags flags) =>
+            flags.HasFlag(PendingIntentFlags.NoCreate) ? null : new PendingIntent { Intent = intent };
+    }
+
+    public class Notification : Java.Lang.Object
+    {
+        internal string Title, Text;
+
+        public class Builder : Java.Lang.Object
+        {
+            readonly Notification n = new Notification();
+
+            public Builder(Context context) { }
+
+            public Builder SetContentTitle(string title) { n.Title = title; return this; }
+            public Builder SetContentText(string text) { n.Text = text; return this; }
+            public Builder SetExtras(Bundle extras) => this;
+            public Builder SetSmallIcon(Android.Graphics.Drawables.Icon icon) => this;
+            public Builder SetContentIntent(PendingIntent intent) => this;
+            public Builder SetAutoCancel(bool autoCancel) => this;
+            public Notification Build() => n;
+        }
+    }
+
+    public class NotificationManager : Java.Lang.Object
+    {
+        public void Notify(int id, Notification notification) =>
+            Phone.Record($"notification: {notification.Title}: {notification.Text}");
+    }
+
+    public class KeyguardManager : Java.Lang.Object
+    {
+        public bool IsDeviceSecure => Phone.Current.DeviceSecure;
+    }
+
+    public enum AlarmType { ElapsedRealtime = 3 }
+
+    public class AlarmManager : Java.Lang.Object
+    {
+        public void SetInexactRepeating(AlarmType type, long triggerAtMillis, long intervalMillis, PendingIntent operation) { }
+    }
+
+    public class TaskStackBuilder : Java.Lang.Object
+    {
+        Intent next;
+
+        public static TaskStackBuilder Create(Context context) => new TaskStackBuilder();
+        public TaskStackBuilder AddParentStack(Activity sourceActivity) => this;
+        public TaskStackBuilder AddNextIntent(Intent nextIntent) { next = nextIntent; return this; }
+        public PendingIntent GetPendingIntent(int requestCode, PendingIntentFlags flags) => new PendingIntent { Intent = next };
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ActivityAttribute : Attribute
+    {
+        public string Label { get; set; }
+        public bool Exported { get; set; }
+        public LaunchMode LaunchMode { get; set; }
+        public ConfigChanges ConfigurationChanges { get; set; }
+        public ScreenOrientation ScreenOrientation { get; set; }
+        public string Theme { get; set; }
+        public bool MainLauncher { get; set; }
+        public bool NoHistory { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class ServiceAttribute : Attribute
+    {
+        public bool Exported { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class IntentFilterAttribute : Attribute
+    {
+        public IntentFilterAttribute(string[] actions) { Actions = actions; }
+
+        public string[] Actions { get; }
+        public string[] Categories { get; set; }
+    }
+}
