@@ -44,9 +44,11 @@ namespace KiltaMobiili.AppComponents
                             ItemIdentifier = AppSection.Huomio.ToString()
                         };
 
-                        var existingHuomio = nykyisetHuomiot.SingleOrDefault(x => x.ItemType == MainMenuItemType.Huomio);
+                        var existingHuomio = nykyisetHuomiot.FirstOrDefault(x => x.ItemType == MainMenuItemType.Huomio);
                         if (existingHuomio != null)
                         {
+                            // Each earlier row is replaced once, so several notices of one type each keep a row.
+                            nykyisetHuomiot.Remove(existingHuomio);
                             _mainMenuItems[_mainMenuItems.IndexOf(existingHuomio)] = huomioItem;
                         }
                         else
@@ -72,9 +74,10 @@ namespace KiltaMobiili.AppComponents
                         };
 
                         var existingHuomio =
-                            nykyisetHuomiot.SingleOrDefault(x => x.ItemType == MainMenuItemType.VaaliHuomio);
+                            nykyisetHuomiot.FirstOrDefault(x => x.ItemType == MainMenuItemType.VaaliHuomio);
                         if (existingHuomio != null)
                         {
+                            nykyisetHuomiot.Remove(existingHuomio);
                             _mainMenuItems[_mainMenuItems.IndexOf(existingHuomio)] = huomioItem;
                         }
                         else

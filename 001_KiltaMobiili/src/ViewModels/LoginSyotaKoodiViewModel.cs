@@ -38,10 +38,12 @@ namespace KiltaMobiili.ViewModels
         /// Parametrillinen konstruktori.
         /// </summary>
         /// <param name="kirjautumistiedot">Käyttäjän syöttämät tiedot.</param>
-        public LoginSyotaKoodiViewModel(Kirjautumistiedot kirjautumistiedot)
+        public LoginSyotaKoodiViewModel(Kirjautumistiedot kirjautumistiedot) :
+            this(AsetuksetBase.HaeAsetukset().WebApiUrl, AppComponents.KiltaAuthenticationManager.GetInstance(AsetuksetBase.HaeAsetukset().WebApiUrl))
         {
-            // Only the display state is filled here from the entered sign-in details: contact
-            // values, channel switches and headings.
+            // The display state is filled from the entered sign-in details: contact values,
+            // channel switches and headings. The member number is sent with the code in DoLogin.
+            _jasennumero = kirjautumistiedot.JasenId;
             Kirjautumistiedot = kirjautumistiedot;
             Email = kirjautumistiedot.Sahkoposti;
             Puhelinnumero = kirjautumistiedot.Puhelinnumero;
@@ -61,8 +63,7 @@ namespace KiltaMobiili.ViewModels
         }
 
         /// <summary>
-        /// Holds the dependencies and the login command. The public constructor that takes a member
-        /// number chains here.
+        /// Holds the dependencies and the login command. Both public constructors chain here.
         /// </summary>
         private LoginSyotaKoodiViewModel(string webApiUrl, KiltaAuthenticationManager authManager)
         {

@@ -174,7 +174,7 @@ namespace KiltaMobiili.ViewModels
                         break;
                     case MobileAppVersionStatusCode.ViestiMista:
                         serverNotificationData.NotificationTitle = LanguageManager.Messages.Huomio;
-                        serverNotificationData.NotificationContent = "Vapaa teksti pavelimelta";
+                        serverNotificationData.NotificationContent = apiResult.Result.Result?.MobileAppVersionInfo;
                         serverNotificationData.Type = ServerNotificationData.NotificationType.NotificationAvailable;
                         break;
                     case MobileAppVersionStatusCode.JarjestelmaHairio:

@@ -17,7 +17,7 @@ namespace KiltaMobiili.ViewModels
         /// <summary>
         /// Nykyisen konfiguraation asetukset (sidotaan XAMLissa esim. Asetukset.Tyyli.*).
         /// </summary>
-        public AsetuksetBase Asetukset => KiltaAppContext.Asetukset;
+        public AsetuksetBase Asetukset => AsetuksetBase.HaeAsetukset();
 
         public AppComponents.KiltaAppContext KiltaAppContext => AppComponents.KiltaAppContext.Current;
 

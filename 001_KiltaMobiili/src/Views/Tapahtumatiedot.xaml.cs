@@ -1,4 +1,5 @@
 using KiltaMobiili.AppComponents;
+using KiltaMobiili.AppComponents.Repositories;
 using KiltaMobiili.BasePages;
 using KiltaMobiili.BLL;
 using KiltaMobiili.Language;
@@ -24,6 +25,7 @@ namespace KiltaMobiili.Views
     {
         readonly Tapahtuma _tapahtuma;
         Tapahtumailmoittautuminen _ilmoittautuminen;
+        bool _asetetaanValintaa;
 
         public Tapahtumatiedot(Tapahtuma tapahtuma)
         {
@@ -51,13 +53,9 @@ namespace KiltaMobiili.Views
         {
             base.OnAppearing();
 
-            if (!ContentCreated)
-            {
-                if (_tapahtuma.VoikoIlmoittautua && NetworkHelper.IsConnectionAvailable())
-                    await AsetaIlmoittautumisvalinnat();
-
-                ContentCreated = true;
-            }
+            // Haetaan joka kerta, jotta ilmoittautumissivulla tallennettu ilmoittautuminen näkyy palattaessa.
+            if (_tapahtuma.VoikoIlmoittautua && NetworkHelper.IsConnectionAvailable())
+                await AsetaIlmoittautumisvalinnat();
         }
 
         private void LblLisatiedot_SizeChanged(object sender, EventArgs e)
@@ -149,9 +147,10 @@ namespace KiltaMobiili.Views
             var webRepo = new TapahtumailmoittautuminenWebRepository(Asetukset.WebApiUrl, KiltaAuthenticationManager.AuthenticationToken);
             var apiResult = await webRepo.GetAllByEventId(tahoId, _tapahtuma.Id);
 
-            if (apiResult.StatusOk && Asetukset.TapahtumaIlmoittautumisenTyyppi != TapahtumaIlmoTyyppi.EiMahdollista)
+            var tyyppi = Asetukset.TapahtumaIlmoittautumisenTyyppi;
+            if (apiResult.StatusOk && tyyppi != TapahtumaIlmoTyyppi.EiMahdollista)
             {
-                if (Asetukset.TapahtumaIlmoittautumisenTyyppi == TapahtumaIlmoTyyppi.Jasenportaali || (Asetukset.TapahtumaIlmoittautumisenTyyppi == TapahtumaIlmoTyyppi.Web && !string.IsNullOrWhiteSpace(_tapahtuma.WebIlmoLinkki)))
+                if (tyyppi == TapahtumaIlmoTyyppi.Jasenportaali || tyyppi == TapahtumaIlmoTyyppi.KutsumakuuTapahtumat || tyyppi == TapahtumaIlmoTyyppi.CheckBox || (Asetukset.TapahtumaIlmoittautumisenTyyppi == TapahtumaIlmoTyyppi.Web && !string.IsNullOrWhiteSpace(_tapahtuma.WebIlmoLinkki)))
                 {
                     _ilmoittautuminen = apiResult.Result.Where(x => !x.Perunut.HasValue).OrderByDescending(a => a.Luotu).FirstOrDefault();
 
@@ -169,8 +168,36 @@ namespace KiltaMobiili.Views
                         btnIlmoittaudu.IsVisible = Asetukset.IlmoittautuminenMuokattavissa;
                         btnIlmoittaudu.Text = LanguageManager.Labels.MuokkaaIlmoittautumistasi;
                     }
+
+                    if (tyyppi == TapahtumaIlmoTyyppi.CheckBox)
+                    {
+                        // Pikailmoittautuminen: valintaruutu näyttää ilmoittautumisen, ja sen napautus tallentaa tai peruu sen.
+                        stcIlmoittaudu.IsVisible = btnIlmoittaudu.IsVisible || _ilmoittautuminen != null;
+                        btnIlmoittaudu.IsVisible = false;
+                        _asetetaanValintaa = true;
+                        chkIlmoittaudu.IsChecked = _ilmoittautuminen != null;
+                        _asetetaanValintaa = false;
+                    }
                 }
             }
+        }
+
+        private async void Ilmoittaudu_CheckedChanged(object sender, CheckedChangedEventArgs e)
+        {
+            if (_asetetaanValintaa || (!e.Value && _ilmoittautuminen == null))
+                return;
+
+            var ilmoittautuminen = e.Value
+                ? new Tapahtumailmoittautuminen { TilaisuusId = _tapahtuma.Id, OsallistujatyyppiId = (int)TapahtumaOsallistujaTyyppi.Osallistuja }
+                : _ilmoittautuminen;
+            ilmoittautuminen.Perunut = e.Value ? (DateTime?)null : DateTime.Now;
+
+            var repo = new TapahtumailmoittautuminenUnifiedRepository(Asetukset.WebApiUrl, KiltaAuthenticationManager.AuthenticationToken);
+            if (!await repo.Tallenna(ilmoittautuminen))
+                await DisplayAlert(LanguageManager.Labels.Virhe, LanguageManager.Messages.TietojenTallennusEpaonnistui, LanguageManager.Labels.Ok);
+
+            // Valintaruutu näyttää palvelimen tilan, myös epäonnistuneen tallennuksen jälkeen.
+            await AsetaIlmoittautumisvalinnat();
         }
 
         public HtmlWebViewSource LisatiedotHtml
@@ -243,6 +270,7 @@ namespace KiltaMobiili.Views
             switch (Asetukset.TapahtumaIlmoittautumisenTyyppi)
             {
                 case TapahtumaIlmoTyyppi.Jasenportaali:
+                case TapahtumaIlmoTyyppi.KutsumakuuTapahtumat:
                     Navigation.PushAsync(new TapahtumailmoittautuminenEdit(_tapahtuma, _ilmoittautuminen));
                     break;
                 case TapahtumaIlmoTyyppi.Web:

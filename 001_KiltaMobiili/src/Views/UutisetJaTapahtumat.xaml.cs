@@ -35,7 +35,9 @@ namespace KiltaMobiili.Views
         private void AlustaSivu()
         {
             Children.Add(new Tapahtumat());
-            if (!string.IsNullOrEmpty(Asetukset.RSSFeedUrl))
+            // A brand's own view model brings its own feed address, so its news tab comes without
+            // the shared feed setting.
+            if (customRssViewModel != null || !string.IsNullOrEmpty(Asetukset.RSSFeedUrl))
             {
                 RSSPage uutisSiv = null;
                 // A null view model, as from the default constructor, makes the page load the

@@ -15,7 +15,7 @@ namespace Garvivel.Views
             InitializeComponent();
 
             IsBusy = true; //Asetetaan sivu heti busyksi, niin ettei kerkiä renderöimään
-            SetBinding(IsBusyProperty, "IsBusy");
+            this.SetBinding(IsBusyProperty, "IsBusy");
         }
 
         public SyotaKoodi(MobiilikorttiKayttaja kayttaja) : this()

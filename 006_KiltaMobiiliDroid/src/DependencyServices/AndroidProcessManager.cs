@@ -7,6 +7,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.Versioning;
 using Xamarin.Forms;
 
+[assembly: Xamarin.Forms.Dependency(typeof(KiltaMobiili.Droid.DependencyServices.AndroidProcessManager))]
 namespace KiltaMobiili.Droid.DependencyServices
 {
     public class AndroidProcessManager : IProcessManager

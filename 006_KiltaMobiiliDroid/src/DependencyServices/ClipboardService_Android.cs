@@ -2,6 +2,7 @@ using KiltaMobiili.AppComponents;
 using Android.Content;
 using Xamarin.Forms;
 
+[assembly: Dependency(typeof(KiltaMobiili.Droid.DependencyServices.ClipboardService_Android))]
 namespace KiltaMobiili.Droid.DependencyServices
 {
     public class ClipboardService_Android : IClipboardService

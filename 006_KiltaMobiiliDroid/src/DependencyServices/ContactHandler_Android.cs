@@ -12,6 +12,7 @@ using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
 
+[assembly: Dependency(typeof(KiltaMobiili.Droid.DependencyServices.ContactHandler_Android))]
 namespace KiltaMobiili.Droid.DependencyServices
 {
     public class ContactHandler_Android : IContactHandler

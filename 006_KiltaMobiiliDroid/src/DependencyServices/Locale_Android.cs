@@ -4,6 +4,7 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Locale = Java.Util.Locale;
 
+[assembly: Dependency(typeof(KiltaMobiili.Droid.DependencyServices.Locale_Android))]
 namespace KiltaMobiili.Droid.DependencyServices
 {
     public class Locale_Android : ILocale

@@ -2,6 +2,7 @@ using KiltaMobiili.AppComponents;
 using Android.App;
 using Android.Net;
 
+[assembly: Xamarin.Forms.Dependency(typeof(KiltaMobiili.Droid.DependencyServices.NetworkInfo_Android))]
 namespace KiltaMobiili.Droid.DependencyServices
 {
     public class NetworkInfo_Android : INetworkInfo

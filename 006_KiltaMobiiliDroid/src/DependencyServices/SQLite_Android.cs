@@ -5,6 +5,7 @@ using System;
 using System.IO;
 using System.Runtime.CompilerServices;
 
+[assembly: Xamarin.Forms.Dependency(typeof(KiltaMobiili.Droid.DependencyServices.SQLite_Android))]
 namespace KiltaMobiili.Droid.DependencyServices
 {
     public class SQLite_Android : ISQLite

@@ -2,6 +2,7 @@ using KiltaMobiili.AppComponents;
 using Xamarin.Forms;
 using ME.Leolin.Shortcutbadger;
 
+[assembly: Dependency(typeof(KiltaMobiili.Droid.DependencyServices.UpdateBadge_Android))]
 namespace KiltaMobiili.Droid.DependencyServices
 {
     public class UpdateBadge_Android : IUpdateBadge

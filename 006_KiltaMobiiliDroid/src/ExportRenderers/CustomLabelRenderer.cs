@@ -5,6 +5,7 @@ using Android.Content;
 using Android.Views.Accessibility;
 using Android.Widget;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(CustomLabel), typeof(KiltaMobiili.Droid.ExportRenderers.CustomLabelRenderer))]
 namespace KiltaMobiili.Droid.ExportRenderers
 {
     public class CustomLabelRenderer : LabelRenderer

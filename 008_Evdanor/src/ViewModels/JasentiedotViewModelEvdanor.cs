@@ -116,7 +116,7 @@ namespace Evdanor.ViewModels
                             {
                                 // OpenAsync is not awaited, so only errors thrown before its first
                                 // await reach this catch.
-                                Browser.OpenAsync(new Uri(WebUtils.FormatUrl(voimassaolevaJasenyys.Jasenyhdistys.Www)));
+                                Browser.OpenAsync(new Uri(WebUtils.FormatUrl(voimassaolevaJasenyys.Jasenyhdistys.Www, false)));
                             }
                             catch (Exception ex)
                             {

@@ -13,12 +13,13 @@ namespace Evdanor.Views
 			var vm = new TahoViewModel(KiltaAuthenticationManager.UserData, Asetukset);
 			BindingContext = vm;
 
-            // The layout starts empty, and card elements are placed into it afterwards.
+            // The layout starts empty, and the card elements are placed into it before it is shown.
             var relativelayout = new RelativeLayout
             {
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalOptions = LayoutOptions.Center,
             };
+            MuodostaKortti(relativelayout);
             Content = relativelayout;
         }
     }

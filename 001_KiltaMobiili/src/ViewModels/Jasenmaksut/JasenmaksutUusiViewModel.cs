@@ -2,10 +2,12 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
+using System.Windows.Input;
 using KiltaMobiili.AppComponents;
 using KiltaMobiili.AppComponents.Repositories;
 using KiltaMobiili.BLL;
 using KiltaMobiili.Language;
+using Xamarin.Forms;
 
 namespace KiltaMobiili.ViewModels.Jasenmaksut
 {
@@ -86,6 +88,11 @@ namespace KiltaMobiili.ViewModels.Jasenmaksut
             }
         }
 
+        /// <summary>
+        /// Listan päivitys (pull-to-refresh): hakee maksut uudelleen palvelimelta.
+        /// </summary>
+        public ICommand RefreshCommand => new Command( LoadData );
+
         public JasenmaksutUusiViewModel( KiltaAuthenticationManager authManager )
         {
             _authManager = authManager;
@@ -120,6 +127,7 @@ namespace KiltaMobiili.ViewModels.Jasenmaksut
 
             DataLoaded = true;
             IsBusy = false;
+            IsRefreshing = false;
         }
 
         public async Task<ApiResult<string> >GetPaymentContent(Dictionary<string, string> maksuParams)

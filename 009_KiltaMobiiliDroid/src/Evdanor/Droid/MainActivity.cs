@@ -59,6 +59,7 @@ namespace Evdanor.Droid
 
             // Forms must be initialised before LoadApplication creates any Forms page.
             Xamarin.Forms.Forms.Init(this, bundle);
+            Xamarin.Forms.DependencyService.Register<Plugin.Toasts.ToastNotification>();
 
             string version = GetVersion();
 
