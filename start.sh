@@ -14,8 +14,9 @@ esac
 brand=$1
 
 echo "Building the server and the $brand head..."
-dotnet build stubs/Server/Server.csproj -nologo -v q "-clp:ErrorsOnly;NoSummary"
-dotnet build "$head/$project.csproj" -nologo -v q "-clp:ErrorsOnly;NoSummary"
+for p in stubs/Server/Server.csproj "$head/$project.csproj"; do
+  out=$(dotnet build "$p" -nologo -v q 2>&1) || { echo "$out" | grep -E "error|rror:" >&2; exit 1; }
+done
 
 # The phone's own storage: preferences (KILTA_DEVICE_DIR) and its personal folder (HOME of the app, SQLite).
 data="${XDG_DATA_HOME:-$HOME/.local/share}"

@@ -2,18 +2,24 @@
 // phone stand-in (stubs/Android), as a user would start the app.
 //
 //   var phone = await Harness.LoginEvdanor();          // or StartEvdanor() to stay on the login page
-//   phone.Tap("Jäsentiedot"); phone.WaitFor("Maija");  // drive the app's own pages (see Phone)
+//   phone.Tap("Jäsentiedot"); phone.WaitForPage("Jasentiedot"); phone.WaitFor("Maija");
 //   Assert.Equal(..., Harness.Store.Tahot.First(...)); // the server's store (lock it while reading)
+// (Phone: Screen, Tap, Type, Pick, Answer, Back, WaitFor, Invoke, Events, Errors; Harness.Log: all printed.)
 //
 // Each start quits the previous phone and gives the app a fresh device (preferences in
 // KILTA_DEVICE_DIR, SQLite in a fresh HOME) unless sameDevice is true (a restart of the app on
 // the same phone). The server keeps its store across tests; NewServer() starts a fresh one.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
 using System.Threading.Tasks;
 using AndroidPhone;
 using Server;
+using Xamarin.Forms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -95,8 +101,114 @@ namespace Tests
             Environment.SetEnvironmentVariable("KILTA_DEVICE_DIR", DeviceDir);
             Environment.SetEnvironmentVariable("HOME", Path.Combine(DeviceDir, "home"));
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo(culture);
+            ForgetEarlierApp();
             Phone = Launcher.Start(mainActivity.Assembly, Path.Combine(RepoRoot, headFolder, "Properties", "AndroidManifest.xml"), output);
             return Phone;
+        }
+
+        /// <summary>Starts Evdanor, signs the seed member in on LoginKirjautuminenEvdanor and waits for the front page.</summary>
+        public static async Task<Phone> LoginEvdanor()
+        {
+            var phone = await StartEvdanor();
+            phone.WaitForPage("LoginKirjautuminenEvdanor");
+            phone.Type("txtUsername", EvdanorJasennumero);
+            phone.Type("txtPassword", EvdanorSalasana);
+            phone.TapWhenEnabled("btnKirjaudu");
+            phone.WaitForPage("EtusivuEvdanor");
+            return phone;
+        }
+
+        /// <summary>Starts Garvivel, enters the seed user's details on LoginGarvivel and the one-time code on SyotaKoodi, and waits for the front page.</summary>
+        public static async Task<Phone> LoginGarvivel()
+        {
+            var phone = await StartGarvivel();
+            phone.WaitForPage("LoginGarvivel");
+            phone.Type("txtJasennumero", GarvivelJasennumero);
+            phone.Type("txtSukunimi", GarvivelSukunimi);
+            phone.Pick("dtpSyntymaaika", GarvivelSyntymaaika);
+            phone.TapWhenEnabled("btnLogin");
+            phone.WaitForPage("SyotaKoodi");
+            phone.Type("txtKoodi", LastCode);
+            phone.TapWhenEnabled("btnKirjaudu");
+            phone.WaitForPage("EtusivuGarvivel");
+            return phone;
+        }
+
+        /// <summary>Taps the target once it is enabled (a page may enable its buttons when its start work is done).</summary>
+        public static void TapWhenEnabled(this Phone phone, string target, TimeSpan? timeout = null)
+        {
+            var end = DateTime.UtcNow + (timeout ?? TimeSpan.FromSeconds(10));
+            while (true)
+            {
+                if (phone.Errors.Count > 0)
+                    throw new InvalidOperationException("the app crashed:\n" + phone.Errors[0]);
+                try
+                {
+                    phone.Tap(target);
+                    return;
+                }
+                catch (InvalidOperationException e) when (e.Message.EndsWith("is disabled") && DateTime.UtcNow < end)
+                {
+                    Thread.Sleep(50);
+                }
+            }
+        }
+
+        /// <summary>The shown pages, outermost first: the top modal (or the main page), then the current page of each navigation or tabbed page.</summary>
+        public static IReadOnlyList<Page> Pages(this Phone phone) => phone.Invoke(() =>
+        {
+            var pages = new List<Page>();
+            var root = phone.App?.MainPage;
+            var modals = root?.Navigation.ModalStack;
+            for (var page = modals?.Count > 0 ? modals[modals.Count - 1] : root; page != null;
+                 page = page is NavigationPage n ? n.CurrentPage : page is MultiPage<Page> m ? m.CurrentPage : null)
+                pages.Add(page);
+            return pages;
+        });
+
+        /// <summary>Waits until a page of the type so named (e.g. "EtusivuEvdanor") shows and returns it; throws TimeoutException with the screen.</summary>
+        public static Page WaitForPage(this Phone phone, string typeName, TimeSpan? timeout = null)
+        {
+            var end = DateTime.UtcNow + (timeout ?? TimeSpan.FromSeconds(10));
+            while (true)
+            {
+                if (phone.Errors.Count > 0)
+                    throw new InvalidOperationException("the app crashed:\n" + phone.Errors[0]);
+                var page = phone.Pages().FirstOrDefault(p => p.GetType().Name == typeName);
+                if (page != null)
+                    return page;
+                if (DateTime.UtcNow > end)
+                    throw new TimeoutException($"{typeName} did not show; the pages: {string.Join(" > ", phone.Pages().Select(p => p.GetType().Name))}; the screen:\n{phone.Screen()}");
+                Thread.Sleep(50);
+            }
+        }
+
+        /// <summary>The app's assemblies (and the package stand-ins) whose static state a new process would not have.</summary>
+        static readonly HashSet<string> appAssemblies = new HashSet<string>
+        {
+            "KiltaMobiili", "KiltaMobiili.WebApi", "KiltaMobiili.DAL", "SQLiteRepository", "Garvivel", "evdanor",
+            "Garvivel.Droid", "Evdanor.Droid", "Packages",
+        };
+
+        /// <summary>On the phone each start is a new process: the earlier app's static state (signed-in user,
+        /// OAuth session, settings, caches, messaging subscriptions) goes. Fields that a type initialiser sets
+        /// (constants, locks, bindable properties) stay; the others go back to their defaults.</summary>
+        static void ForgetEarlierApp()
+        {
+            const BindingFlags S = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+            foreach (var type in AppDomain.CurrentDomain.GetAssemblies().Where(a => appAssemblies.Contains(a.GetName().Name))
+                         .SelectMany(a => a.GetTypes()).Where(t => !t.ContainsGenericParameters))
+            {
+                var il = type.TypeInitializer?.GetMethodBody()?.GetILAsByteArray() ?? Array.Empty<byte>();
+                var setByInitialiser = Enumerable.Range(0, Math.Max(0, il.Length - 4)).Where(i => il[i] == 0x80) // stsfld <token>
+                    .Select(i => BitConverter.ToInt32(il, i + 1)).ToHashSet();
+                foreach (var field in type.GetFields(S).Where(f => !f.IsLiteral && !f.IsInitOnly && !setByInitialiser.Contains(f.MetadataToken)))
+                {
+                    try { field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null); }
+                    catch (Exception e) { lock (output) output.WriteLine($"(harness: {type}.{field.Name} kept: {e.GetBaseException().Message})"); }
+                }
+            }
+            typeof(MessagingCenter).GetMethod("ClearSubscribers", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)?.Invoke(null, null);
         }
 
         static string RepoRoot

@@ -1,6 +1,8 @@
 // Stands in for Android.App of Mono.Android: activities (their lifecycle is run by the phone stand-in),
-// the application context, services, pending intents, notifications (printed and recorded), the keyguard
-// (which reports the phone's lock), the alarm manager and task stacks, and the manifest attributes.
+// the application context, services (an IntentService handles its intent on a worker thread), pending
+// intents, notifications (printed, and kept by the phone until tapped), the keyguard (which reports the
+// phone's lock), the alarm manager (its alarms are kept by the phone, which fires them), task stacks, and
+// the manifest attributes.
 using System;
 using Android.Content;
 using Android.Content.PM;
@@ -18,6 +20,9 @@ namespace Android.App
         public ComponentName ComponentName => new ComponentName(PackageName, GetType().FullName);
 
         public bool IsFinishing { get; private set; }
+
+        /// <summary>Between OnStart and OnStop: the activity is on the screen.</summary>
+        internal bool Started { get; private set; }
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
         protected virtual void OnStart() { }
@@ -37,10 +42,11 @@ namespace Android.App
         public void FinishAffinity() { IsFinishing = true; Phone.Current.Close("the app closed itself"); }
 
         internal void Create(Bundle bundle) => OnCreate(bundle);
-        internal void Start() => OnStart();
+        internal void NewIntent(Intent intent) => OnNewIntent(intent);
+        internal void Start() { Started = true; OnStart(); }
         internal void Resume() => OnResume();
         internal void Pause() => OnPause();
-        internal void Stop() => OnStop();
+        internal void Stop() { Started = false; OnStop(); }
         internal void Destroy() => OnDestroy();
     }
 
@@ -56,6 +62,9 @@ namespace Android.App
         protected IntentService(string name) { }
 
         protected abstract void OnHandleIntent(Intent intent);
+
+        /// <summary>What the service's worker thread does with a started intent.</summary>
+        internal void Handle(Intent intent) => OnHandleIntent(intent);
     }
 
     [Flags]
@@ -64,18 +73,21 @@ namespace Android.App
     public class PendingIntent : Java.Lang.Object
     {
         internal Intent Intent;
+        internal bool Broadcast;
 
         public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) =>
             new PendingIntent { Intent = intent };
 
-        /// <summary>No broadcast is ever registered on this phone, so NoCreate answers null.</summary>
+        /// <summary>With NoCreate: the pending broadcast that an alarm of the phone holds for the same action, or null.</summary>
         public static PendingIntent GetBroadcast(Context context, int requestCode, Intent intent, PendingIntentFlags flags) =>
-            flags.HasFlag(PendingIntentFlags.NoCreate) ? null : new PendingIntent { Intent = intent };
+            flags.HasFlag(PendingIntentFlags.NoCreate) ? Phone.Current.AlarmFor(intent) : new PendingIntent { Intent = intent, Broadcast = true };
     }
 
     public class Notification : Java.Lang.Object
     {
         internal string Title, Text;
+        internal PendingIntent ContentIntent;
+        internal bool AutoCancel;
 
         public class Builder : Java.Lang.Object
         {
@@ -87,16 +99,15 @@ namespace Android.App
             public Builder SetContentText(string text) { n.Text = text; return this; }
             public Builder SetExtras(Bundle extras) => this;
             public Builder SetSmallIcon(Android.Graphics.Drawables.Icon icon) => this;
-            public Builder SetContentIntent(PendingIntent intent) => this;
-            public Builder SetAutoCancel(bool autoCancel) => this;
+            public Builder SetContentIntent(PendingIntent intent) { n.ContentIntent = intent; return this; }
+            public Builder SetAutoCancel(bool autoCancel) { n.AutoCancel = autoCancel; return this; }
             public Notification Build() => n;
         }
     }
 
     public class NotificationManager : Java.Lang.Object
     {
-        public void Notify(int id, Notification notification) =>
-            Phone.Record($"notification: {notification.Title}: {notification.Text}");
+        public void Notify(int id, Notification notification) => Phone.Current.Notify(id, notification);
     }
 
     public class KeyguardManager : Java.Lang.Object
@@ -108,7 +119,9 @@ namespace Android.App
 
     public class AlarmManager : Java.Lang.Object
     {
-        public void SetInexactRepeating(AlarmType type, long triggerAtMillis, long intervalMillis, PendingIntent operation) { }
+        /// <summary>The phone keeps the alarm (one per action) until it reboots; Phone.FireAlarms sends it.</summary>
+        public void SetInexactRepeating(AlarmType type, long triggerAtMillis, long intervalMillis, PendingIntent operation) =>
+            Phone.Current.SetAlarm(operation, intervalMillis);
     }
 
     public class TaskStackBuilder : Java.Lang.Object

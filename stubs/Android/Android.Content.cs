@@ -1,7 +1,8 @@
 // Stands in for Android.Content, Android.Content.PM and Android.Content.Res of Mono.Android: the context
 // (system services, package manager with the head manifest's version, resources with a phone's display,
-// starting activities and intents through the phone stand-in), intents, the clipboard (keeps its text),
-// contact inserts through the content resolver (kept by the phone), broadcast receivers and permissions.
+// starting activities, services and intents through the phone stand-in), intents, the clipboard (keeps its
+// text), contact inserts through the content resolver (kept by the phone), broadcast receivers (the phone
+// sends them its broadcasts) and permissions.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -30,11 +31,7 @@ namespace Android.Content
         public void StartActivity(Intent intent) => Phone.Current.StartActivity(intent);
         public void StartActivity(Type type) => StartActivity(new Intent(this, type));
 
-        public ComponentName StartService(Intent service)
-        {
-            Phone.Record($"service started: {service.Component?.Name}");
-            return new ComponentName(PackageName, service.Component?.FullName);
-        }
+        public ComponentName StartService(Intent service) => Phone.Current.StartService(service);
 
         public void GrantUriPermission(string toPackage, Android.Net.Uri uri, ActivityFlags modeFlags) { }
     }
@@ -68,7 +65,7 @@ namespace Android.Content
         public Intent PutExtra(string name, bool value) => Put(name, value);
         public Intent PutExtra(string name, IParcelable value) => Put(name, value);
 
-        Intent Put(string name, object value)
+        internal Intent Put(string name, object value)
         {
             Extras ??= new Bundle();
             Extras.Values[name] = value;

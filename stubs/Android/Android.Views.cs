@@ -1,7 +1,8 @@
 // Stands in for the view classes of Mono.Android that the heads' renderers touch: Android.Views (View,
 // ViewGroup), Android.Widget (TextView, EditText, Button, Toast, which is printed and recorded),
 // Android.Text, Android.Graphics (Color, Typeface, drawables) and Android.Webkit (a WebView that loads
-// its address over HTTP and reports start, finish and HTTP errors to its client).
+// its address over HTTP and reports start, finish and HTTP errors to its client). The views keep what a
+// renderer sets (colours, background, border, input), which Phone.NativeView describes.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -19,9 +20,12 @@ namespace Android.Views
 
         public ViewStates Visibility { get; set; }
 
-        public void SetBackground(Android.Graphics.Drawables.Drawable background) { }
+        internal Android.Graphics.Drawables.Drawable Background;
+        internal Android.Graphics.Color? BackgroundColor;
 
-        public void SetBackgroundColor(Android.Graphics.Color color) { }
+        public void SetBackground(Android.Graphics.Drawables.Drawable background) { Background = background; BackgroundColor = null; }
+
+        public void SetBackgroundColor(Android.Graphics.Color color) { BackgroundColor = color; Background = null; }
 
         public void Layout(int l, int t, int r, int b) => OnLayout(true, l, t, r, b);
 
@@ -62,7 +66,9 @@ namespace Android.Text.Method
 
     public class DigitsKeyListener : Java.Lang.Object, IKeyListener
     {
-        public static DigitsKeyListener GetInstance(string accepted) => new DigitsKeyListener();
+        internal string Accepted;
+
+        public static DigitsKeyListener GetInstance(string accepted) => new DigitsKeyListener { Accepted = accepted };
     }
 }
 
@@ -77,7 +83,9 @@ namespace Android.Widget
         public Android.Text.InputTypes InputType { get; set; }
         public Android.Text.Method.IKeyListener KeyListener { get; set; }
 
-        public void SetTextColor(Android.Graphics.Color color) { }
+        internal Android.Graphics.Color? TextColor;
+
+        public void SetTextColor(Android.Graphics.Color color) { TextColor = color; }
     }
 
     public class EditText : TextView
@@ -109,6 +117,8 @@ namespace Android.Graphics
         public Color(int r, int g, int b, int a) { R = (byte)r; G = (byte)g; B = (byte)b; A = (byte)a; }
 
         public byte R, G, B, A;
+
+        public override string ToString() => $"#{A:X2}{R:X2}{G:X2}{B:X2}";
     }
 
     public class Typeface : Java.Lang.Object
@@ -128,9 +138,13 @@ namespace Android.Graphics.Drawables
 
     public class GradientDrawable : Drawable
     {
-        public void SetShape(ShapeType shape) { }
+        internal ShapeType Shape;
+        internal int StrokeWidth;
+        internal Android.Graphics.Color StrokeColor;
 
-        public void SetStroke(int width, Android.Graphics.Color color) { }
+        public void SetShape(ShapeType shape) { Shape = shape; }
+
+        public void SetStroke(int width, Android.Graphics.Color color) { StrokeWidth = width; StrokeColor = color; }
     }
 
     public class Icon : Java.Lang.Object

@@ -1,6 +1,7 @@
 // Stands in for the Android libraries the heads call beside Mono.Android: Google Play services
 // availability, AndroidX (permission checks and requests, answered by the phone stand-in; FileProvider;
-// ViewPager), Material (Snackbar, printed and recorded; TabLayout), Firebase messaging and instance id,
+// ViewPager), Material (Snackbar, printed and recorded; TabLayout), Firebase messaging and instance id
+// (the phone delivers messages and tokens to the head's services: Phone.DeliverPush, Phone.NewToken),
 // and ShortcutBadger (the launcher badge, printed and recorded).
 using System;
 using Android.App;
@@ -108,9 +109,12 @@ namespace Firebase.Messaging
 
     public class RemoteMessage : Java.Lang.Object
     {
+        internal Notification notification;
+
         public System.Collections.Generic.IDictionary<string, string> Data { get; set; }
 
-        public Notification GetNotification() => null;
+        /// <summary>The notification part of the message (its title and body), or null for a data message.</summary>
+        public Notification GetNotification() => notification;
 
         public class Notification : Java.Lang.Object
         {
@@ -131,7 +135,8 @@ namespace Firebase.Iid
     {
         public static FirebaseInstanceId Instance { get; } = new FirebaseInstanceId();
 
-        public string Token => null;
+        /// <summary>The token the phone last handed out (Phone.NewToken).</summary>
+        public string Token => Phone.Current?.FirebaseToken;
     }
 }
 

@@ -32,6 +32,7 @@ namespace KiltaMobiili.AppComponents
             {
                switch (huomio.Tyyppi)
                 {
+                    case BLL.HuomioTyyppi.YllapitoHuomio:
                     case BLL.HuomioTyyppi.Huomio:
                     {
                         var huomioItem = new MainMenuItem

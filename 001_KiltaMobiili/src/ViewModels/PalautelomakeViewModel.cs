@@ -91,7 +91,8 @@ namespace KiltaMobiili.ViewModels
 
             var yhteystiedot = await HaeYhteystiedot();
 
-            foreach (var y in yhteystiedot)
+            // A contact that is also one of the member's associations is listed once.
+            foreach (var y in yhteystiedot.Where(y => !Vastaanottajat.Any(x => x.Id == y.Id)))
             {
                 Vastaanottajat.Add(new PalautteenSaajaViewModel(y));
             }

@@ -200,5 +200,67 @@ namespace KiltaMobiili.ViewModels
             }
             return yhteystietoResult.Result;
         }
+
+        /// <summary>
+        /// Asettaa tyhjän listan ja virheen tilan haun tuloksesta ja palauttaa sen rivit.
+        /// </summary>
+        protected IEnumerable<Yhteystieto> AsetaTila( ApiResult<IEnumerable<Yhteystieto>> result )
+        {
+            if( result.StatusOk )
+            {
+                DataCountZero = !result.Result.Any();
+            }
+            else
+            {
+                InformationNotAvailable = true;
+            }
+            return result.Result ?? Enumerable.Empty<Yhteystieto>();
+        }
+    }
+
+    /// <summary>
+    /// Jäsenen ammattiosastojen (paikallisyhdistysten) yhteystiedot.
+    /// </summary>
+    public class YhteystietoListaAmmattiosastotViewModel : YhteystietoListaViewModel
+    {
+        public YhteystietoListaAmmattiosastotViewModel( KiltaAuthenticationManager authManager ) : base( authManager )
+        {
+        }
+
+        protected override async Task<IEnumerable<Yhteystieto>> HaeYhteystiedot()
+        {
+            YhteystietoUnifiedRepository repository = new YhteystietoUnifiedRepository( Asetukset.WebApiUrl, _authManager.AuthenticationToken );
+            return AsetaTila( await repository.HaeYhteystiedot( _authManager.UserData.TahoId, new List<int> { (int)Organisaatiotyyppi.Paikallisyhdistys } ) );
+        }
+    }
+
+    /// <summary>
+    /// Jäsenen työpaikan luottamusmiehet (luottamustoimihenkilöt): tehtävä, henkilö, puhelin ja sähköposti.
+    /// </summary>
+    public class YhteystietoListaLuottamusmiehetViewModel : YhteystietoListaViewModel
+    {
+        public YhteystietoListaLuottamusmiehetViewModel( KiltaAuthenticationManager authManager ) : base( authManager )
+        {
+        }
+
+        protected override async Task<IEnumerable<Yhteystieto>> HaeYhteystiedot()
+        {
+            LuottamustoimihenkilotUnifiedRepository repository = new LuottamustoimihenkilotUnifiedRepository( Asetukset.WebApiUrl, _authManager.AuthenticationToken, _authManager.UserData.TahoId );
+            ApiResult<IEnumerable<LuottamustoimiTehtavaryhma>> result = await repository.HaeLuottamustoimihenkilot();
+
+            IEnumerable<Yhteystieto> henkilot = ( result.Result ?? Enumerable.Empty<LuottamustoimiTehtavaryhma>() )
+                .SelectMany( ryhma => ryhma.Luottamustoimet ?? Enumerable.Empty<Luottamustoimi>() )
+                .Select( x => new Yhteystieto
+                {
+                    Id = x.Id,
+                    Nimi = x.Tehtava,
+                    Lisanimi = x.HenkilonNimi,
+                    OrganisaatioNimi = x.OrganisaatioNimi,
+                    Puhelin = x.HenkilonPuhelin,
+                    Email = x.HenkilonEmail
+                } ).ToList();
+
+            return AsetaTila( new ApiResult<IEnumerable<Yhteystieto>> { StatusCode = result.StatusCode, Result = henkilot } );
+        }
     }
 }

@@ -12,6 +12,7 @@ namespace KiltaMobiili.Views
             InitializeComponent ();
             AboutAppViewModel Kuvat = new AboutAppViewModel();
             BindingContext = Kuvat;
+            Title = Kuvat.Otsikko;
         }
     }
 }

@@ -17,7 +17,7 @@ namespace KiltaMobiili.Views
     public class YhteystietolistaLuottamusmiehet : YhteystietoLista
     {
         public YhteystietolistaLuottamusmiehet(string title, bool jasenyhdistykset,
-            string yhteystiedotHaettuNolla = null) : base(title, jasenyhdistykset, yhteystiedotHaettuNolla)
+            string yhteystiedotHaettuNolla = null, bool naytaTallenna = false) : base(title, jasenyhdistykset, yhteystiedotHaettuNolla, naytaTallenna)
         {}
         
         protected override ViewModelBase CreateViewModel() => new YhteystietoListaLuottamusmiehetViewModel(KiltaAuthenticationManager);

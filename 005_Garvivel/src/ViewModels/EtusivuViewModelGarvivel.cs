@@ -18,7 +18,7 @@ namespace Garvivel.ViewModels
         {
             string itemIdUutisetJaTapahtumat = KiltaMobiili.AppComponents.AppSection.NewsAndEvents.ToString();
             string itemIdAlueellisetEdut = KiltaMobiili.AppComponents.AppSection.Discounts.ToString();
-            string itemIdJasennumerot = KiltaMobiili.AppComponents.AppSection.MembershipCards.ToString();
+            string itemIdJasennumerot = KiltaMobiili.AppComponents.AppSection.MembershipInfo.ToString();
 
             var labels = KiltaMobiili.Language.LanguageManager.Labels;
             var messages = KiltaMobiili.Language.LanguageManager.Messages;

@@ -59,9 +59,9 @@ namespace Garvivel.Views
 
         private void LuoValidaattorit()
         {
-            _validationManager.AddFieldValidator(ValidatorBuilder.GetRequiredEntryValidator(txtJasennumero, LanguageManager.Labels.Etunimi, true));
+            _validationManager.AddFieldValidator(ValidatorBuilder.GetRequiredEntryValidator(txtJasennumero, LanguageManager.Labels.Jasennumero, true));
             _validationManager.AddFieldValidator(ValidatorBuilder.GetRequiredEntryValidator(txtSukunimi, LanguageManager.Labels.Sukunimi, true));
-            _validationManager.AddFieldValidator(ValidatorBuilder.GetRequiredDatePickerValidator(dtpSyntymaaika, LanguageManager.Labels.Puhelin));
+            _validationManager.AddFieldValidator(ValidatorBuilder.GetRequiredDatePickerValidator(dtpSyntymaaika, LanguageManager.Labels.Syntymaaika));
         }
     }
 }

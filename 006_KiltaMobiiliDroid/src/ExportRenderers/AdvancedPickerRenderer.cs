@@ -3,6 +3,7 @@ using Android.Graphics.Drawables;
 using KiltaMobiili.CustomControls;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(AdvancedPicker), typeof(KiltaMobiili.Droid.ExportRenderers.AdvancedPickerRenderer))]
 namespace KiltaMobiili.Droid.ExportRenderers
 {
     public class AdvancedPickerRenderer : PickerRenderer

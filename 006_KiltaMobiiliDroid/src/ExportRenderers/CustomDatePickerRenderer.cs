@@ -5,6 +5,7 @@ using Android.Widget;
 using KiltaMobiili.CustomControls;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(CustomDatePicker), typeof(KiltaMobiili.Droid.ExportRenderers.CustomDatePickerRenderer))]
 namespace KiltaMobiili.Droid.ExportRenderers
 {
     public class CustomDatePickerRenderer : DatePickerRenderer

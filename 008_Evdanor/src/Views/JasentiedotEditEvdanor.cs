@@ -23,7 +23,7 @@ namespace Evdanor.Views
         protected override void OnAppearing()
         {
             base.OnAppearing();
-            var lisakentatTemp = new List<FieldValue>(viewModel.Lisakentat);
+            var lisakentatTemp = new List<FieldValue>(viewModel.Lisakentat ?? new List<FieldValue>());
             // A missing "TehtavaEmail" field yields null, which leaves the entry empty.
             var tehtavaEmailEntryTemp = lisakentatTemp.Find(obj => obj.Key.Equals("TehtavaEmail"))?.Value;         
 			tehtavaEmailEntry.Text = tehtavaEmailEntryTemp;         

@@ -6,6 +6,7 @@ using KiltaMobiili.CustomControls;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(AdvancedPicker), typeof(KiltaMobiili.Droid.ExportRenderers.AdvancedPickerRenderer))]
 namespace KiltaMobiili.Droid.ExportRenderers
 {
     /// <summary>

@@ -5,6 +5,7 @@ using Android.Widget;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(CustomDatePicker), typeof(KiltaMobiili.Droid.ExportRenderers.CustomDatePickerRenderer))]
 namespace KiltaMobiili.Droid.ExportRenderers
 {
     /// <summary>

@@ -5,6 +5,7 @@ using Android.Widget;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(CustomTimePicker), typeof(KiltaMobiili.Droid.ExportRenderers.CustomTimePickerRenderer))]
 namespace KiltaMobiili.Droid.ExportRenderers
 {
     /// <summary>

@@ -25,8 +25,7 @@ namespace AndroidPhone
             var manifest = ReadManifest(head, manifestPath);
             var package = (string)manifest?.Root?.Attribute("package") ?? head.GetName().Name.ToLowerInvariant();
             var version = (string)manifest?.Root?.Attribute(android + "versionName") ?? "1.0";
-            var launcher = head.GetTypes().FirstOrDefault(t => typeof(Activity).IsAssignableFrom(t) && t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true)
-                ?? throw new InvalidOperationException($"{head.GetName().Name} has no activity marked [Activity(MainLauncher = true)]");
+            var launcher = MainLauncher(head);
             FormsPlatform.ForgetEarlierApp();
             var phone = new Phone(head, package, version, output ?? Console.Out);
             phone.Invoke(() => phone.StartActivityNow(new Intent(Intent.ActionMain) { Component = launcher }));
@@ -38,6 +37,11 @@ namespace AndroidPhone
             }
             return phone;
         }
+
+        /// <summary>The head's activity marked [Activity(MainLauncher = true)], which the launcher starts.</summary>
+        internal static Type MainLauncher(Assembly head) =>
+            head.GetTypes().FirstOrDefault(t => typeof(Activity).IsAssignableFrom(t) && t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true)
+                ?? throw new InvalidOperationException($"{head.GetName().Name} has no activity marked [Activity(MainLauncher = true)]");
 
         /// <summary>The program entry of a head: starts it, then runs the commands read from standard input until quit or end of input.</summary>
         public static int Run(Assembly head, string[] args)

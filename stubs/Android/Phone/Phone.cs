@@ -1,7 +1,11 @@
 // Stands in for the Android phone the heads run on: it runs the activities, shows the app's pages on
 // the terminal (a page is printed when the app navigates to it), takes touch as text commands, shows
 // alerts and action sheets, grants permission requests, keeps the clipboard and the contacts written to
-// it, and prints and records toasts, snackbars, notifications, badges and started intents.
+// it, and prints and records toasts, snackbars, notifications, badges and started intents. It plays
+// Android's part for push messages (Firebase hands them and new tokens to the head's messaging service,
+// or shows a notification message itself while the app is in the background), for notifications (a tap
+// starts the launcher activity with the notification's extras), and for broadcasts, services and alarms
+// (boot sends BOOT_COMPLETED to the head's receivers; started services run; alarms fire when told).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -9,7 +13,9 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
 using System.Threading;
+using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
@@ -35,6 +41,10 @@ namespace AndroidPhone
         readonly List<Dialog> dialogs = new List<Dialog>();
         readonly HashSet<Timer> timers = new HashSet<Timer>();
         readonly ConditionalWeakTable<VisualElement, object> renderers = new ConditionalWeakTable<VisualElement, object>();
+        readonly List<(int Id, Notification Notification)> notifications = new List<(int, Notification)>();
+        readonly List<(PendingIntent Operation, long Interval)> alarms = new List<(PendingIntent, long)>();
+        readonly List<Task> work = new List<Task>();
+        int systemNotificationId = -1;
         static readonly object noRenderer = new object();
         List<Page> shown = new List<Page>();
 
@@ -68,6 +78,12 @@ namespace AndroidPhone
 
         /// <summary>The clipboard's text.</summary>
         public string Clipboard { get; internal set; }
+
+        /// <summary>The Firebase token of the app on this phone (Phone.NewToken sets it).</summary>
+        public string FirebaseToken { get; private set; }
+
+        /// <summary>The notifications shown and not yet tapped away, oldest first, as "title: text".</summary>
+        public IReadOnlyList<string> Notifications { get { lock (notifications) return notifications.Select(n => $"{n.Notification.Title}: {n.Notification.Text}").ToArray(); } }
 
         /// <summary>Contacts the app saved: GivenName, FamilyName, Phone, Email.</summary>
         public IReadOnlyList<IReadOnlyDictionary<string, string>> Contacts { get { lock (contacts) return contacts.ToArray(); } }
@@ -176,10 +192,158 @@ namespace AndroidPhone
             }
         }
 
+        /// <summary>
+        /// What the renderer of a shown element (by x:Name, text or placeholder) made of its native view, e.g.
+        /// "FormsEditText: text color #FF000000, border 1 #FF808080 (Rectangle), keys 1234567890,.". Null when
+        /// the element has no renderer.
+        /// </summary>
+        public string NativeView(string name) => Main.Invoke(() =>
+        {
+            var screen = Build();
+            var element = Target.Find(screen.Views, name)?.Element as VisualElement
+                ?? throw new InvalidOperationException($"nothing called \"{name}\" on:\n{screen.Text}");
+            var view = NativeViewOf(element);
+            if (view == null)
+                return null;
+            var parts = new List<string>();
+            if (view is Android.Widget.TextView text)
+            {
+                if (text.TextColor != null) parts.Add("text color " + text.TextColor);
+                if (text.Typeface != null) parts.Add("typeface");
+                if (text.JustificationMode == Android.Text.JustificationMode.InterWord) parts.Add("justified");
+                if (text.InputType != 0) parts.Add("input " + text.InputType);
+                if (text.KeyListener is Android.Text.Method.DigitsKeyListener keys) parts.Add("keys " + keys.Accepted);
+            }
+            if (view.BackgroundColor != null) parts.Add("background " + view.BackgroundColor);
+            if (view.Background is Android.Graphics.Drawables.GradientDrawable border) parts.Add($"border {border.StrokeWidth} {border.StrokeColor} ({border.Shape})");
+            if (view.Visibility != Android.Views.ViewStates.Visible) parts.Add(view.Visibility.ToString());
+            return view.GetType().Name + (parts.Count > 0 ? ": " + string.Join(", ", parts) : "");
+        });
+
         /// <summary>Runs code on the phone's main thread (to read or change app state safely).</summary>
         public T Invoke<T>(Func<T> func) => Main.Invoke(func);
 
         public void Invoke(Action action) => Main.Invoke(() => { action(); return 0; });
+
+        // ---- push, notifications, boot and alarms ---------------------------------------------------------
+
+        /// <summary>
+        /// Firebase delivers a message: to the head's messaging service (OnMessageReceived, on a worker thread)
+        /// while the app is on the screen or when the message has no notification part; otherwise Android shows
+        /// the notification itself, and tapping it starts the launcher activity with the data and
+        /// "google.message_id" as extras. Returns once the service has handled it.
+        /// </summary>
+        /// <param name="data">The message's data (e.g. Badge=3).</param>
+        /// <param name="title">The notification's title (null with body null: a data message).</param>
+        /// <param name="body">The notification's text.</param>
+        public void DeliverPush(IDictionary<string, string> data, string title = null, string body = null)
+        {
+            var messageId = $"0:{DateTime.UtcNow.Ticks}%{PackageName}";
+            var message = new Firebase.Messaging.RemoteMessage { Data = new Dictionary<string, string>(data ?? new Dictionary<string, string>()) };
+            if (title != null || body != null)
+                message.notification = new Firebase.Messaging.RemoteMessage.Notification { Title = title, Body = body };
+            Record($"push: {title}: {body}" + (message.Data.Count > 0 ? " (" + string.Join(", ", message.Data.Select(kv => kv.Key + "=" + kv.Value)) + ")" : ""));
+            if (message.notification != null && !Main.Invoke(() => InForeground))
+            {
+                var intent = new Intent(Intent.ActionMain) { Component = Launcher.MainLauncher(Head) };
+                foreach (var kv in message.Data)
+                    intent.Put(kv.Key, kv.Value);
+                intent.Put("google.message_id", messageId);
+                Notify(systemNotificationId--, new Notification { Title = title, Text = body, AutoCancel = true, ContentIntent = PendingIntent.GetActivity(AppContext, 0, intent, PendingIntentFlags.OneShot) });
+                return;
+            }
+            var service = (Firebase.Messaging.FirebaseMessagingService)CreateService("com.google.firebase.MESSAGING_EVENT", typeof(Firebase.Messaging.FirebaseMessagingService));
+            Work(() => service.OnMessageReceived(message));
+            AwaitWork();
+        }
+
+        /// <summary>Firebase gives the app a new token: the messaging service hears OnNewToken, an instance id service (the older API) OnTokenRefresh.</summary>
+        public void NewToken(string token)
+        {
+            FirebaseToken = token;
+            Record("token: " + token);
+            var service = (Firebase.Messaging.FirebaseMessagingService)CreateService("com.google.firebase.MESSAGING_EVENT", typeof(Firebase.Messaging.FirebaseMessagingService));
+            Work(() => service.OnNewToken(token));
+            if (Main.Invoke(() => ServiceTypes("com.google.firebase.INSTANCE_ID_EVENT", typeof(Firebase.Iid.FirebaseInstanceIdService)).Any()))
+            {
+                var old = (Firebase.Iid.FirebaseInstanceIdService)CreateService("com.google.firebase.INSTANCE_ID_EVENT", typeof(Firebase.Iid.FirebaseInstanceIdService));
+                Work(() => old.OnTokenRefresh());
+            }
+            AwaitWork();
+        }
+
+        /// <summary>
+        /// Taps the newest notification: its activity intent starts, or, when it names no activity of the head
+        /// (e.g. the bare android.app.Activity), the launcher activity with the intent's extras.
+        /// </summary>
+        public void TapNotification() => Main.Invoke(() =>
+        {
+            Notification n;
+            lock (notifications)
+            {
+                if (notifications.Count == 0)
+                    throw new InvalidOperationException("no notification to tap");
+                n = notifications[notifications.Count - 1].Notification;
+                if (n.AutoCancel)
+                    notifications.RemoveAt(notifications.Count - 1);
+            }
+            Record($"notification tapped: {n.Title}");
+            var intent = n.ContentIntent?.Intent ?? new Intent();
+            if (intent.Component == null || intent.Component.Assembly != Head || intent.Component.IsAbstract)
+            {
+                var launch = new Intent(Intent.ActionMain) { Component = Launcher.MainLauncher(Head) };
+                foreach (var kv in intent.Extras?.Values ?? new Dictionary<string, object>())
+                    launch.Put(kv.Key, kv.Value);
+                intent = launch;
+            }
+            StartActivityNow(intent);
+            return 0;
+        });
+
+        /// <summary>The home key: the app's activity stops and the app goes to the background.</summary>
+        public void Home() => Main.Invoke(() =>
+        {
+            var top = activities.LastOrDefault();
+            if (top != null && top.Started)
+            {
+                top.Pause();
+                top.Stop();
+            }
+            Print("home: the app is in the background");
+            return 0;
+        });
+
+        /// <summary>The phone restarts: alarms are gone, and the head's receivers get BOOT_COMPLETED. Returns once the services they started are done.</summary>
+        public void Boot()
+        {
+            lock (alarms)
+                alarms.Clear();
+            Record("boot: " + Intent.ActionBootCompleted);
+            Main.Invoke(() => Broadcast(new Intent(Intent.ActionBootCompleted)));
+            AwaitWork();
+        }
+
+        /// <summary>Fires each alarm the app set (its pending intent is sent); returns how many, once the services they started are done.</summary>
+        public int FireAlarms()
+        {
+            (PendingIntent Operation, long Interval)[] due;
+            lock (alarms)
+                due = alarms.ToArray();
+            foreach (var alarm in due)
+            {
+                Record("alarm: " + alarm.Operation.Intent);
+                Main.Invoke(() =>
+                {
+                    if (alarm.Operation.Broadcast)
+                        Broadcast(alarm.Operation.Intent);
+                    else
+                        StartActivity(alarm.Operation.Intent);
+                    return 0;
+                });
+            }
+            AwaitWork();
+            return due.Length;
+        }
 
         /// <summary>One command as typed on standard input: screen, tap, type, pick, answer, back, wait, quit.</summary>
         public void Run(string commandLine)
@@ -210,12 +374,24 @@ namespace AndroidPhone
                 case "answer": Answer(rest); break;
                 case "back": Back(); break;
                 case "wait": WaitFor(rest); break;
+                case "push":
+                    var fields = Regex.Matches(rest, @"([^\s=]+)=(""([^""]*)""|\S*)").ToDictionary(m => m.Groups[1].Value, m => m.Groups[3].Success ? m.Groups[3].Value : m.Groups[2].Value);
+                    fields.Remove("title", out var title);
+                    fields.Remove("body", out var body);
+                    DeliverPush(fields, title, body);
+                    break;
+                case "token": NewToken(rest); break;
+                case "notification": TapNotification(); break;
+                case "home": Home(); break;
+                case "boot": Boot(); break;
+                case "alarms": Print($"{FireAlarms()} alarm(s) fired"); break;
                 case "quit": Quit(); break;
                 default: throw new InvalidOperationException(Help);
             }
         }
 
-        internal const string Help = "commands: screen | tap <text or name> | type <name> <text> | pick <name> <value> | answer <button> | back | wait <text> | quit";
+        internal const string Help = "commands: screen | tap <text or name> | type <name> <text> | pick <name> <value> | answer <button> | back | wait <text> | quit\n" +
+            "  android: home | push [title=\"..\"] [body=\"..\"] [key=value].. | token <token> | notification (tap the newest) | boot | alarms (fire them)";
 
         /// <summary>Closes the app (its activities stop) and stops the phone.</summary>
         public void Quit()
@@ -434,22 +610,141 @@ namespace AndroidPhone
                 Record("intent: " + intent);
         }
 
+        /// <summary>
+        /// Starts the activity on top; a SingleTask activity already running hears OnNewIntent, comes to the front
+        /// and the activities above it finish. After the app closed, its process lives on and starts again.
+        /// </summary>
         internal void StartActivityNow(Intent intent)
         {
+            if (Closed && activities.Count == 0)
+                Closed = false;
             var previous = activities.LastOrDefault();
-            previous?.Pause();
-            var activity = (Activity)Activator.CreateInstance(intent.Component);
-            activity.Intent = intent;
-            activities.Add(activity);
-            activity.Create(null);
-            activity.Start();
-            activity.Resume();
-            if (previous != null)
+            bool previousShown = previous?.Started == true;
+            if (previousShown)
+                previous.Pause();
+            var activity = intent.Component.GetCustomAttribute<ActivityAttribute>()?.LaunchMode == LaunchMode.SingleTask
+                ? activities.FirstOrDefault(a => a.GetType() == intent.Component) : null;
+            if (activity != null)
+                activity.NewIntent(intent);
+            else
             {
-                previous.Stop();
+                activity = (Activity)Activator.CreateInstance(intent.Component);
+                activity.Intent = intent;
+                activities.Add(activity);
+                activity.Create(null);
+            }
+            if (!activity.Started)
+                activity.Start();
+            activity.Resume();
+            if (previous != null && previous != activity)
+            {
+                if (previousShown)
+                    previous.Stop();
                 if (previous.GetType().GetCustomAttribute<ActivityAttribute>()?.NoHistory == true)
                     Finish(previous);
             }
+            foreach (var above in activities.SkipWhile(a => a != activity).Skip(1).ToList())
+                Finish(above);
+        }
+
+        bool InForeground => !Closed && activities.LastOrDefault()?.Started == true;
+
+        internal void Notify(int id, Notification notification)
+        {
+            lock (notifications)
+            {
+                notifications.RemoveAll(n => n.Id == id);
+                notifications.Add((id, notification));
+            }
+            Record($"notification: {notification.Title}: {notification.Text}");
+        }
+
+        internal void SetAlarm(PendingIntent operation, long intervalMillis)
+        {
+            lock (alarms)
+            {
+                alarms.RemoveAll(a => a.Operation.Intent.Action == operation.Intent.Action && a.Operation.Intent.Component == operation.Intent.Component);
+                alarms.Add((operation, intervalMillis));
+            }
+            Record($"alarm set: {operation.Intent} every {TimeSpan.FromMilliseconds(intervalMillis):g}");
+        }
+
+        internal PendingIntent AlarmFor(Intent intent)
+        {
+            lock (alarms)
+                return alarms.Select(a => a.Operation).FirstOrDefault(o => o.Intent.Action == intent.Action && o.Intent.Component == intent.Component);
+        }
+
+        /// <summary>Sends the broadcast to each receiver of the head whose intent filter names its action (on the main thread, as Android does).</summary>
+        int Broadcast(Intent intent)
+        {
+            var receivers = Head.GetTypes().Where(t => typeof(BroadcastReceiver).IsAssignableFrom(t) && !t.IsAbstract
+                && t.GetCustomAttribute<BroadcastReceiverAttribute>() != null
+                && t.GetCustomAttributes<IntentFilterAttribute>().Any(f => f.Actions.Contains(intent.Action))).ToList();
+            if (receivers.Count == 0)
+                Print($"broadcast {intent.Action}: no receiver");
+            foreach (var type in receivers)
+            {
+                try { ((BroadcastReceiver)Activator.CreateInstance(type)).OnReceive(AppContext, intent); }
+                catch (Exception e) { Crashed(e is TargetInvocationException t && t.InnerException != null ? t.InnerException : e); }
+            }
+            return receivers.Count;
+        }
+
+        /// <summary>Creates the service the intent names; an IntentService handles the intent on a worker thread.</summary>
+        internal ComponentName StartService(Intent intent)
+        {
+            Record($"service started: {intent.Component?.Name}");
+            var type = intent.Component;
+            if (type == null || type.IsAbstract || !typeof(Service).IsAssignableFrom(type))
+                return null;
+            var service = (Service)Activator.CreateInstance(type);
+            if (service is IntentService handler)
+                Work(() => handler.Handle(intent));
+            return new ComponentName(PackageName, type.FullName);
+        }
+
+        IEnumerable<Type> ServiceTypes(string action, Type baseType) =>
+            Head.GetTypes().Where(t => baseType.IsAssignableFrom(t) && !t.IsAbstract && t.GetCustomAttribute<ServiceAttribute>() != null
+                && t.GetCustomAttributes<IntentFilterAttribute>().Any(f => f.Actions.Contains(action)));
+
+        /// <summary>Android creates the head's service ([Service] with an intent filter for the action) on the main thread.</summary>
+        Service CreateService(string action, Type baseType) => Main.Invoke(() =>
+        {
+            var type = ServiceTypes(action, baseType).FirstOrDefault()
+                ?? throw new InvalidOperationException($"{Head.GetName().Name} has no {baseType.Name} with an intent filter for {action}");
+            return (Service)Activator.CreateInstance(type);
+        });
+
+        /// <summary>A service's work on a worker thread; what it lets escape crashes the app, as on a phone.</summary>
+        void Work(Action action)
+        {
+            var task = Task.Run(() =>
+            {
+                try { action(); }
+                catch (Exception e) { Crashed(e); }
+            });
+            lock (work)
+                work.Add(task);
+        }
+
+        /// <summary>Waits until the services' work (and the work it started) is done, then until the main thread has caught up.</summary>
+        void AwaitWork()
+        {
+            while (true)
+            {
+                Task[] running;
+                lock (work)
+                {
+                    running = work.ToArray();
+                    work.Clear();
+                }
+                if (running.Length == 0)
+                    break;
+                if (!Task.WaitAll(running, TimeSpan.FromSeconds(60)))
+                    throw new TimeoutException("a service of the app did not finish within 60 s");
+            }
+            Main.Invoke(() => 0);
         }
 
         internal void Finish(Activity activity)

@@ -41,6 +41,9 @@ namespace AndroidPhone
     {
         public string Text;
         public List<Target> Targets, Inputs;
+
+        /// <summary>Every shown element, by its x:Name and its text.</summary>
+        public List<Target> Views;
     }
 
     sealed class ScreenBuilder
@@ -51,7 +54,7 @@ namespace AndroidPhone
 
         readonly Phone phone;
         readonly List<string> lines = new List<string>(), texts = new List<string>();
-        readonly List<Target> targets = new List<Target>(), inputs = new List<Target>();
+        readonly List<Target> targets = new List<Target>(), inputs = new List<Target>(), views = new List<Target>();
         readonly Dictionary<Element, string> names = new Dictionary<Element, string>(ReferenceEqualityComparer.Instance);
 
         public ScreenBuilder(Phone phone) { this.phone = phone; }
@@ -86,7 +89,7 @@ namespace AndroidPhone
                 if (chain.Any(p => p.IsBusy))
                     lines.Add("(busy)");
             }
-            return new ScreenContent { Text = string.Join("\n", lines), Targets = targets, Inputs = inputs };
+            return new ScreenContent { Text = string.Join("\n", lines), Targets = targets, Inputs = inputs, Views = views };
         }
 
         static IEnumerable<Element> Children(Element e) => ((IElementController)e).LogicalChildren.ToList();
@@ -103,6 +106,7 @@ namespace AndroidPhone
             NameFields(e);
             int textStart = texts.Count;
             string name = NameOf(e);
+            views.Add(new Target { Element = e, Own = new[] { name, (e as Label)?.Text ?? (e as Button)?.Text } });
             switch (e)
             {
                 case Label l:

@@ -359,7 +359,7 @@ namespace KiltaMobiili.Views.Jasenmaksut
             return (string)((IMarkupExtension)new TranslateExtension { Value = avain }).ProvideValue(null);
         }
 
-        private static CustomDatePicker LuoPaivamaaravalitsin()
+        internal static CustomDatePicker LuoPaivamaaravalitsin()
         {
             var valitsin = new CustomDatePicker();
             valitsin.SetBinding(VisualElement.BackgroundColorProperty, "Asetukset.Tyyli.SyottokenttaTaustavari");

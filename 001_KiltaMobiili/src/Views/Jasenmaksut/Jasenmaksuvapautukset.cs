@@ -38,8 +38,8 @@ namespace KiltaMobiili.Views.Jasenmaksut
             };
             pickerSyy.SetBinding(Picker.ItemsSourceProperty, "JasenmaksuvapautuksenSyyt");
 
-            dtpAlkupvm = LuoPaivamaaravalitsin();
-            dtpLoppupvm = LuoPaivamaaravalitsin();
+            dtpAlkupvm = Jasenmaksulaskuri.LuoPaivamaaravalitsin();
+            dtpLoppupvm = Jasenmaksulaskuri.LuoPaivamaaravalitsin();
 
             lblVirhe = new Label { IsVisible = false, TextColor = Color.Red };
 
@@ -139,16 +139,6 @@ namespace KiltaMobiili.Views.Jasenmaksut
         {
             lblVirhe.Text = viesti;
             lblVirhe.IsVisible = true;
-        }
-
-        private static CustomDatePicker LuoPaivamaaravalitsin()
-        {
-            var valitsin = new CustomDatePicker();
-            valitsin.SetBinding(VisualElement.BackgroundColorProperty, "Asetukset.Tyyli.SyottokenttaTaustavari");
-            valitsin.SetBinding(CustomDatePicker.BorderColorProperty, "Asetukset.Tyyli.SyottokenttaTaustavari");
-            valitsin.SetValue(CustomDatePicker.BorderWidthProperty, 2);
-            valitsin.SetValue(CustomDatePicker.TextColorProperty, Color.Black);
-            return valitsin;
         }
     }
 }

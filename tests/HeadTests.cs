@@ -1,0 +1,109 @@
+using System.Globalization;
+using System.Threading.Tasks;
+using KiltaMobiili.Asetukset;
+using KiltaMobiili.Language;
+using KiltaMobiili.Settings;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The Android heads start from their launcher on the phone stand-in and show the brand's
+    /// login page; the app picks its settings, language and culture (issues 7, 8, 9).</summary>
+    public class HeadTests
+    {
+        [Fact]
+        public async Task EvdanorStartsOnItsLoginPage()
+        {
+            var phone = await Harness.StartEvdanor();
+
+            Assert.NotNull(Evdanor.Droid.MainActivity.mainActivity);
+            Assert.Equal("fi.britefen.mobiilikortti.evdanor", phone.PackageName);
+            Assert.Equal("1.0.0.0", KiltaMobiili.App.AppVersion);
+            Assert.IsType<Evdanor.Asetukset.AsetuksetEvdanor>(AsetuksetBase.HaeAsetukset());
+            phone.WaitForPage("LoginKirjautuminenEvdanor");
+
+            // Typing and tapping reach the page's view model: without a password it refuses.
+            phone.Type("txtUsername", Harness.EvdanorJasennumero);
+            phone.TapWhenEnabled("btnKirjaudu");
+            phone.WaitFor(LanguageManager.Messages.SalasanaPakollinen);
+            Assert.Empty(phone.Errors);
+        }
+
+        [Fact]
+        public async Task GarvivelStartsOnItsLoginPage()
+        {
+            var phone = await Harness.StartGarvivel();
+
+            Assert.NotNull(Garvivel.Droid.MainActivity.mainActivity);
+            Assert.Equal("fi.britefen.mobiilikortti.garvivel", phone.PackageName);
+            Assert.IsType<Garvivel.Asetukset.AsetuksetGarvivel>(AsetuksetBase.HaeAsetukset());
+            phone.WaitForPage("LoginGarvivel");
+
+            // The member's details go to the server, which sends a code; the code page shows the number.
+            phone.Type("txtJasennumero", Harness.GarvivelJasennumero);
+            phone.Type("txtSukunimi", Harness.GarvivelSukunimi);
+            phone.Pick("dtpSyntymaaika", Harness.GarvivelSyntymaaika);
+            phone.TapWhenEnabled("btnLogin");
+            phone.WaitForPage("SyotaKoodi");
+            phone.WaitFor("+358 40 200 2010");
+            Assert.NotNull(Harness.LastCode);
+            Assert.Empty(phone.Errors);
+        }
+
+        [Fact]
+        public async Task EvdanorSignsInToItsFrontPage()
+        {
+            var phone = await Harness.LoginEvdanor();
+            Assert.Empty(phone.Errors);
+        }
+
+        [Fact]
+        public async Task GarvivelSignsInToItsFrontPage()
+        {
+            var phone = await Harness.LoginGarvivel();
+            Assert.Empty(phone.Errors);
+        }
+
+        [Fact]
+        public async Task ThePhonesLanguageWhenNoneIsSaved()
+        {
+            var phone = await Harness.StartEvdanor("sv-FI");
+            phone.WaitForPage("LoginKirjautuminenEvdanor");
+            Assert.Equal("sv", LanguageManager.SelectedLanguage.Value);
+            Assert.Equal("sv-FI", CultureInfo.DefaultThreadCurrentCulture.Name);
+        }
+
+        [Fact]
+        public async Task TheSavedLanguageComesBeforeThePhones()
+        {
+            var phone = await Harness.StartEvdanor("fi-FI");
+            phone.Invoke(() => PersistentSettings.SelectedLanguage = Kieli.Englanti.Value);
+
+            phone = await Harness.StartEvdanor("sv-FI", sameDevice: true);
+            phone.WaitForPage("LoginKirjautuminenEvdanor");
+            Assert.Equal("en", LanguageManager.SelectedLanguage.Value);
+            Assert.Equal("en-FI", CultureInfo.DefaultThreadCurrentCulture.Name);
+        }
+
+        [Fact]
+        public async Task TheFirstSupportedLanguageWhenThePhonesIsNotSupported()
+        {
+            // Garvivel offers Finnish and English only.
+            var phone = await Harness.StartGarvivel("sv-SE");
+            phone.WaitForPage("LoginGarvivel");
+            Assert.Equal("fi", LanguageManager.SelectedLanguage.Value);
+            Assert.Equal("fi-SE", CultureInfo.DefaultThreadCurrentCulture.Name);
+            phone.WaitFor("Jäsennumero");
+        }
+
+        [Fact]
+        public async Task TheLanguagesOwnRegionWhenThePhoneHasNone()
+        {
+            var phone = await Harness.StartGarvivel("en");
+            phone.WaitForPage("LoginGarvivel");
+            Assert.Equal("en", LanguageManager.SelectedLanguage.Value);
+            Assert.Equal("en-US", CultureInfo.DefaultThreadCurrentCulture.Name);
+            phone.WaitFor("Membership number");
+        }
+    }
+}

@@ -1,0 +1,355 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using AndroidPhone;
+using KiltaMobiili.AppComponents;
+using KiltaMobiili.Asetukset;
+using KiltaMobiili.DAL.Repositories;
+using KiltaMobiili.ViewModels;
+using KiltaMobiili.Views;
+using Server;
+using Xamarin.Forms;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Contacts, messages, feedback, links, orders, materials and content pages (issue 16), driven
+    /// through the apps' pages against the server stand-in. Pages that no menu of the brands shows
+    /// are pushed through the app's PageManager.
+    /// </summary>
+    public class YhteystiedotTests
+    {
+        /// <summary>Pushes a page on top of the current one, as the app's menus do.</summary>
+        static void Avaa(Phone phone, Func<PageManager, Page> sivu) =>
+            phone.Invoke(() => { phone.App.MainPage.Navigation.PushAsync(sivu(AsetuksetBase.HaeAsetukset().PageManager)); });
+
+        static T Palvelimella<T>(Func<Store, T> f)
+        {
+            var store = Harness.Store;
+            lock (store)
+            {
+                return f(store);
+            }
+        }
+
+        static void Palvelimella(Action<Store> f) => Palvelimella(s => { f(s); return 0; });
+
+        static T Odota<T>(Func<T> arvo) where T : class
+        {
+            var end = DateTime.UtcNow.AddSeconds(10);
+            while (true)
+            {
+                var x = arvo();
+                if (x != null)
+                    return x;
+                if (DateTime.UtcNow > end)
+                    throw new TimeoutException("the value did not come");
+                Thread.Sleep(50);
+            }
+        }
+
+        /// <summary>What the launcher opened after the first <paramref name="ohita"/> (tel:, mailto:, geo:, web addresses).</summary>
+        static string Avattu(int ohita) => Odota(() =>
+        {
+            lock (Xamarin.Essentials.Launcher.Opened)
+                return Xamarin.Essentials.Launcher.Opened.Skip(ohita).FirstOrDefault();
+        });
+
+        static int Avattuja()
+        {
+            lock (Xamarin.Essentials.Launcher.Opened)
+                return Xamarin.Essentials.Launcher.Opened.Count;
+        }
+
+        static async Task<Phone> EvdanorYhteystiedot()
+        {
+            var phone = await Harness.LoginEvdanor();
+            phone.Tap("Yhteystiedot");
+            phone.WaitForPage("YhteystiedotEvdanor");
+            return phone;
+        }
+
+        [Fact]
+        public async Task Evdanor_YhteystiedotValikostaLuottamusmiehetOsastotJaYhteystiedot()
+        {
+            var phone = await EvdanorYhteystiedot();
+
+            var ruutu = phone.WaitFor("Työsuojeluvaltuutettu");
+            Assert.Contains("tabs: [Luottamusmiehet] | Ammattiosastoni | Yhteystiedot", ruutu);
+            Assert.Contains("Pääluottamusmies", ruutu);
+            Assert.Contains("Liisa Laine", ruutu);
+            // Another union's steward is not the member's.
+            Assert.DoesNotContain("Matti Mekaanikko", ruutu);
+
+            phone.Tap("Ammattiosastoni");
+            ruutu = phone.WaitFor("Jäsenliiton Helsingin osasto");
+            Assert.Contains("helsinki@member-union.example", ruutu);
+            Assert.DoesNotContain("Liitontie 1", ruutu);
+
+            phone.Tap("Yhteystiedot");
+            ruutu = phone.WaitFor("Liitontie 1, 00100 Helsinki");
+            Assert.Contains("Jäsenliitto ry", ruutu);
+            Assert.Contains("https://www.member-union.example/", ruutu);
+        }
+
+        [Fact]
+        public async Task Evdanor_TallennaYhteystietoKysyyLuvanJaKirjoittaaPuhelimeen()
+        {
+            var phone = await EvdanorYhteystiedot();
+            phone.WaitFor("Liisa Laine");
+            int ennen = phone.Contacts.Count;
+
+            phone.Tap("Tallenna");
+
+            var yhteystieto = Odota(() => phone.Contacts.Skip(ennen).FirstOrDefault());
+            Assert.Equal("Liisa Laine", yhteystieto["FamilyName"]);
+            Assert.Equal("+358 40 100 1030", yhteystieto["Phone"]);
+            Assert.Equal("liisa.laine@mail.example", yhteystieto["Email"]);
+            Assert.Contains(phone.Events, e => e.Contains("WRITE_CONTACTS"));
+        }
+
+        [Fact]
+        public async Task Evdanor_PuhelinSahkopostiJaKarttaAvautuvat()
+        {
+            var phone = await EvdanorYhteystiedot();
+            phone.WaitFor("Liisa Laine");
+
+            int ennen = Avattuja();
+            phone.Tap("+358 40 100 1030");
+            Assert.Equal("tel:+358401001030", Avattu(ennen));
+            phone.Tap("liisa.laine@mail.example");
+            Assert.Equal("mailto:liisa.laine@mail.example", Avattu(ennen + 1));
+
+            phone.Tap("Yhteystiedot");
+            phone.WaitFor("Liitontie 1");
+            phone.Tap("Liitontie 1, 00100 Helsinki");
+            Assert.Equal("geo:0,0?q=" + Uri.EscapeDataString("Liitontie 1, 00100 Helsinki"), Avattu(ennen + 2));
+        }
+
+        [Fact]
+        public async Task Garvivel_YhteystiedotValikosta()
+        {
+            var phone = await Harness.LoginGarvivel();
+            phone.Tap("YHTEYSTIEDOT");
+            phone.WaitForPage("Yhteystiedot");
+
+            var ruutu = phone.WaitFor("Garvivel Etelä");
+            Assert.Contains("Garvivel ry", ruutu);
+            Assert.Contains("Satamatie 11", ruutu);
+            Assert.DoesNotContain("Garvivel Pohjoinen", ruutu);
+            // Garvivel's settings show neither the association people nor the stewards.
+            Assert.Single(phone.Invoke(() => phone.Pages().OfType<Yhteystiedot>().Single().Children.ToList()));
+        }
+
+        [Fact]
+        public async Task Viestit_ValikostaTallentuvatPuhelimeenJaLinkkiAvautuu()
+        {
+            var phone = await Harness.LoginEvdanor();
+            phone.Tap("Viestit");
+            phone.WaitForPage("Viestit");
+            var ruutu = phone.WaitFor("Jäsenmaksulaskusi eräpäivä lähestyy.");
+            Assert.Contains("Jäsenkorttisi on nyt puhelimessa.", ruutu);
+            Assert.DoesNotContain("Näyttely", ruutu);
+            // Newest first.
+            Assert.True(ruutu.IndexOf("Jäsenmaksu") < ruutu.IndexOf("Tervetuloa"), ruutu);
+            phone.Back();
+
+            var uusi = new ViestiS { Id = 100, TahoId = 101, Otsikko = "Kysely", Viesti = "Vastaa jäsenkyselyyn.", Lahettaja = "Jäsenliitto ry",
+                Ohjaus = KiltaMobiili.BLL.MobiiliviestienOhjaus.New, Luotu = DateTime.Now, Url = "https://www.member-union.example/kysely" };
+            Palvelimella(s => s.Mobiiliviestit.Add(uusi));
+            try
+            {
+                phone.Tap("Viestit");
+                ruutu = phone.WaitFor("Vastaa jäsenkyselyyn.");
+                Assert.Contains("Jäsenmaksulaskusi eräpäivä lähestyy.", ruutu);
+                Assert.Equal(3, phone.Invoke(() => new MobiiliviestiRepository().GetAll().Count()));
+
+                int ennen = Avattuja();
+                phone.Tap("Avaa viesti");
+                Assert.Equal("https://www.member-union.example/kysely", Avattu(ennen));
+                phone.Back();
+
+                // Without a connection the messages come from the phone.
+                phone.Online = false;
+                phone.Tap("Viestit");
+                ruutu = phone.WaitFor("Vastaa jäsenkyselyyn.");
+                Assert.Contains("Jäsenkorttisi on nyt puhelimessa.", ruutu);
+            }
+            finally
+            {
+                phone.Online = true;
+                Palvelimella(s => s.Mobiiliviestit.Remove(uusi));
+            }
+        }
+
+        [Fact]
+        public async Task GoToMessages_AvaaViestitKerran()
+        {
+            var phone = await Harness.LoginEvdanor();
+
+            phone.Invoke(() => AsetuksetBase.HaeAsetukset().PageManager.GoToMessages());
+            phone.WaitForPage("Viestit");
+            phone.WaitFor("Jäsenmaksulaskusi eräpäivä lähestyy.");
+            phone.Invoke(() => AsetuksetBase.HaeAsetukset().PageManager.GoToMessages());
+
+            Assert.Single(phone.Invoke(() => phone.App.MainPage.Navigation.NavigationStack.OfType<Viestit>().ToList()));
+            phone.Back();
+            phone.WaitForPage("EtusivuEvdanor");
+        }
+
+        [Fact]
+        public async Task Palautelomake_LahettaaPalautteenValitulleSaajalle()
+        {
+            var phone = await Harness.LoginEvdanor();
+            Avaa(phone, pm => pm.GetFeedbackPage(new PalautelomakeViewModel()));
+            phone.WaitForPage("Palautelomake");
+            var ruutu = phone.WaitFor("Jäsenliiton Helsingin osasto");
+            // The union is both a membership and a contact, and is listed once.
+            Assert.Contains("(Jäsenliitto ry | Jäsenliiton Helsingin osasto)", ruutu);
+
+            phone.Pick("pckSaaja", "Jäsenliiton Helsingin osasto");
+            phone.Type("txtPalaute", "Kiitos hyvästä palvelusta.");
+            phone.Tap("Lähetä tiedot");
+            phone.WaitFor("Kiitos palautteestasi!");
+            phone.Answer("Sulje");
+            phone.WaitForPage("EtusivuEvdanor");
+
+            var palaute = Palvelimella(s => s.Palautteet.Last());
+            try
+            {
+                Assert.Equal("Kiitos hyvästä palvelusta.", palaute.Palaute);
+                Assert.Equal(2, palaute.SaajaId);
+                Assert.Equal(101, palaute.KayttajaId);
+                Assert.Equal("maija.meikalainen@mail.example", palaute.LahettajaEmail);
+            }
+            finally
+            {
+                Palvelimella(s => s.Palautteet.Remove(palaute));
+            }
+        }
+
+        [Fact]
+        public async Task Palautelomake_TyhjaPalauteTorjutaan()
+        {
+            var phone = await Harness.LoginEvdanor();
+            Avaa(phone, pm => pm.GetFeedbackPage(new PalautelomakeViewModel()));
+            phone.WaitFor("Jäsenliiton Helsingin osasto");
+            int ennen = Palvelimella(s => s.Palautteet.Count);
+
+            phone.Pick("pckSaaja", "Jäsenliitto ry");
+            phone.Type("txtPalaute", "   ");
+            phone.Tap("Lähetä tiedot");
+            phone.WaitFor("Kirjoita palautteesi tekstikenttään.");
+            phone.Answer("Sulje");
+
+            Assert.Equal(ennen, Palvelimella(s => s.Palautteet.Count));
+            phone.WaitForPage("Palautelomake");
+        }
+
+        [Fact]
+        public async Task LinkitLista_LinkitPalvelimeltaJaLinkkiAvautuu()
+        {
+            var phone = await Harness.LoginEvdanor();
+            Avaa(phone, pm => pm.GetLinkitPage());
+            phone.WaitForPage("LinkitLista");
+            var ruutu = phone.WaitFor("Liiton kotisivut");
+            Assert.Contains("Ajankohtaista liitosta", ruutu);
+            Assert.True(ruutu.IndexOf("Liiton kotisivut") < ruutu.IndexOf("Garvivel ry"), ruutu);
+
+            int ennen = Avattuja();
+            phone.Tap("Garvivel ry");
+            Assert.Equal("http://www.association.example/", Avattu(ennen));
+        }
+
+        [Fact]
+        public async Task TilaaKyselyTaiViesti_TilausKoodillaVirheetJaPoisto()
+        {
+            var phone = await Harness.LoginEvdanor();
+            var alkuperaiset = Palvelimella(s => s.Tilaukset.ToList());
+            try
+            {
+                Avaa(phone, pm => pm.GetOrderSurveyPage());
+                phone.WaitForPage("TilaaKyselyTaiViesti");
+                phone.WaitFor("Uutiskirje");
+
+                phone.Type("txtKoodi", "tapahtumat");
+                phone.Tap("Tilaa");
+                phone.WaitFor("Tapahtumamuistutukset");
+                Assert.True(Palvelimella(s => s.Tilaukset.Any(x => x.TahoId == 101 && x.Id == 2)));
+
+                foreach (var (koodi, viesti) in new[] { ("VAALIT2019", "Tilaus on vanhentunut."), ("UUTISKIRJE", "Tilaus on jo tehty."), ("EIOLE", "Tilauskoodia ei löydy.") })
+                {
+                    phone.Type("txtKoodi", koodi);
+                    phone.Tap("Tilaa");
+                    phone.WaitFor(viesti);
+                    phone.Answer("Sulje");
+                }
+
+                phone.Tap("Poista");
+                Assert.Equal(new[] { 2 }, Odota(() => Palvelimella(s => s.Tilaukset.Where(x => x.TahoId == 101).Select(x => x.Id).ToArray() is var ids && ids.Length == 1 ? ids : null)));
+                var ruutu = phone.WaitFor("Tapahtumamuistutukset");
+                Assert.DoesNotContain("Uutiskirje", ruutu);
+            }
+            finally
+            {
+                Palvelimella(s => { s.Tilaukset.Clear(); s.Tilaukset.AddRange(alkuperaiset); });
+            }
+        }
+
+        [Fact]
+        public async Task Materiaalit_LajiAlilajiJaMateriaalinLataus()
+        {
+            var phone = await Harness.LoginEvdanor();
+            Avaa(phone, pm => pm.GetMaterialPage());
+            phone.WaitForPage("Materiaalit");
+            phone.WaitFor("Ohjeet");
+
+            phone.Tap("Ohjeet");
+            Assert.Contains("=== < Ohjeet ===", phone.WaitFor("Jäsenohjeet"));
+            phone.Tap("Jäsenohjeet");
+            var ruutu = phone.WaitFor("Jäsenopas");
+            Assert.Contains("Liiton logo", ruutu);
+
+            int tapahtumia = phone.Events.Count;
+            phone.Tap("Jäsenopas");
+            var avattu = Odota(() => phone.Events.Skip(tapahtumia).FirstOrDefault(e => e.Contains("Jäsenopas.pdf")));
+            Assert.Contains("application/pdf", avattu);
+        }
+
+        [Fact]
+        public async Task MobiilijasenkorttiSisaltosivu_SisallotJaAlasivu()
+        {
+            var phone = await Harness.LoginEvdanor();
+            phone.Invoke(() => { phone.App.MainPage.Navigation.PushAsync(new MobiilijasenkorttiSisaltosivu(new MobiilijasenkorttiSisaltosivuViewModel(1, 0) { Otsikko = "Jäsenpalvelut" })); });
+            var sivu = (MobiilijasenkorttiSisaltosivu)phone.WaitForPage("MobiilijasenkorttiSisaltosivu");
+            var ruutu = phone.WaitFor("Usein kysyttyä");
+            Assert.Contains("=== < Jäsenpalvelut ===", ruutu);
+            Assert.Contains("Jäsenpalvelun yhteystiedot", ruutu);
+
+            // "Lue lisää" of a content with a sub-page opens the sub-page's contents.
+            phone.Invoke(() => ((MobiilijasenkorttiSisaltosivuViewModel)sivu.BindingContext).Items[1].TapCommand.Execute(null));
+            ruutu = phone.WaitFor("Miten muutan osoitteeni?");
+            Assert.Contains("=== < Usein kysyttyä ===", ruutu);
+            Assert.Contains("Jäsenkortti on tässä sovelluksessa.", ruutu);
+        }
+
+        [Fact]
+        public async Task SurveyManager_HakeeVoimassaOlevatKyselyt()
+        {
+            var phone = await Harness.LoginEvdanor();
+            var valmis = new ManualResetEventSlim();
+            var kyselyt = new SurveyManager();
+
+            phone.Invoke(() => kyselyt.HaeKyselytVerkosta(() => valmis.Set()));
+
+            Assert.True(valmis.Wait(TimeSpan.FromSeconds(10)));
+            var kysely = Assert.Single(kyselyt);
+            Assert.Equal("Jäsentyytyväisyyskysely", kysely.Title);
+            Assert.Equal("JT2025", kysely.SurveyHash);
+            Assert.True(kysely.IsAnonymous);
+        }
+    }
+}
