@@ -4,7 +4,6 @@
 // and a provider's address through the launcher.
 using System;
 using System.Linq;
-using System.Threading;
 using System.Threading.Tasks;
 using AndroidPhone;
 using KiltaMobiili.Asetukset;
@@ -112,10 +111,7 @@ namespace Tests
 
             phone.WaitFor("Hotelli Aurora");
             phone.Tap(Asetustekstit(phone).SiirryPalveluun.ToUpper());
-            var loppu = DateTime.UtcNow.AddSeconds(5);
-            while (!Xamarin.Essentials.Launcher.Opened.Contains("https://hotelli-aurora.example/") && DateTime.UtcNow < loppu)
-                Thread.Sleep(50);
-            Assert.Contains("https://hotelli-aurora.example/", Xamarin.Essentials.Launcher.Opened);
+            UutisetJaTapahtumatTests.OdotaAvattu("https://hotelli-aurora.example/");
 
             phone.Tap("Vakuutukset");
             phone.WaitFor("Vakuutusyhtiö Turva");
@@ -123,10 +119,7 @@ namespace Tests
             phone.WaitForPage("Jasenedut");
             phone.WaitFor("Kotivakuutus -10 %");
             phone.Tap("Kotivakuutus -10 %");
-            loppu = DateTime.UtcNow.AddSeconds(5);
-            while (!Xamarin.Essentials.Launcher.Opened.Contains("https://turva.example/jasen") && DateTime.UtcNow < loppu)
-                Thread.Sleep(50);
-            Assert.Contains("https://turva.example/jasen", Xamarin.Essentials.Launcher.Opened);
+            UutisetJaTapahtumatTests.OdotaAvattu("https://turva.example/jasen");
         }
 
         [Fact]

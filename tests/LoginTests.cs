@@ -101,7 +101,7 @@ namespace Tests
         }
 
         [Fact]
-        public async Task Garvivel_tuntematon_jasen_ja_vaara_koodi_nayttavat_viestinsa()
+        public async Task Garvivel_tuntematon_peruttu_ja_paattynyt_jasen_ja_vaara_koodi_nayttavat_viestinsa()
         {
             var phone = await Harness.StartGarvivel();
             phone.WaitForPage("LoginGarvivel");
@@ -113,6 +113,37 @@ namespace Tests
             phone.WaitFor("Annettua jäsennumeroa ei ole olemassa");
 
             phone.Type("txtSukunimi", Harness.GarvivelSukunimi);
+            Server.Kayttaja kalle;
+            lock (Harness.Store)
+            {
+                kalle = Harness.Store.Kayttajat.First(x => x.Jasennumero == Harness.GarvivelJasennumero && x.Syntymaaika == new DateTime(1970, 6, 15));
+            }
+            try
+            {
+                lock (Harness.Store)
+                {
+                    kalle.TunnusPeruttuPvm = DateTime.Today;
+                }
+                phone.Tap("btnLogin");
+                phone.WaitFor("Käyttöoikeus on peruutettu");
+
+                lock (Harness.Store)
+                {
+                    kalle.TunnusPeruttuPvm = null;
+                    kalle.Passivointipvm = DateTime.Today.AddDays(-1);
+                }
+                phone.Tap("btnLogin");
+                phone.WaitFor("Kirjautuminen epäonnistui, koska jäsenyytesi on päättynyt.");
+            }
+            finally
+            {
+                lock (Harness.Store)
+                {
+                    kalle.TunnusPeruttuPvm = null;
+                    kalle.Passivointipvm = null;
+                }
+            }
+
             phone.Tap("btnLogin");
             phone.WaitForPage("SyotaKoodi");
             phone.WaitFor("+358 40 200 2010");

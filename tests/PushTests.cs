@@ -216,18 +216,28 @@ namespace Tests
         }
 
         [Fact]
-        public async Task Renderers_SetTheNativeViewsOfTheLoginPages()
+        public async Task Evdanor_Renderers_SetTheNativeViewsOfTheLoginPage()
         {
             var phone = await Harness.StartEvdanor();
             phone.WaitForPage("LoginKirjautuminenEvdanor");
-            var username = phone.NativeView("txtUsername");
-            Assert.Contains("keys 1234567890,.", username);
-            Assert.Contains("border 2", username);
-            Assert.Contains("border 2", phone.NativeView("txtPassword"));
-            Assert.Contains("background", phone.NativeView("btnKirjaudu"));
 
-            phone = await Harness.StartGarvivel();
+            // CustomEntryRenderer: the brand's border, and digits only for the numeric member number.
+            var username = phone.NativeView("txtUsername");
+            Assert.Contains("border 2", username);
+            Assert.Contains("keys 1234567890,.", username);
+            Assert.DoesNotContain("keys", phone.NativeView("txtPassword"));
+            // CustomButtonRenderer: the button's colours.
+            Assert.Contains("background", phone.NativeView("btnKirjaudu"));
+            Assert.Empty(phone.Errors);
+        }
+
+        [Fact]
+        public async Task Garvivel_Renderers_SetTheNativeViewsOfTheLoginPage()
+        {
+            var phone = await Harness.StartGarvivel();
             phone.WaitForPage("LoginGarvivel");
+
+            // CustomDatePickerRenderer, registered for CustomDatePicker: its border.
             Assert.Contains("border", phone.NativeView("dtpSyntymaaika"));
             Assert.Empty(phone.Errors);
         }

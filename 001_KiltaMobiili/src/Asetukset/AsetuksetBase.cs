@@ -126,7 +126,7 @@ namespace KiltaMobiili.Asetukset
 
         public virtual string AppCenterAndroidId => null;
 
-        public virtual string DbName => null;
+        public virtual string DbName => "KiltaMobiili.db3";
 
         public virtual string GoogleAnalyticsTrackingID => null;
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using KiltaMobiili.BLL;
 
@@ -16,13 +17,14 @@ namespace KiltaMobiili.ViewModels
         {
             Nimi = kategoria.Nimi;
             // Kortit näyttävät etujen käytön aikaisen latauksen tämän välilehden latausnäkymässä.
-            Palveluntarjoajat = (kategoria.Palveluntarjoajat ?? Enumerable.Empty<TahoJasenpalvelukuvaus>())
-                .Select(x => new PalveluntarjoajaViewModel(x, this)).ToList();
+            // StackLayoutList hyväksyy vain muutoksista ilmoittavan kokoelman.
+            Palveluntarjoajat = new ObservableCollection<PalveluntarjoajaViewModel>((kategoria.Palveluntarjoajat ?? Enumerable.Empty<TahoJasenpalvelukuvaus>())
+                .Select(x => new PalveluntarjoajaViewModel(x, this)));
         }
 
         public string Nimi { get; }
 
-        public IEnumerable<PalveluntarjoajaViewModel> Palveluntarjoajat { get; }
+        public ObservableCollection<PalveluntarjoajaViewModel> Palveluntarjoajat { get; }
 
         /// <summary>
         /// Viesti, joka näytetään, kun etuja ei ole.

@@ -27,6 +27,8 @@ namespace AndroidPhone
             var version = (string)manifest?.Root?.Attribute(android + "versionName") ?? "1.0";
             var launcher = MainLauncher(head);
             FormsPlatform.ForgetEarlierApp();
+            // The app's personal folder (its files dir on Android) is always there.
+            Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create);
             var phone = new Phone(head, package, version, output ?? Console.Out);
             phone.Invoke(() => phone.StartActivityNow(new Intent(Intent.ActionMain) { Component = launcher }));
             phone.Invoke(() => { });

@@ -385,13 +385,14 @@ namespace AndroidPhone
                 case "home": Home(); break;
                 case "boot": Boot(); break;
                 case "alarms": Print($"{FireAlarms()} alarm(s) fired"); break;
+                case "native": Print(NativeView(rest) ?? "(no renderer)"); break;
                 case "quit": Quit(); break;
                 default: throw new InvalidOperationException(Help);
             }
         }
 
         internal const string Help = "commands: screen | tap <text or name> | type <name> <text> | pick <name> <value> | answer <button> | back | wait <text> | quit\n" +
-            "  android: home | push [title=\"..\"] [body=\"..\"] [key=value].. | token <token> | notification (tap the newest) | boot | alarms (fire them)";
+            "  android: home | push [title=\"..\"] [body=\"..\"] [key=value].. | token <token> | notification (tap the newest) | boot | alarms (fire them) | native <name> (its renderer's view)";
 
         /// <summary>Closes the app (its activities stop) and stops the phone.</summary>
         public void Quit()
