@@ -1,12 +1,17 @@
 using KiltaMobiili.BasePages;
+using KiltaMobiili.Language;
+using Xamarin.Forms;
 
 namespace KiltaMobiili.Views
 {
-    // Placeholder until its screen issue lands.
+    /// <summary>
+    /// Sivu, jolle HybridWebView siirtyy, kun sivun lataus epäonnistuu.
+    /// </summary>
     public class HybridWebViewError : BaseContentPage
     {
         public HybridWebViewError()
         {
+            Content = new Label { Margin = new Thickness(10, 25, 10, 10), HorizontalTextAlignment = TextAlignment.Center, Text = LanguageManager.Messages.TapahtuiTuntematonVirhe };
         }
     }
 }
