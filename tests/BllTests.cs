@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using KiltaMobiili.BLL;
 using Xunit;
 
@@ -10,6 +11,9 @@ namespace Tests
         [Fact]
         public void TapahtumanIlmoittautuminenJaOtsikko()
         {
+            // The phone's culture (fi-FI) writes times as "18.30"; midnight means no time set.
+            var kulttuuri = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("fi-FI");
             var tapahtuma = new Tapahtuma
             {
                 Nimi = "Kevätjuhla",
@@ -19,7 +23,9 @@ namespace Tests
                 IlmoittautuminenPaattyy = DateTime.Now.AddDays(1)
             };
             Assert.Equal("Kevätjuhla 01.05.2024 - 03.05.2024", tapahtuma.Otsikko);
-            Assert.Equal("18:30", tapahtuma.AlkaaKello);
+            Assert.Equal("18.30", tapahtuma.AlkaaKello);
+            Assert.Equal("", new Tapahtuma { Alkupvm = new DateTime(2024, 5, 1) }.AlkaaKello);
+            CultureInfo.CurrentCulture = kulttuuri;
             Assert.True(tapahtuma.VoikoIlmoittautua);
 
             tapahtuma.IlmoittautuminenPaattyy = DateTime.Now.AddMinutes(-1);

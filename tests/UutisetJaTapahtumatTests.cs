@@ -105,7 +105,8 @@ namespace Tests
             Odota(() => Ilmoittautuminen(101, 1) != null);
             phone.WaitFor("[x] chkIlmoittaudu");
 
-            phone.Tap("chkIlmoittaudu");
+            // The box is disabled until the page has fetched the saved sign-up.
+            phone.TapWhenEnabled("chkIlmoittaudu");
             Odota(() => Ilmoittautuminen(101, 1) == null);
             phone.WaitFor("[ ] chkIlmoittaudu");
         }

@@ -79,7 +79,7 @@ namespace KiltaMobiili.BLL
             get
             {
             	string alkaaKello = "";
-                if (!Alkupvm.ToString("HH:mm").Equals("00:00"))
+                if (!Alkupvm.ToString("HH:mm", System.Globalization.CultureInfo.InvariantCulture).Equals("00:00"))
                     alkaaKello = Alkupvm.ToString("HH:mm");
             	return alkaaKello;
             }

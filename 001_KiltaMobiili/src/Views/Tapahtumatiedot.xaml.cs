@@ -187,6 +187,8 @@ namespace KiltaMobiili.Views
             if (_asetetaanValintaa || (!e.Value && _ilmoittautuminen == null))
                 return;
 
+            // Tallennuksen ajan poissa käytöstä, jottei peruutus katoa ennen kuin ilmoittautuminen on haettu.
+            chkIlmoittaudu.IsEnabled = false;
             var ilmoittautuminen = e.Value
                 ? new Tapahtumailmoittautuminen { TilaisuusId = _tapahtuma.Id, OsallistujatyyppiId = (int)TapahtumaOsallistujaTyyppi.Osallistuja }
                 : _ilmoittautuminen;
@@ -198,6 +200,7 @@ namespace KiltaMobiili.Views
 
             // Valintaruutu näyttää palvelimen tilan, myös epäonnistuneen tallennuksen jälkeen.
             await AsetaIlmoittautumisvalinnat();
+            chkIlmoittaudu.IsEnabled = true;
         }
 
         public HtmlWebViewSource LisatiedotHtml
