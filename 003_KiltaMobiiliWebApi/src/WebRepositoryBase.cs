@@ -1,4 +1,4 @@
-// Wire format (stubs/Server follows the same; /work/brief.md fixes it):
+// Wire format (stubs/Server follows the same):
 // - Request URL = apiUrl (the WebApiUrl, ends with "/") + relative path (never starts with "/").
 // - Every request carries the headers platform, version and language (NetworkRequestHeaderConstants,
 //   a null one is skipped).

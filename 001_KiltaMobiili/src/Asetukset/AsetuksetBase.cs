@@ -196,7 +196,7 @@ namespace KiltaMobiili.Asetukset
 
         public virtual bool OnkoAloitusetusivupaluuKaytossa => false;
 
-        public virtual bool OnkoAboutSivuKaytossa => false;
+        public virtual bool OnkoAboutSivuKaytossa => true;
 
         public virtual bool JasenTiedotToimintoValikossa => false;
 
@@ -256,7 +256,7 @@ namespace KiltaMobiili.Asetukset
 
         public virtual bool TapahtumanLisatiedotHtmlMuodossa => false;
 
-        public virtual bool MahdollistaTapahtumanLisaaminenKalenteriin => false;
+        public virtual bool MahdollistaTapahtumanLisaaminenKalenteriin => true;
 
         public virtual string TapahtumaIlmoUrl() => null;
 

@@ -152,7 +152,6 @@ namespace Evdanor.Asetukset
         public override bool YhdistystiedotvalilehtiKaytossa => false; 
         public override bool NaytaLuottamustoimihenkilotYhteystiedoissa => true; 
         public override TapahtumaIlmoTyyppi TapahtumaIlmoittautumisenTyyppi => TapahtumaIlmoTyyppi.CheckBox;
-        public override bool MahdollistaTapahtumanLisaaminenKalenteriin => true;
         public override bool HuomiotKaytossa => true;
         public override bool AvaaUutisetOletuksenaUutisetJaTapahtumatSivulla => true;
         public override bool VaaditaankoPuhelimenLukitus => false;
