@@ -40,17 +40,18 @@ namespace Tests
             var phone = await Harness.LoginGarvivel();
 
             phone.Tap("ALUEELLISET EDUT");
-            phone.WaitForPage("EdutJaAlennuksetMain");
+            var sivu = phone.WaitForPage("EdutJaAlennuksetMain");
             var ruutu = phone.WaitFor("Rengasliike Pyörä");
-            Assert.Contains(" - Uusimaa", ruutu);
-            Assert.Contains("Autoilu", ruutu);
+            // The stand-in's screen heads with the tab's title; the toolbar shows the page's own.
+            Assert.EndsWith(" - Uusimaa", phone.Invoke(() => sivu.Title));
+            Assert.Contains("[Autoilu]", ruutu);
             Assert.DoesNotContain("Katsastus Kulma", ruutu);
 
             phone.TapWhenEnabled("Näytä alueet");
             Assert.Contains("Pohjois-Pohjanmaa", phone.WaitFor("Pirkanmaa"));
             phone.Answer("Pirkanmaa");
             ruutu = phone.WaitFor(phone.Invoke(() => LanguageManager.Messages.JasenetujaEiSaatavilla));
-            Assert.Contains(" - Pirkanmaa", ruutu);
+            Assert.EndsWith(" - Pirkanmaa", phone.Invoke(() => sivu.Title));
             Assert.DoesNotContain("Rengasliike Pyörä", ruutu);
         }
 
@@ -130,9 +131,9 @@ namespace Tests
 
             // Both: the union's and the association's categories as tabs.
             Avaa(phone, pm.GetBenefitsPageMolemmat);
-            var ruutu = phone.WaitFor("Kuntosali Voima");
-            Assert.Contains("Matkailu ja majoitus", ruutu);
-            Assert.Contains("Vakuutukset", ruutu);
+            Assert.Contains("tabs: [Matkailu ja majoitus] | Vakuutukset | Liikunta ja vapaa-aika", phone.WaitFor("Hotelli Aurora"));
+            phone.Tap("Liikunta ja vapaa-aika");
+            phone.WaitFor("Kuntosali Voima");
             phone.Back();
 
             // One chosen tab.
@@ -145,14 +146,14 @@ namespace Tests
             phone.WaitFor(Tekstit(phone).AlueellisetEdut);
             phone.Tap(Tekstit(phone).ValtakunnallisetEdut);
             phone.WaitForPage("EdutJaAlennuksetMain");
-            Assert.DoesNotContain("Kuntosali Voima", phone.WaitFor("Hotelli Aurora"));
+            Assert.DoesNotContain("Liikunta ja vapaa-aika", phone.WaitFor("Hotelli Aurora"));
             phone.Back();
             phone.Back();
 
             // All as one list.
             Avaa(phone, pm.GetBenefitsAll);
             phone.WaitForPage("EdutKaikkiListana");
-            ruutu = phone.WaitFor("Kuntosali Voima");
+            var ruutu = phone.WaitFor("Kuntosali Voima");
             Assert.Contains("Hotelli Aurora", ruutu);
             Assert.Contains("Vakuutusyhtiö Turva", ruutu);
             phone.Back();
