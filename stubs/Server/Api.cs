@@ -699,7 +699,8 @@ namespace Server
                 return Env(s.Jasenmaksut.Where(x => jasenyydet.ContainsKey(x.JasenyysId)).OrderByDescending(x => x.Alkupvm).Select(m =>
                 {
                     var k = Store.Kopio<Jasenmaksu>(m);
-                    k.Jasenyys = JasenyysUlos(jasenyydet[m.JasenyysId]);
+                    // An exemption is the member's, not a membership's (the app names it by its type then).
+                    k.Jasenyys = m.Tyyppi == JasenmaksuTyyppi.Maksuvapautus ? null : JasenyysUlos(jasenyydet[m.JasenyysId]);
                     if (m.Tyyppi == JasenmaksuTyyppi.Lasku)
                     {
                         if (!s.LaskuAvaimet.TryGetValue(m.Id, out var avain))
@@ -760,9 +761,9 @@ namespace Server
                     return Virhe(404, S.InvalidQuery);
                 }
                 var kk = (loppu.Year - alku.Year) * 12 + loppu.Month - alku.Month + 1;
-                var kuukausi = palkka * (h.ProsenttiPalkasta ?? 0) / 100;
-                kuukausi = Math.Min(Math.Max(kuukausi, h.SummaVahintaan ?? 0), h.SummaEnintaan ?? decimal.MaxValue);
-                var summa = Math.Round(kuukausi * kk, 2);
+                // The lower bound is monthly, the upper one yearly (the calculator's texts say so).
+                var kuukausi = Math.Max(palkka * (h.ProsenttiPalkasta ?? 0) / 100, h.SummaVahintaan ?? 0);
+                var summa = Math.Min(Math.Round(kuukausi * kk, 2), h.SummaEnintaan ?? decimal.MaxValue);
                 var viite = Viite(se.TahoId);
                 var iban = h.Maksuyhteystiedot?.FirstOrDefault()?.Iban ?? "";
                 return Env(new ItsemaksavanViitetieto
@@ -770,7 +771,9 @@ namespace Server
                     Jasenmaksu = summa.ToString("0.00", CultureInfo.InvariantCulture),
                     Maksuviite = viite,
                     Tilinumero = iban,
-                    Virtuaaliviivakoodi = Viivakoodi(iban, summa, viite, DateTime.Today.AddDays(14))
+                    Virtuaaliviivakoodi = Viivakoodi(iban, summa, viite, DateTime.Today.AddDays(14)),
+                    // Online payment is open to the union's members: the fields of the payment form.
+                    MaksuParams = Maksuparametrit(se, summa, viite, "")
                 });
             });
 
@@ -783,17 +786,7 @@ namespace Server
                 {
                     return Virhe(400, S.InvalidQuery);
                 }
-                var jasen = s.Taho(se.TahoId);
-                return Env(new Dictionary<string, string>
-                {
-                    ["MERCHANT_ID"] = "13466",
-                    ["AMOUNT"] = summa.ToString("0.00", CultureInfo.InvariantCulture),
-                    ["ORDER_NUMBER"] = vt.Maksuviite ?? Viite(se.TahoId),
-                    ["REFERENCE_NUMBER"] = vt.Maksuviite ?? Viite(se.TahoId),
-                    ["ORDER_DESCRIPTION"] = "Jäsenmaksu " + jasen.Jasentunnus,
-                    ["CURRENCY"] = "EUR",
-                    ["MODE"] = tapa.Substring("PaymentContent".Length)
-                });
+                return Env(Maksuparametrit(se, summa, vt.Maksuviite ?? Viite(se.TahoId), tapa.Substring("PaymentContent".Length)));
             });
 
             // Exemption reasons (GET) and a member's exemption request (POST): the request also shows
@@ -831,6 +824,18 @@ namespace Server
                 return Env(v);
             });
         }
+
+        /// <summary>The fields of a payment form (the provider's merchant, the sum and the reference).</summary>
+        private Dictionary<string, string> Maksuparametrit(Sessio se, decimal summa, string viite, string tapa) => new Dictionary<string, string>
+        {
+            ["MERCHANT_ID"] = "13466",
+            ["AMOUNT"] = summa.ToString("0.00", CultureInfo.InvariantCulture),
+            ["ORDER_NUMBER"] = viite,
+            ["REFERENCE_NUMBER"] = viite,
+            ["ORDER_DESCRIPTION"] = "Jäsenmaksu " + s.Taho(se.TahoId).Jasentunnus,
+            ["CURRENCY"] = "EUR",
+            ["MODE"] = tapa
+        };
 
         /// <summary>The price list of the year, or the latest one before it.</summary>
         private JasenmaksuHinnasto Hinnasto(int vuosi)

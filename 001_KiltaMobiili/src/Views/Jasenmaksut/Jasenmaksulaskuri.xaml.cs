@@ -186,7 +186,7 @@ namespace KiltaMobiili.Views.Jasenmaksut
             var selite2 = new Label();
             selite2.SetBinding(Label.TextProperty, "Selite2");
             var selite3 = new Label();
-            selite3.SetBinding(VisualElement.IsVisibleProperty, new Binding("Selite3", converter: nullToVisibilityConverter, converterParameter: "True"));
+            selite3.SetBinding(VisualElement.IsVisibleProperty, new Binding("Selite3", converter: nullToVisibilityConverter));
             selite3.SetBinding(Label.TextProperty, "Selite3");
             var selitteet = new StackLayout
             {
@@ -271,6 +271,8 @@ namespace KiltaMobiili.Views.Jasenmaksut
                 Text = Kaanna("Messages.MaksaJasenmaksu"),
                 Style = LuoEiKaytossaTyyli(typeof(Button), VisualElement.BackgroundColorProperty)
             };
+            // Sovelluksen painiketyyli antaa tekstille värin, jota ei-käytössä-tila himmentää.
+            btnMaksa.Style.BasedOn = (Style)Application.Current.Resources["OrderButton"];
             btnMaksa.Clicked += MaksaTapped;
             btnMaksa.SetBinding(VisualElement.IsEnabledProperty, "NaytaMaksunappi");
 
