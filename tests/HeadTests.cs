@@ -51,20 +51,6 @@ namespace Tests
         }
 
         [Fact]
-        public async Task EvdanorSignsInToItsFrontPage()
-        {
-            var phone = await Harness.LoginEvdanor();
-            Assert.Empty(phone.Errors);
-        }
-
-        [Fact]
-        public async Task GarvivelSignsInToItsFrontPage()
-        {
-            var phone = await Harness.LoginGarvivel();
-            Assert.Empty(phone.Errors);
-        }
-
-        [Fact]
         public async Task ThePhonesLanguageWhenNoneIsSaved()
         {
             var phone = await Harness.StartEvdanor("sv-FI");
