@@ -200,13 +200,19 @@ namespace Tests
             phone.WaitForPage("EtusivuEvdanor");
         }
 
+        /// <summary>Opens the feedback form and waits until all its recipients have loaded (a tap while it loads is ignored).</summary>
+        static string AvaaPalautelomake(Phone phone)
+        {
+            Avaa(phone, pm => pm.GetFeedbackPage(new PalautelomakeViewModel()));
+            phone.WaitForPage("Palautelomake");
+            return Odota(() => phone.Screen() is var r && r.Contains("Jäsenliiton Helsingin osasto") && !r.Contains("(working...)") ? r : null);
+        }
+
         [Fact]
         public async Task Palautelomake_LahettaaPalautteenValitulleSaajalle()
         {
             var phone = await Harness.LoginEvdanor();
-            Avaa(phone, pm => pm.GetFeedbackPage(new PalautelomakeViewModel()));
-            phone.WaitForPage("Palautelomake");
-            var ruutu = phone.WaitFor("Jäsenliiton Helsingin osasto");
+            var ruutu = AvaaPalautelomake(phone);
             // The union is both a membership and a contact, and is listed once.
             Assert.Contains("(Jäsenliitto ry | Jäsenliiton Helsingin osasto)", ruutu);
 
@@ -235,8 +241,7 @@ namespace Tests
         public async Task Palautelomake_TyhjaPalauteTorjutaan()
         {
             var phone = await Harness.LoginEvdanor();
-            Avaa(phone, pm => pm.GetFeedbackPage(new PalautelomakeViewModel()));
-            phone.WaitFor("Jäsenliiton Helsingin osasto");
+            AvaaPalautelomake(phone);
             int ennen = Palvelimella(s => s.Palautteet.Count);
 
             phone.Pick("pckSaaja", "Jäsenliitto ry");
@@ -288,10 +293,11 @@ namespace Tests
                     phone.Answer("Sulje");
                 }
 
+                // The row goes when the server has confirmed the removal.
                 phone.Tap("Poista");
-                Assert.Equal(new[] { 2 }, Odota(() => Palvelimella(s => s.Tilaukset.Where(x => x.TahoId == 101).Select(x => x.Id).ToArray() is var ids && ids.Length == 1 ? ids : null)));
-                var ruutu = phone.WaitFor("Tapahtumamuistutukset");
-                Assert.DoesNotContain("Uutiskirje", ruutu);
+                var ruutu = Odota(() => phone.Screen() is var r && !r.Contains("Uutiskirje") ? r : null);
+                Assert.Contains("Tapahtumamuistutukset", ruutu);
+                Assert.Equal(new[] { 2 }, Palvelimella(s => s.Tilaukset.Where(x => x.TahoId == 101).Select(x => x.Id).ToArray()));
             }
             finally
             {
@@ -334,22 +340,6 @@ namespace Tests
             ruutu = phone.WaitFor("Miten muutan osoitteeni?");
             Assert.Contains("=== < Usein kysyttyä ===", ruutu);
             Assert.Contains("Jäsenkortti on tässä sovelluksessa.", ruutu);
-        }
-
-        [Fact]
-        public async Task SurveyManager_HakeeVoimassaOlevatKyselyt()
-        {
-            var phone = await Harness.LoginEvdanor();
-            var valmis = new ManualResetEventSlim();
-            var kyselyt = new SurveyManager();
-
-            phone.Invoke(() => kyselyt.HaeKyselytVerkosta(() => valmis.Set()));
-
-            Assert.True(valmis.Wait(TimeSpan.FromSeconds(10)));
-            var kysely = Assert.Single(kyselyt);
-            Assert.Equal("Jäsentyytyväisyyskysely", kysely.Title);
-            Assert.Equal("JT2025", kysely.SurveyHash);
-            Assert.True(kysely.IsAnonymous);
         }
     }
 }

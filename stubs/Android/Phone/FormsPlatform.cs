@@ -71,7 +71,13 @@ namespace AndroidPhone
             return result;
         }
 
-        public void Quit() => queue.CompleteAdding();
+        /// <summary>Stops taking work; what was queued before still runs, and ends before the next app starts (a new process on the phone).</summary>
+        public void Quit()
+        {
+            queue.CompleteAdding();
+            if (!IsCurrent)
+                thread.Join(TimeSpan.FromSeconds(10));
+        }
 
         void Loop()
         {
