@@ -58,6 +58,7 @@ namespace Tests
 
             var verkosta = await Hae(true);
             Assert.True(verkosta.StatusOk);
+            Assert.Equal(System.Net.HttpStatusCode.OK, verkosta.HttpStatusCode);
             Assert.Contains(verkosta.Result, t => t.Nimi == "Syyskokous");
 
             Server.TapahtumaS syyskokous;
