@@ -9,8 +9,8 @@ using AndroidPhone;
 using KiltaMobiili.Asetukset;
 using KiltaMobiili.BLL;
 using KiltaMobiili.Language;
-using Xamarin.Forms;
 using Xunit;
+using static Tests.Harness;
 
 namespace Tests
 {
@@ -19,8 +19,6 @@ namespace Tests
         static Labels Tekstit(Phone phone) => phone.Invoke(() => LanguageManager.Labels);
 
         static Tekstiasetukset Asetustekstit(Phone phone) => phone.Invoke(() => AsetuksetBase.HaeAsetukset().Tekstit);
-
-        static void Avaa(Phone phone, Func<Page> sivu) => phone.Invoke(() => { phone.App.MainPage.Navigation.PushAsync(sivu()); });
 
         static void PoistaKaytot(int tahoId, int tarjoajaId)
         {

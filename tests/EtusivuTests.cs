@@ -11,6 +11,7 @@ using KiltaMobiili.BLL;
 using KiltaMobiili.ViewModels;
 using Xamarin.Forms;
 using Xunit;
+using static Tests.Harness;
 
 namespace Tests
 {
@@ -99,15 +100,15 @@ namespace Tests
             phone.Tap("Suosittele jäsenyyttä");
             Assert.Contains(opiskelija, phone.WaitFor(suosittele));
             phone.Answer(opiskelija);
-            Assert.Equal("https://join.member-union.example/liittymislomake_opiskelija?suosittelija=100101", Odota(() => Jaetut().Skip(jaettuja).FirstOrDefault()).Uri);
+            Assert.Equal("https://join.member-union.example/liittymislomake_opiskelija?suosittelija=100101", Odota(() => Jaetut().Skip(jaettuja).FirstOrDefault(), 5).Uri);
 
             phone.Tap("Liitä jäsen");
             phone.WaitFor(liita);
             phone.Answer(liita);
-            Assert.Equal("https://join.member-union.example/liittymislomake?suosittelija=100101", Odota(() => Avatut().Skip(avattuja).FirstOrDefault()));
+            Assert.Equal("https://join.member-union.example/liittymislomake?suosittelija=100101", Odota(() => Avatut().Skip(avattuja).FirstOrDefault(), 5));
 
             phone.Tap("Jaa sovellus");
-            Assert.Equal("https://app.member-union.example/", Odota(() => Jaetut().Skip(jaettuja + 1).FirstOrDefault()).Uri);
+            Assert.Equal("https://app.member-union.example/", Odota(() => Jaetut().Skip(jaettuja + 1).FirstOrDefault(), 5).Uri);
         }
 
         [Fact]
@@ -214,21 +215,6 @@ namespace Tests
         {
             lock (Xamarin.Essentials.Launcher.Opened)
                 return Xamarin.Essentials.Launcher.Opened.ToList();
-        }
-
-        /// <summary>Waits (5 s) for the app's fire-and-forget action to share or open something.</summary>
-        static T Odota<T>(Func<T> arvo) where T : class
-        {
-            var loppu = DateTime.UtcNow.AddSeconds(5);
-            while (true)
-            {
-                var tulos = arvo();
-                if (tulos != null)
-                    return tulos;
-                if (DateTime.UtcNow > loppu)
-                    throw new TimeoutException("nothing shared or opened");
-                Thread.Sleep(50);
-            }
         }
     }
 }

@@ -18,6 +18,8 @@ using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using AndroidPhone;
+using KiltaMobiili.AppComponents;
+using KiltaMobiili.Asetukset;
 using Server;
 using Xamarin.Forms;
 using Xunit;
@@ -134,6 +136,42 @@ namespace Tests
             return phone;
         }
 
+        /// <summary>Pushes a page on top of the current one, as the app's menus do (for pages no menu of the brands shows).</summary>
+        public static void Avaa(Phone phone, Func<Page> sivu) =>
+            phone.Invoke(() => { phone.App.MainPage.Navigation.PushAsync(sivu()); });
+
+        /// <summary>Pushes the page that a getter of the app's PageManager creates.</summary>
+        public static void Avaa(Phone phone, Func<PageManager, Page> sivu) =>
+            Avaa(phone, () => sivu(AsetuksetBase.HaeAsetukset().PageManager));
+
+        /// <summary>Reads or changes the server's store under its lock.</summary>
+        public static T Palvelimella<T>(Func<Store, T> f)
+        {
+            lock (Store)
+                return f(Store);
+        }
+
+        /// <inheritdoc cref="Palvelimella{T}"/>
+        public static void Palvelimella(Action<Store> f) => Palvelimella(s => { f(s); return 0; });
+
+        /// <summary>Waits until <paramref name="arvo"/> gives a value (not null) and returns it; throws TimeoutException.</summary>
+        public static T Odota<T>(Func<T> arvo, double sekunnit = 10) where T : class
+        {
+            var loppu = DateTime.UtcNow.AddSeconds(sekunnit);
+            while (true)
+            {
+                var tulos = arvo();
+                if (tulos != null)
+                    return tulos;
+                if (DateTime.UtcNow > loppu)
+                    throw new TimeoutException("the value did not come");
+                Thread.Sleep(50);
+            }
+        }
+
+        /// <summary>Waits until the condition holds; throws TimeoutException.</summary>
+        public static void Odota(Func<bool> ehto, double sekunnit = 10) => Odota(() => ehto() ? "" : null, sekunnit);
+
         /// <summary>Taps the target once it is enabled (a page may enable its buttons when its start work is done).</summary>
         public static void TapWhenEnabled(this Phone phone, string target, TimeSpan? timeout = null)
         {
@@ -191,7 +229,7 @@ namespace Tests
         };
 
         /// <summary>On the phone each start is a new process: the earlier app's static state (signed-in user,
-        /// OAuth session, settings, caches, messaging subscriptions) goes. Fields that a type initialiser sets
+        /// OAuth session, settings, caches) goes. Fields that a type initialiser sets
         /// (constants, locks, bindable properties) stay; the others go back to their defaults.</summary>
         static void ForgetEarlierApp()
         {
@@ -208,7 +246,6 @@ namespace Tests
                     catch (Exception e) { lock (output) output.WriteLine($"(harness: {type}.{field.Name} kept: {e.GetBaseException().Message})"); }
                 }
             }
-            typeof(MessagingCenter).GetMethod("ClearSubscribers", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public)?.Invoke(null, null);
         }
 
         static string RepoRoot

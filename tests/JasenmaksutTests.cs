@@ -4,7 +4,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Threading.Tasks;
 using AndroidPhone;
 using Evdanor.Asetukset;
@@ -12,6 +11,7 @@ using KiltaMobiili.AppComponents;
 using KiltaMobiili.Asetukset;
 using KiltaMobiili.Language;
 using Xunit;
+using static Tests.Harness;
 
 namespace Tests
 {
@@ -141,18 +141,6 @@ namespace Tests
             phone.WaitForPage("Jasenmaksulaskuri");
             phone.WaitFor("txtPalkkatieto");
             return phone;
-        }
-
-        static T Odota<T>(Func<T> haku) where T : class
-        {
-            var loppu = DateTime.UtcNow.AddSeconds(10);
-            for (T tulos; ; Thread.Sleep(50))
-            {
-                if ((tulos = haku()) != null)
-                    return tulos;
-                if (DateTime.UtcNow > loppu)
-                    throw new TimeoutException();
-            }
         }
     }
 

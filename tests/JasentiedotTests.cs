@@ -2,11 +2,9 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using AndroidPhone;
-using KiltaMobiili.AppComponents;
-using KiltaMobiili.Asetukset;
-using Server;
 using Xamarin.Forms;
 using Xunit;
+using static Tests.Harness;
 
 namespace Tests
 {
@@ -32,19 +30,6 @@ namespace Tests
             phone.Tap("JÄSENTIEDOT");
             phone.WaitForPage("OmatTiedot");
             return phone;
-        }
-
-        /// <summary>Pushes a page of the app's PageManager (for pages no menu of the brands shows).</summary>
-        static void Avaa(Phone phone, Func<PageManager, Page> sivu) =>
-            phone.Invoke(() => { phone.App.MainPage.Navigation.PushAsync(sivu(AsetuksetBase.HaeAsetukset().PageManager)); });
-
-        static T Palvelimella<T>(Func<Store, T> f)
-        {
-            var store = Harness.Store;
-            lock (store)
-            {
-                return f(store);
-            }
         }
 
         [Fact]
@@ -85,7 +70,7 @@ namespace Tests
             }
             finally
             {
-                Palvelimella(s => { s.Taho(101).Postiosoite = osoite; s.Taho(101).Matkapuhelin = puhelin; return 0; });
+                Palvelimella(s => { s.Taho(101).Postiosoite = osoite; s.Taho(101).Matkapuhelin = puhelin; });
             }
         }
 

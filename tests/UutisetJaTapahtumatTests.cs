@@ -2,11 +2,11 @@
 // sign-up, Garvivel's sign-up form), adding an event to the calendar and its address's map link.
 using System;
 using System.Linq;
-using System.Threading;
 using System.Threading.Tasks;
 using AndroidPhone;
 using KiltaMobiili.Language;
 using Xunit;
+using static Tests.Harness;
 
 namespace Tests
 {
@@ -14,21 +14,9 @@ namespace Tests
     {
         static Labels Tekstit(Phone phone) => phone.Invoke(() => LanguageManager.Labels);
 
-        /// <summary>Waits (5 s) until the condition holds.</summary>
-        internal static void Odota(Func<bool> ehto)
-        {
-            var loppu = DateTime.UtcNow.AddSeconds(5);
-            while (!ehto())
-            {
-                if (DateTime.UtcNow > loppu)
-                    throw new TimeoutException("the condition did not come true");
-                Thread.Sleep(50);
-            }
-        }
-
         /// <summary>Waits until the launcher has opened the address.</summary>
         internal static void OdotaAvattu(string osoite) =>
-            Odota(() => { lock (Xamarin.Essentials.Launcher.Opened) return Xamarin.Essentials.Launcher.Opened.Contains(osoite); });
+            Odota(() => { lock (Xamarin.Essentials.Launcher.Opened) return Xamarin.Essentials.Launcher.Opened.Contains(osoite); }, 5);
 
         [Fact]
         public async Task Evdanor_UutisetOmastaSyotteestaJaUutinenAvautuu()
@@ -102,12 +90,12 @@ namespace Tests
             phone.WaitFor("[ ] chkIlmoittaudu");
 
             phone.Tap("chkIlmoittaudu");
-            Odota(() => Ilmoittautuminen(101, 1) != null);
+            Odota(() => Ilmoittautuminen(101, 1) != null, 5);
             phone.WaitFor("[x] chkIlmoittaudu");
 
             // The box is disabled until the page has fetched the saved sign-up.
             phone.TapWhenEnabled("chkIlmoittaudu");
-            Odota(() => Ilmoittautuminen(101, 1) == null);
+            Odota(() => Ilmoittautuminen(101, 1) == null, 5);
             phone.WaitFor("[ ] chkIlmoittaudu");
         }
 
@@ -131,7 +119,7 @@ namespace Tests
             phone.WaitForPage("Tapahtumatiedot");
             Assert.Equal("Pakettiauto", Ilmoittautuminen(201, 3)?.Info);
             // A sign-up that can't be edited leaves no sign-up button.
-            Odota(() => !phone.Screen().Contains(tekstit.IlmoittauduTapahtumaan));
+            Odota(() => !phone.Screen().Contains(tekstit.IlmoittauduTapahtumaan), 5);
         }
 
         [Fact]

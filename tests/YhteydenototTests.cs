@@ -5,8 +5,8 @@ using System.Threading.Tasks;
 using AndroidPhone;
 using Evdanor.AppComponents;
 using KiltaMobiili.AppComponents;
-using Xamarin.Forms;
 using Xunit;
+using static Tests.Harness;
 
 namespace Tests
 {
@@ -29,10 +29,6 @@ namespace Tests
             phone.WaitForPage("EtusivuEvdanor");
             return phone;
         }
-
-        /// <summary>Pushes the page of a getter, as the app would, on top of the front page.</summary>
-        static void Avaa(Phone phone, Func<Page> sivu) =>
-            phone.Invoke(() => { phone.App.MainPage.Navigation.PushAsync(sivu()); });
 
         static string Token(Phone phone) =>
             phone.Invoke(() => KiltaAppContext.Current.KiltaAuthenticationManager.AuthenticationToken.Data);

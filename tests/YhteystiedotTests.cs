@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using System.Threading.Tasks;
 using AndroidPhone;
 using KiltaMobiili.AppComponents;
@@ -10,8 +9,8 @@ using KiltaMobiili.DAL.Repositories;
 using KiltaMobiili.ViewModels;
 using KiltaMobiili.Views;
 using Server;
-using Xamarin.Forms;
 using Xunit;
+using static Tests.Harness;
 
 namespace Tests
 {
@@ -22,35 +21,6 @@ namespace Tests
     /// </summary>
     public class YhteystiedotTests
     {
-        /// <summary>Pushes a page on top of the current one, as the app's menus do.</summary>
-        static void Avaa(Phone phone, Func<PageManager, Page> sivu) =>
-            phone.Invoke(() => { phone.App.MainPage.Navigation.PushAsync(sivu(AsetuksetBase.HaeAsetukset().PageManager)); });
-
-        static T Palvelimella<T>(Func<Store, T> f)
-        {
-            var store = Harness.Store;
-            lock (store)
-            {
-                return f(store);
-            }
-        }
-
-        static void Palvelimella(Action<Store> f) => Palvelimella(s => { f(s); return 0; });
-
-        static T Odota<T>(Func<T> arvo) where T : class
-        {
-            var end = DateTime.UtcNow.AddSeconds(10);
-            while (true)
-            {
-                var x = arvo();
-                if (x != null)
-                    return x;
-                if (DateTime.UtcNow > end)
-                    throw new TimeoutException("the value did not come");
-                Thread.Sleep(50);
-            }
-        }
-
         /// <summary>What the launcher opened after the first <paramref name="ohita"/> (tel:, mailto:, geo:, web addresses).</summary>
         static string Avattu(int ohita) => Odota(() =>
         {

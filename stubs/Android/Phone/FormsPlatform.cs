@@ -112,7 +112,7 @@ namespace AndroidPhone
             DependencyService.Register<ISystemResourcesProvider, SystemResources>();
         }
 
-        /// <summary>A second app start in one process (tests) must not see the first app's registrations.</summary>
+        /// <summary>A second app start in one process (tests) must not see the first app's registrations and messaging subscriptions.</summary>
         internal static void ForgetEarlierApp()
         {
             const BindingFlags S = BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public;
@@ -121,6 +121,7 @@ namespace AndroidPhone
             (ds.GetField("DependencyTypes", S)?.GetValue(null) as IList)?.Clear();
             (ds.GetField("DependencyImplementations", S)?.GetValue(null) as IDictionary)?.Clear();
             typeof(Registrar).GetProperty("Registered", S)?.SetValue(null, new Registrar<IRegisterable>());
+            typeof(MessagingCenter).GetMethod("ClearSubscribers", S)?.Invoke(null, null);
         }
 
         /// <summary>The head and the assemblies it references (not the framework's), dependencies first.</summary>
