@@ -29,7 +29,8 @@ pids=()
 cleanup() { for p in "${pids[@]}"; do kill "$p" 2>/dev/null || true; done; }
 trap cleanup EXIT
 
-dotnet stubs/Server/bin/Debug/net10.0/Server.dll --urls http://127.0.0.1:0 >"$log" 2>&1 &
+# The server's data and sign-ins are kept beside the phone's, so a second start finds them.
+dotnet stubs/Server/bin/Debug/net10.0/Server.dll --urls http://127.0.0.1:0 --state "$device/server.json" >"$log" 2>&1 &
 pids+=($!)
 url=""
 for _ in $(seq 1 150); do

@@ -80,6 +80,7 @@ namespace Tests
             var phone = await AvaaLaskuri();
             phone.Tap("Laske jäsenmaksu");
             phone.WaitFor("Anna bruttopalkka");
+            phone.Answer("OK");
 
             phone.Type("txtPalkkatieto", "3000");
             phone.Pick("dtpAlkupvm", "1.12.2024");

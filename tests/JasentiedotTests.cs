@@ -40,7 +40,8 @@ namespace Tests
 
             Assert.Contains("100101", screen);
             Assert.Contains("tyosuojelu@helsinki.member-union.example", screen);
-            Assert.Contains("Jäsenliitto ry", screen);
+            // My local union: the branch, not the union.
+            Assert.Contains("Jäsenliiton Helsingin osasto", screen);
             Assert.Contains("Muokkaa", screen);
             // Evdanor's settings show neither association tab.
             var jasentiedot = phone.Pages().OfType<TabbedPage>().Single();
@@ -86,17 +87,20 @@ namespace Tests
             var screen = phone.WaitFor("Postiosoite on pakollinen tieto.");
             // Evdanor does not require an e-mail address (EiPakollinenJasentieto).
             Assert.DoesNotContain("Sähköposti on pakollinen tieto.", screen);
+            phone.Answer("OK");
 
             phone.Type("txtPostiosoite", "Esimerkkikatu 5 A 3");
             phone.Type("txtEmail", "ei-osoite");
             phone.Tap("Tallenna");
             phone.WaitFor("Sähköposti ei ole kelvollinen sähköpostiosoite.");
+            phone.Answer("OK");
 
             // The brand's own task e-mail check refuses too.
             phone.Type("txtEmail", "maija.meikalainen@mail.example");
             phone.Type("tehtavaEmailEntry", "ei-osoite");
             phone.Tap("Tallenna");
-            phone.WaitFor("Tarkasta syöttämäsi tiedot.");
+            phone.WaitFor("Tehtävän sähköposti ei ole kelvollinen sähköpostiosoite.");
+            phone.Answer("OK");
 
             Assert.IsType<Evdanor.Views.JasentiedotEditEvdanor>(phone.WaitForPage("JasentiedotEditEvdanor"));
             Assert.Equal("Esimerkkikatu 5 A 3", Palvelimella(s => s.Taho(101).Postiosoite));
@@ -143,6 +147,7 @@ namespace Tests
                 phone.Type("txtEmail", "");
                 phone.Tap("Tallenna");
                 phone.WaitFor("Sähköposti on pakollinen tieto.");
+                phone.Answer("OK");
                 Assert.Equal(email, Palvelimella(s => s.Taho(201).Email));
 
                 phone.Type("txtEmail", "kalle@varikko.example");

@@ -22,6 +22,9 @@ namespace Tests
         {
             var phone = await Harness.LoginEvdanor();
             Assert.Contains("Meikäläinen", phone.Screen());
+            // Back on the front page closes the app (IProcessManager) instead of returning to the login page.
+            phone.Back();
+            Harness.Odota(() => phone.Closed);
 
             // The stored refresh token signs the member in at the next start, without typing.
             phone = await Harness.StartEvdanor(sameDevice: true);
@@ -53,6 +56,9 @@ namespace Tests
         {
             var phone = await Harness.LoginGarvivel();
             Assert.Contains("Jäsennumero: 200201", phone.Screen());
+            // Back on the front page closes the app (IProcessManager) instead of returning to the login page.
+            phone.Back();
+            Harness.Odota(() => phone.Closed);
 
             // The stored sign-in (SQLite) is reloaded from the server at the next start.
             phone = await Harness.StartGarvivel(sameDevice: true);
@@ -101,12 +107,17 @@ namespace Tests
         }
 
         [Fact]
-        public async Task Garvivel_tuntematon_peruttu_ja_paattynyt_jasen_ja_vaara_koodi_nayttavat_viestinsa()
+        public async Task Garvivel_tyhja_sukunimi_tuntematon_peruttu_ja_paattynyt_jasen_ja_vaara_koodi_nayttavat_viestinsa()
         {
             var phone = await Harness.StartGarvivel();
             phone.WaitForPage("LoginGarvivel");
             OdotaKaytossa(phone, "Kirjaudu");
             phone.Type("txtJasennumero", Harness.GarvivelJasennumero);
+            phone.Tap("btnLogin");
+            var screen = phone.WaitFor("Sukunimi on pakollinen tieto.");
+            Assert.DoesNotContain("Jäsennumero on pakollinen tieto.", screen);
+            phone.Answer("OK");
+
             phone.Type("txtSukunimi", "Väärä");
             phone.Pick("dtpSyntymaaika", Harness.GarvivelSyntymaaika);
             phone.Tap("btnLogin");

@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using System.Threading.Tasks;
 using AndroidPhone;
 using KiltaMobiili.Views;
@@ -94,17 +93,16 @@ namespace Tests
         }
 
         [Fact]
-        public async Task LaunchWithoutMessageId_OpensTheFrontPage()
+        public async Task NotificationShownByTheApp_OpensMessages()
         {
-            var phone = await Harness.LoginEvdanor();
-
-            // On the screen the app shows the message itself; its notification carries no message id.
-            phone.DeliverPush(Data(), "Jäsenliitto", "Lue viesti");
-            phone.TapNotification();
-
-            phone.WaitForPage("EtusivuEvdanor");
-            Thread.Sleep(300);
-            Assert.DoesNotContain(phone.Pages(), p => p is Viestit);
+            // On the screen the app shows the message itself; its notification starts SplashActivity with StartedFromPushNotification.
+            foreach (var login in new Func<Task<Phone>>[] { Harness.LoginEvdanor, Harness.LoginGarvivel })
+            {
+                var phone = await login();
+                phone.DeliverPush(Data(), "Liitto", "Lue viesti");
+                phone.TapNotification();
+                phone.WaitForPage("Viestit");
+            }
         }
 
         [Fact]
@@ -179,6 +177,10 @@ namespace Tests
                 phone.FireAlarms();
                 Assert.DoesNotContain(EventsSince(phone, before), e => e.StartsWith("notification:"));
                 Assert.Empty(phone.Errors);
+
+                // Its tap opens the messages.
+                phone.TapNotification();
+                phone.WaitForPage("Viestit");
             }
             finally
             {

@@ -75,9 +75,10 @@ namespace Tests
             phone.Tap("Tallenna");
 
             var yhteystieto = Odota(() => phone.Contacts.Skip(ennen).FirstOrDefault());
-            Assert.Equal("Liisa Laine", yhteystieto["FamilyName"]);
-            Assert.Equal("+358 40 100 1030", yhteystieto["Phone"]);
-            Assert.Equal("liisa.laine@mail.example", yhteystieto["Email"]);
+            // The first steward listed is the branch's.
+            Assert.Equal("Maija Meikäläinen", yhteystieto["FamilyName"]);
+            Assert.Equal("+358 40 100 1010", yhteystieto["Phone"]);
+            Assert.Equal("maija.meikalainen@mail.example", yhteystieto["Email"]);
             Assert.Contains(phone.Events, e => e.Contains("WRITE_CONTACTS"));
         }
 
@@ -184,7 +185,7 @@ namespace Tests
             var phone = await Harness.LoginEvdanor();
             var ruutu = AvaaPalautelomake(phone);
             // The union is both a membership and a contact, and is listed once.
-            Assert.Contains("(Jäsenliitto ry | Jäsenliiton Helsingin osasto)", ruutu);
+            Assert.Contains("(Jäsenliiton Helsingin osasto | Jäsenliitto ry)", ruutu);
 
             phone.Pick("pckSaaja", "Jäsenliiton Helsingin osasto");
             phone.Type("txtPalaute", "Kiitos hyvästä palvelusta.");

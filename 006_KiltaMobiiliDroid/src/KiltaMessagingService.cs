@@ -30,7 +30,7 @@ namespace KiltaMobiili.Droid
         private void CreateLocalNotification(string messageBody, string title)
         {
             var activity = (Activity)Forms.Context;
-            Intent intent = new Intent(this, typeof(Activity));
+            Intent intent = new Intent(this, typeof(Garvivel.Droid.SplashActivity));
             intent.PutExtra("StartedFromPushNotification", true);
             intent.AddFlags(ActivityFlags.ClearTop);
             intent.AddFlags(ActivityFlags.SingleTop);

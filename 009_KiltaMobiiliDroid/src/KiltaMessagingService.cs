@@ -48,7 +48,7 @@ namespace KiltaMobiili.Droid
             // Forms.Context must be the running Activity; the cast is needed for its
             // ComponentName, whose icon becomes the notification's small icon.
             var activity = (Activity)Forms.Context;
-            Intent intent = new Intent(this, typeof(Activity));
+            Intent intent = new Intent(this, typeof(Evdanor.Droid.SplashActivity));
             intent.PutExtra("StartedFromPushNotification", true);
             intent.AddFlags(Android.Content.ActivityFlags.ClearTop);
             intent.AddFlags(ActivityFlags.SingleTop);

@@ -74,6 +74,8 @@ namespace Android.Content
 
         public string GetStringExtra(string name) => Extras?.GetString(name);
 
+        public bool GetBooleanExtra(string name, bool defaultValue) => Extras != null && Extras.Values.TryGetValue(name, out var v) && v is bool b ? b : defaultValue;
+
         public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
         public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
         public Intent SetAction(string action) { Action = action; return this; }

@@ -123,8 +123,9 @@ namespace Android.Graphics
 
     public class Typeface : Java.Lang.Object
     {
-        /// <summary>Every font asset is found on this phone.</summary>
-        public static Typeface CreateFromAsset(Android.Content.Res.AssetManager mgr, string path) => new Typeface();
+        /// <summary>A font of the head's assets (its Assets/ folder, embedded by Head.targets); throws for any other name, as Android does.</summary>
+        public static Typeface CreateFromAsset(Android.Content.Res.AssetManager mgr, string path) =>
+            Phone.Current.Head.GetManifestResourceInfo("Assets/" + path) != null ? new Typeface() : throw new Java.Lang.RuntimeException("Font asset not found " + path);
     }
 
     public class Bitmap : Java.Lang.Object { }

@@ -1,6 +1,6 @@
 // Stands in for the union's web API (/api/...) and its sign-in service: every path that 003's web
-// repositories, LoginManager, OAuthApi and 005's web repositories call, answered from the Store in the
-// wire format of /work/brief.md (envelope {"StatusCode": n, "Result": ...}, Newtonsoft, BLL types).
+// repositories, LoginManager, OAuthApi and 005's web repositories call, answered from the Store as JSON
+// that Newtonsoft writes from the BLL types, in the envelope {"StatusCode": n, "Result": ...}.
 using KiltaMobiili.BLL;
 
 using Microsoft.AspNetCore.Builder;
@@ -313,6 +313,17 @@ namespace Server
                 j.Email = t.Email; j.Email2 = t.Email2; j.Puhelin = t.Puhelin; j.Matkapuhelin = t.Matkapuhelin;
                 j.MaaId = t.MaaId ?? j.MaaId;
                 j.MaaNimi = s.Maat.FirstOrDefault(x => x.Id == j.MaaId)?.MaanNimi ?? j.MaaNimi;
+                // The member's own extra fields (e.g. Evdanor's TehtavaEmail), matched by key.
+                foreach (var f in (t.Lisakentat ?? new List<FieldValue>()).Where(x => x.TahoId == 0 || x.TahoId == j.TahoId))
+                {
+                    var kentta = j.Lisakentat?.FirstOrDefault(x => x.Key == f.Key);
+                    if (kentta == null)
+                    {
+                        kentta = new FieldValue(f.Key, null, j.TahoId) { Id = Store.Seuraava(s.Tahot.SelectMany(x => x.Lisakentat ?? new List<FieldValue>()), x => x.Id ?? 0) };
+                        j.Lisakentat = new List<FieldValue>(j.Lisakentat ?? new List<FieldValue>()) { kentta };
+                    }
+                    kentta.Value = f.Value;
+                }
                 j.Paivitetty = DateTime.Now;
                 return Env(TahoUlos(j.TahoId));
             });

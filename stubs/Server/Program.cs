@@ -1,6 +1,7 @@
 // Stands in for the union's web API server as a program:
 //   dotnet run --project stubs/Server -- --urls http://127.0.0.1:PORT
-// (without --urls it listens on http://127.0.0.1:5123). One-time codes are printed here in place of SMS.
+// (without --urls it listens on http://127.0.0.1:5123; with --state <file> its data and sign-ins are kept in
+// that file from one start to the next). One-time codes are printed here in place of SMS.
 using Microsoft.AspNetCore.Builder;
 
 using System;

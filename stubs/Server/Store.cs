@@ -1,5 +1,6 @@
 // Stands in for the union's member register behind its web API: the data the API serves, loaded from
-// seed.json (beside this file, embedded in the assembly) and changed in memory while the server runs.
+// seed.json (beside this file, embedded in the assembly) and changed in memory while the server runs;
+// given a state file (Program: --state <file>), it starts from that file and writes itself there after each change.
 using KiltaMobiili.BLL;
 
 using Newtonsoft.Json;
@@ -124,14 +125,16 @@ namespace Server
         public List<Lehtitilaus> Lehtitilaukset { get; set; }
         public List<int> Testaajat { get; set; }
 
-        [JsonIgnore] public Dictionary<string, Sessio> Tokenit = new Dictionary<string, Sessio>();
-        [JsonIgnore] public Dictionary<string, Sessio> RefreshTokenit = new Dictionary<string, Sessio>();
+        public Dictionary<string, Sessio> Tokenit = new Dictionary<string, Sessio>();
+        public Dictionary<string, Sessio> RefreshTokenit = new Dictionary<string, Sessio>();
         /// <summary>Pending one-time codes by member number.</summary>
         [JsonIgnore] public Dictionary<string, Koodi> Koodit = new Dictionary<string, Koodi>(StringComparer.OrdinalIgnoreCase);
         /// <summary>The last one-time code sent (printed on the console in place of the SMS).</summary>
         [JsonIgnore] public string LastCode { get; private set; }
         /// <summary>Keys of the invoice PDF addresses (the client downloads them without a token).</summary>
         [JsonIgnore] public Dictionary<int, string> LaskuAvaimet = new Dictionary<int, string>();
+        /// <summary>The state file the store is written to after each change, or null (kept in memory only).</summary>
+        [JsonIgnore] public string Tila { get; set; }
 
         public static readonly TimeSpan AccessTokenAika = TimeSpan.FromHours(1);
 
@@ -156,6 +159,15 @@ namespace Server
             var store = JsonConvert.DeserializeObject<Store>(json, new JsonSerializerSettings { Converters = { new SeedDateConverter() } });
             store.Valmistele();
             return store;
+        }
+
+        /// <summary>Writes the store, sign-ins included, to its state file (when it has one).</summary>
+        public void Tallenna()
+        {
+            if (Tila != null)
+            {
+                File.WriteAllText(Tila, JsonConvert.SerializeObject(this, Formatting.Indented));
+            }
         }
 
         /// <summary>Fills the fields that follow from others (names of office holders, tax years, organiser types).</summary>

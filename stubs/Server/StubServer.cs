@@ -8,6 +8,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 
 using System;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 
@@ -33,15 +34,29 @@ namespace Server
             {
                 builder.WebHost.UseUrls(url);
             }
-            builder.Services.AddSingleton(Store.Load());
+            // --state <file>: the server's state outlives one start (see Store.Tila).
+            var tila = builder.Configuration["state"];
+            var store = tila != null && File.Exists(tila) ? Store.Load(tila) : Store.Load();
+            store.Tila = tila;
+            builder.Services.AddSingleton(store);
             var app = builder.Build();
-            var store = app.Services.GetRequiredService<Store>();
             if (kirjaaPyynnot)
             {
                 app.Use(async (c, next) =>
                 {
                     await next();
                     Console.WriteLine($"{c.Request.Method} {c.Request.Path}{c.Request.QueryString} -> {c.Response.StatusCode}");
+                });
+            }
+            if (tila != null)
+            {
+                app.Use(async (c, next) =>
+                {
+                    await next();
+                    lock (store)
+                    {
+                        store.Tallenna();
+                    }
                 });
             }
             Api.Map(app, store);

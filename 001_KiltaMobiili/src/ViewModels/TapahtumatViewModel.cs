@@ -8,6 +8,7 @@ using KiltaMobiili.BLL;
 using KiltaMobiili.Language;
 using KiltaMobiili.Views;
 using Xamarin.Forms;
+using EmptyViewTemplateState = KiltaMobiili.BLL.EmptyViewTemplateState;
 
 namespace KiltaMobiili.ViewModels
 {

@@ -175,6 +175,15 @@ namespace KiltaMobiili.Views
             uutislohko?.StopTimer();
         }
 
+        /// <summary>
+        /// Takaisin-painike sulkee sovelluksen eikä palaa kirjautumissivulle.
+        /// </summary>
+        protected override bool OnBackButtonPressed()
+        {
+            DependencyService.Get<IProcessManager>().CloseApp();
+            return true;
+        }
+
         private bool OnkoKortillaTakapuoli =>
             !string.IsNullOrEmpty(Asetukset.KuvaJasenkorttiTakapuoli) || (Asetukset.ViivakoodiKaytossa && Asetukset.ViivakoodiKortinTakana);
 

@@ -35,12 +35,6 @@ namespace KiltaMobiili.Views
 
         private readonly Taho muokattava;
 
-        /// <summary>
-        /// Tämän sivun omat tarkistukset, joiden viestit näytetään; aliluokan tarkistuksille
-        /// näytetään yleinen viesti.
-        /// </summary>
-        private readonly List<FieldValidator> validaattorit = new List<FieldValidator>();
-
         private readonly Entry txtPostiosoite;
         private readonly Entry txtPostinumero;
         private readonly Entry txtPostitoimipaikka;
@@ -192,8 +186,7 @@ namespace KiltaMobiili.Views
 
             if (!validationManager.Validate())
             {
-                var virheet = validaattorit.Where(x => !x.Validate()).Select(x => x.ErrorMessage).ToList();
-                NaytaVirhe(virheet.Any() ? string.Join(Environment.NewLine, virheet) : LanguageManager.Messages.TarkastaSyottoarvot);
+                // ValidationManager näyttää epäonnistuneiden tarkistusten viestit.
                 return;
             }
 
@@ -267,7 +260,6 @@ namespace KiltaMobiili.Views
             if (entry.IsEnabled)
             {
                 validationManager.AddFieldValidator(validaattori);
-                validaattorit.Add(validaattori);
             }
         }
     }

@@ -85,7 +85,8 @@ namespace KiltaMobiili.Droid.Services
         private void CreateNotification(string title, string message)
         {
             var activity = (Activity)Forms.Context;
-            Intent intent = new Intent(this, typeof(Activity));
+            Intent intent = new Intent(this, typeof(Garvivel.Droid.SplashActivity));
+            intent.PutExtra("StartedFromPushNotification", true);
             TaskStackBuilder task = TaskStackBuilder.Create(this);
             task.AddParentStack(activity); task.AddNextIntent(intent);
             PendingIntent pendingIntent = task.GetPendingIntent(0, PendingIntentFlags.OneShot);

@@ -4,6 +4,7 @@ using KiltaMobiili.ViewModels;
 using KiltaMobiili.WebApi;
 using System.Collections.ObjectModel;
 using System.Linq;
+using EmptyViewTemplateState = KiltaMobiili.BLL.EmptyViewTemplateState;
 
 namespace Evdanor.ViewModels
 {

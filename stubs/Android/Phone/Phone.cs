@@ -273,8 +273,8 @@ namespace AndroidPhone
         }
 
         /// <summary>
-        /// Taps the newest notification: its activity intent starts, or, when it names no activity of the head
-        /// (e.g. the bare android.app.Activity), the launcher activity with the intent's extras.
+        /// Taps the newest notification: its activity intent starts; one that names no activity of the head
+        /// (e.g. the bare android.app.Activity) starts nothing, as on Android.
         /// </summary>
         public void TapNotification() => Main.Invoke(() =>
         {
@@ -290,13 +290,9 @@ namespace AndroidPhone
             Record($"notification tapped: {n.Title}");
             var intent = n.ContentIntent?.Intent ?? new Intent();
             if (intent.Component == null || intent.Component.Assembly != Head || intent.Component.IsAbstract)
-            {
-                var launch = new Intent(Intent.ActionMain) { Component = Launcher.MainLauncher(Head) };
-                foreach (var kv in intent.Extras?.Values ?? new Dictionary<string, object>())
-                    launch.Put(kv.Key, kv.Value);
-                intent = launch;
-            }
-            StartActivityNow(intent);
+                Record($"no activity of {PackageName} for the tapped notification");
+            else
+                StartActivityNow(intent);
             return 0;
         });
 

@@ -69,10 +69,11 @@ namespace AndroidPhone
                 foreach (var page in chain)
                     NameFields(page);
                 var nav = chain.OfType<NavigationPage>().LastOrDefault();
-                // As on Android, the bar shows the title of the navigation page's current page (a tabbed page's own title).
+                // As on Android, the bar shows the title of the navigation page's current page (a tabbed page's own title),
+                // with the back arrow unless that page hides it.
                 var shown = nav != null && chain.IndexOf(nav) + 1 < chain.Count ? chain[chain.IndexOf(nav) + 1] : null;
                 var title = !string.IsNullOrEmpty(shown?.Title) ? shown.Title : chain.Select(p => p.Title).LastOrDefault(t => !string.IsNullOrEmpty(t)) ?? "";
-                lines.Add($"=== {(nav != null && nav.StackDepth > 1 ? "< " : "")}{title}{(modal ? " (modal)" : "")} ===");
+                lines.Add($"=== {(nav != null && nav.StackDepth > 1 && NavigationPage.GetHasBackButton(nav.CurrentPage) ? "< " : "")}{title}{(modal ? " (modal)" : "")} ===");
                 var tools = chain.SelectMany(p => p.ToolbarItems).ToList();
                 if (tools.Count > 0)
                 {

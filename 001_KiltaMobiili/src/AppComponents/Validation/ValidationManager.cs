@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using KiltaMobiili.Language;
+using Xamarin.Forms;
 
 namespace KiltaMobiili.AppComponents.Validation
 {
@@ -16,12 +19,18 @@ namespace KiltaMobiili.AppComponents.Validation
         }
 
         /// <summary>
-        /// Ajaa kaikki tarkistukset; tosi, kun jokainen kenttä on kunnossa.
+        /// Ajaa kaikki tarkistukset; tosi, kun jokainen kenttä on kunnossa. Muuten näyttää
+        /// epäonnistuneiden tarkistusten viestit ilmoituksena.
         /// </summary>
         public bool Validate()
         {
             // Jokainen tarkistus ajetaan, vaikka aiempi olisi jo epäonnistunut.
-            return _validators.Select(x => x.Validate()).ToList().All(x => x);
+            var virheet = _validators.Where(x => !x.Validate()).Select(x => x.ErrorMessage).ToList();
+            if (virheet.Any())
+            {
+                _ = Application.Current.MainPage.DisplayAlert(LanguageManager.Labels.Huomio, string.Join(Environment.NewLine, virheet), LanguageManager.Labels.Ok);
+            }
+            return !virheet.Any();
         }
     }
 }

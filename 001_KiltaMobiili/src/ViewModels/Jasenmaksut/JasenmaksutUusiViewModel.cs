@@ -8,6 +8,7 @@ using KiltaMobiili.AppComponents.Repositories;
 using KiltaMobiili.BLL;
 using KiltaMobiili.Language;
 using Xamarin.Forms;
+using EmptyViewTemplateState = KiltaMobiili.BLL.EmptyViewTemplateState;
 
 namespace KiltaMobiili.ViewModels.Jasenmaksut
 {

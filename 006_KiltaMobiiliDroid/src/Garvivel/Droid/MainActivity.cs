@@ -103,9 +103,9 @@ namespace Garvivel.Droid
         {
             if (intent.Extras is not null)
             {
-                // FCM puts this key only in intents it delivers.
+                // FCM puts this key only in intents it delivers; the app's own notifications carry StartedFromPushNotification.
                 string message = intent.Extras.GetString("google.message_id", string.Empty);
-                KiltaMobiili.App.LaunchedFromPushNotification = !string.IsNullOrEmpty(message);
+                KiltaMobiili.App.LaunchedFromPushNotification = !string.IsNullOrEmpty(message) || intent.GetBooleanExtra("StartedFromPushNotification", false);
             }
         }
     }

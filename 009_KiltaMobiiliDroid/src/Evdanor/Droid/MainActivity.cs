@@ -169,10 +169,10 @@ namespace Evdanor.Droid
                     var value = intent.Extras.GetString(key);
                 }
 
-                // FCM puts this key only in intents it delivers. The empty default makes the flag
-                // false for normal launches.
+                // FCM puts this key only in intents it delivers, and the app's own notifications
+                // carry StartedFromPushNotification. The defaults make the flag false for normal launches.
                 message = intent.Extras.GetString("google.message_id", string.Empty);
-                KiltaMobiili.App.LaunchedFromPushNotification = !string.IsNullOrEmpty(message);
+                KiltaMobiili.App.LaunchedFromPushNotification = !string.IsNullOrEmpty(message) || intent.GetBooleanExtra("StartedFromPushNotification", false);
             }
         }
     }
