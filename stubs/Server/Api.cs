@@ -320,7 +320,7 @@ namespace Server
                     if (kentta == null)
                     {
                         kentta = new FieldValue(f.Key, null, j.TahoId) { Id = Store.Seuraava(s.Tahot.SelectMany(x => x.Lisakentat ?? new List<FieldValue>()), x => x.Id ?? 0) };
-                        j.Lisakentat = new List<FieldValue>(j.Lisakentat ?? new List<FieldValue>()) { kentta };
+                        (j.Lisakentat ??= new List<FieldValue>()).Add(kentta);
                     }
                     kentta.Value = f.Value;
                 }

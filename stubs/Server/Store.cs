@@ -1,6 +1,6 @@
 // Stands in for the union's member register behind its web API: the data the API serves, loaded from
 // seed.json (beside this file, embedded in the assembly) and changed in memory while the server runs;
-// given a state file (Program: --state <file>), it starts from that file and writes itself there after each change.
+// given a state file (Program: --state <file>), it starts from that file and writes itself there after each request.
 using KiltaMobiili.BLL;
 
 using Newtonsoft.Json;
@@ -133,7 +133,7 @@ namespace Server
         [JsonIgnore] public string LastCode { get; private set; }
         /// <summary>Keys of the invoice PDF addresses (the client downloads them without a token).</summary>
         [JsonIgnore] public Dictionary<int, string> LaskuAvaimet = new Dictionary<int, string>();
-        /// <summary>The state file the store is written to after each change, or null (kept in memory only).</summary>
+        /// <summary>The state file the store is written to after each request, or null (kept in memory only).</summary>
         [JsonIgnore] public string Tila { get; set; }
 
         public static readonly TimeSpan AccessTokenAika = TimeSpan.FromHours(1);
