@@ -205,6 +205,44 @@ namespace Tests
             Assert.DoesNotContain(phone.Pages(), p => p.GetType().Name == "EtusivuGarvivel");
         }
 
+        /// <summary>A menu row with a nested row and a list (which raises no change notification).</summary>
+        class Rivi : System.ComponentModel.INotifyPropertyChanged
+        {
+            public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+            public List<string> Kuvakkeet { get; } = new List<string> { "huomio" };
+            public Rivi Alarivi { get; set; }
+            public void Muuta(string nimi) => PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(nimi));
+        }
+
+        [Fact]
+        public void Valikko_KasittelijaSaaVainValikossaOlevienRivienMuutokset()
+        {
+            var muutokset = new List<string>();
+            var poistettava = new Rivi { Alarivi = new Rivi() };
+            var tyhjennettava = new Rivi { Alarivi = new Rivi() };
+            var valikko = new TrulyObservableCollection<Rivi>(new[] { poistettava, tyhjennettava }, (s, e) => muutokset.Add(e.PropertyName));
+            tyhjennettava.Alarivi.Muuta("Kuvaus");
+
+            valikko.Remove(poistettava);
+            poistettava.Muuta("Otsikko");
+            poistettava.Alarivi.Muuta("Otsikko");
+            valikko.Clear();
+            tyhjennettava.Muuta("Otsikko");
+            tyhjennettava.Alarivi.Muuta("Otsikko");
+
+            Assert.Equal(new[] { "Kuvaus" }, muutokset);
+        }
+
+        [Fact]
+        public void AnimatedLabel_KoodistaAnnettuTekstiNakyy()
+        {
+            var label = new KiltaMobiili.CustomControls.AnimatedLabel { AnimatedText = "Huoltokatko" };
+
+            Assert.Equal("Huoltokatko", label.Text);
+            Assert.Equal("Huoltokatko", label.AnimatedText);
+            Assert.Equal(1, label.Opacity);
+        }
+
         static List<Xamarin.Essentials.ShareTextRequest> Jaetut()
         {
             lock (Xamarin.Essentials.Share.Requests)

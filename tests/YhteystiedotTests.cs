@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using AndroidPhone;
@@ -98,6 +99,48 @@ namespace Tests
             phone.WaitFor("Liitontie 1");
             phone.Tap("Liitontie 1, 00100 Helsinki");
             Assert.Equal("geo:0,0?q=" + Uri.EscapeDataString("Liitontie 1, 00100 Helsinki"), Avattu(ennen + 2));
+        }
+
+        [Fact]
+        public async Task Evdanor_LuottamusmiehetKaikistaRyhmistaIlmanYhteytta()
+        {
+            var phone = await EvdanorYhteystiedot();
+            Assert.Contains("Pääluottamusmies", phone.WaitFor("Työsuojeluvaltuutettu"));
+            phone.Back();
+            phone.WaitForPage("EtusivuEvdanor");
+
+            // Without a connection the stewards of both groups (branch and union) come from the phone.
+            phone.Online = false;
+            try
+            {
+                phone.Tap("Yhteystiedot");
+                phone.WaitForPage("YhteystiedotEvdanor");
+                Assert.Contains("Pääluottamusmies", phone.WaitFor("Työsuojeluvaltuutettu"));
+            }
+            finally
+            {
+                phone.Online = true;
+            }
+        }
+
+        [Fact]
+        public async Task Evdanor_SahkopostiNimenKanssaAvautuuOsoitteeseen()
+        {
+            var toimi = Palvelimella(s => s.Luottamustoimet.First(x => x.Id == 1));
+            Palvelimella(s => toimi.HenkilonEmail = "Liisa Laine liisa.laine@mail.example");
+            try
+            {
+                var phone = await EvdanorYhteystiedot();
+                phone.WaitFor("Liisa Laine liisa.laine@mail.example");
+
+                int ennen = Avattuja();
+                phone.Tap("Liisa Laine liisa.laine@mail.example");
+                Assert.Equal("mailto:liisa.laine@mail.example", Avattu(ennen));
+            }
+            finally
+            {
+                Palvelimella(s => toimi.HenkilonEmail = "liisa.laine@mail.example");
+            }
         }
 
         [Fact]
@@ -206,6 +249,67 @@ namespace Tests
             {
                 Palvelimella(s => s.Palautteet.Remove(palaute));
             }
+        }
+
+        [Fact]
+        public async Task Palautelomake_JasenyydetHaetaanUudelleenKunYhteysPalaa()
+        {
+            var phone = await Harness.LoginEvdanor();
+            phone.Online = false;
+            try
+            {
+                Avaa(phone, pm => pm.GetFeedbackPage(new PalautelomakeViewModel()));
+                phone.WaitForPage("Palautelomake");
+                Odota(() => !phone.Screen().Contains("(working...)"));
+                phone.Back();
+                phone.WaitForPage("EtusivuEvdanor");
+            }
+            finally
+            {
+                phone.Online = true;
+            }
+
+            // The failed fetch was not kept: the memberships come from the server now.
+            Assert.Contains("(Jäsenliiton Helsingin osasto | Jäsenliitto ry)", AvaaPalautelomake(phone));
+        }
+
+        /// <summary>A view model that the picker's selection is bound to.</summary>
+        class Valinta
+        {
+            public object Valittu { get; set; }
+        }
+
+        [Fact]
+        public async Task AdvancedPicker_ValintaSailyyKunListaMuuttuu()
+        {
+            var phone = await Harness.StartEvdanor();
+            var (valittu, indeksi) = phone.Invoke(() =>
+            {
+                var saajat = new ObservableCollection<string> { "Jäsenliitto ry", "Jäsenliiton Helsingin osasto" };
+                var malli = new Valinta();
+                var pck = new KiltaMobiili.CustomControls.AdvancedPicker { ItemsSource = saajat, BindingContext = malli };
+                pck.SetBinding(KiltaMobiili.CustomControls.AdvancedPicker.SelectedItemProperty, new Xamarin.Forms.Binding(nameof(Valinta.Valittu)));
+                pck.SelectedIndex = 1;
+                saajat.Insert(0, "Jäsenliiton Tampereen osasto");
+                return (malli.Valittu, pck.SelectedIndex);
+            });
+
+            Assert.Equal("Jäsenliiton Helsingin osasto", valittu);
+            Assert.Equal(2, indeksi);
+        }
+
+        [Fact]
+        public async Task StackLayoutList_RivitKunMalliAsetetaanListanJalkeen()
+        {
+            var phone = await Harness.StartEvdanor();
+            var rivit = phone.Invoke(() =>
+            {
+                var lista = new KiltaMobiili.CustomControls.StackLayoutList { ItemsSource = new ObservableCollection<string> { "Liiton kotisivut", "Garvivel ry" } };
+                lista.ItemTemplate = new Xamarin.Forms.DataTemplate(() => new Xamarin.Forms.Label());
+                return lista.Children.Count;
+            });
+
+            Assert.Equal(2, rivit);
         }
 
         [Fact]

@@ -38,7 +38,7 @@ namespace KiltaMobiili.AppComponents
             CacheEntry cacheEntry = dataContent[key];
             if (DateTime.Now - cacheEntry.Created > dataLifeTime)
             {
-                dataContent[key] = null;
+                dataContent.Remove(key);
                 return null;
             }
 
@@ -63,7 +63,8 @@ namespace KiltaMobiili.AppComponents
             {
                 var repository = new JasenyysUnifiedRepository(webApiUrl, authToken, tahoId);
                 apiResult = await repository.HaeKayttajanJasenyydet(true);
-                SetValue(key, apiResult);
+                if (apiResult.StatusOk)
+                    SetValue(key, apiResult);
             }
             return apiResult;
         }
@@ -76,7 +77,8 @@ namespace KiltaMobiili.AppComponents
             {
                 var repository = new KayttajanAsetusUnifiedRepository(webApiUrl, authToken, tahoId);
                 apiResult = await repository.HaeKayttajanAsetukset();
-                SetValue(key, apiResult);
+                if (apiResult.StatusOk)
+                    SetValue(key, apiResult);
             }
             return apiResult;
         }

@@ -46,17 +46,22 @@ namespace KiltaMobiili.AppComponents
             CollectionChanged += ItemsCollectionChanged;
         }
 
-        public void RecursivelyApplyEventHandler(INotifyPropertyChanged item)
+        /// <param name="remove">Detaches the handler instead of attaching it.</param>
+        public void RecursivelyApplyEventHandler(INotifyPropertyChanged item, bool remove = false)
         {
             var properties = item.GetType().GetProperties();
             foreach (var prop in properties)
             {
                 // Convert.GetTypeCode returns Empty for null and String for strings, so null and
-                // string values are skipped.
-                if (!prop.PropertyType.IsPrimitive && Convert.GetTypeCode(prop.GetValue(item)) == TypeCode.Object)
+                // string values are skipped, as are values that raise no change notification.
+                if (!prop.PropertyType.IsPrimitive && Convert.GetTypeCode(prop.GetValue(item)) == TypeCode.Object
+                    && prop.GetValue(item) is INotifyPropertyChanged)
                 {
-                    (prop.GetValue(item) as INotifyPropertyChanged).PropertyChanged += Handler.Invoke;
-                    RecursivelyApplyEventHandler(prop.GetValue(item) as INotifyPropertyChanged);
+                    if (remove)
+                        (prop.GetValue(item) as INotifyPropertyChanged).PropertyChanged -= Handler.Invoke;
+                    else
+                        (prop.GetValue(item) as INotifyPropertyChanged).PropertyChanged += Handler.Invoke;
+                    RecursivelyApplyEventHandler(prop.GetValue(item) as INotifyPropertyChanged, remove);
                 }
             }
         }
@@ -73,6 +78,20 @@ namespace KiltaMobiili.AppComponents
             }
         }
 
+        /// <summary>A clear raises a reset with no old items, so the handler is detached from them here.</summary>
+        protected override void ClearItems()
+        {
+            if (Handler != null)
+            {
+                foreach (T item in Items)
+                {
+                    item.PropertyChanged -= Handler.Invoke;
+                    RecursivelyApplyEventHandler(item, true);
+                }
+            }
+            base.ClearItems();
+        }
+
         private void ItemsCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
             if (Handler != null)
@@ -85,7 +104,7 @@ namespace KiltaMobiili.AppComponents
                         // subscribing. Reassigning Handler in between leaves the old subscription
                         // in place.
                         item.PropertyChanged -= Handler.Invoke;
-                        RecursivelyApplyEventHandler(item);
+                        RecursivelyApplyEventHandler(item, true);
                     }
                 }
                 if (e.NewItems != null)

@@ -43,7 +43,8 @@ namespace KiltaMobiili.CustomControls
             }
         }
     
-        public static readonly BindableProperty ContentProperty = BindableProperty.Create<ActionField, string>(p => p.Content, String.Empty);
+        public static readonly BindableProperty ContentProperty = BindableProperty.Create<ActionField, string>(p => p.Content, String.Empty,
+            propertyChanged: (b, vanha, uusi) => ((ActionField)b).Content = uusi);
 
         /// <summary>
         /// Sisältö.
@@ -54,7 +55,8 @@ namespace KiltaMobiili.CustomControls
             set { lblContent.Text = value; }
         }
 
-        public static readonly BindableProperty ContentColorProperty = BindableProperty.Create<ActionField, Color>(p => p.ContentColor, Color.Blue);
+        public static readonly BindableProperty ContentColorProperty = BindableProperty.Create<ActionField, Color>(p => p.ContentColor, Color.Blue,
+            propertyChanged: (b, vanha, uusi) => ((ActionField)b).ContentColor = uusi);
 
         /// <summary>
         /// Linkin tekstin väri.
@@ -71,7 +73,8 @@ namespace KiltaMobiili.CustomControls
             }
         }
 
-        public static readonly BindableProperty TitleProperty = BindableProperty.Create<ActionField, string>(p => p.Title, String.Empty);
+        public static readonly BindableProperty TitleProperty = BindableProperty.Create<ActionField, string>(p => p.Title, String.Empty,
+            propertyChanged: (b, vanha, uusi) => ((ActionField)b).Title = uusi);
 
         /// <summary>
         /// Otsikon teksti.

@@ -8,6 +8,7 @@ namespace KiltaMobiili.CustomControls
     {
         public static readonly BindableProperty CommandProperty = BindableProperty.Create("Command", typeof(ICommand), typeof(ActionLink), null);
         private bool isUpper;
+        private StackLayout parentLayout;
 
         public event EventHandler LinkClicked;
         private TapGestureRecognizer Tgr { get; set; }
@@ -30,12 +31,14 @@ namespace KiltaMobiili.CustomControls
         /// <summary>
         /// The parent is read before the base call. Only a StackLayout parent receives the shared
         /// recognizer, so a tap anywhere in that layout runs tgr_Tapped. Other parents make only
-        /// the label tappable.
+        /// the label tappable. The previous StackLayout parent loses the recognizer.
         /// </summary>
         protected override void OnParentSet()
         {
             var parent = this.Parent;
             base.OnParentSet();
+            parentLayout?.GestureRecognizers.Remove(Tgr);
+            parentLayout = parent as StackLayout;
             if(parent is StackLayout)
             {
                 (parent as StackLayout).GestureRecognizers.Add(Tgr);

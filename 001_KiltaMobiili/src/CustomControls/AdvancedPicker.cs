@@ -53,8 +53,8 @@ namespace KiltaMobiili.CustomControls
         }
 
         /// <summary>
-        /// Only the new collection gets a CollectionChanged subscription. Any change rebuilds the
-        /// whole list.
+        /// The old collection's CollectionChanged subscription is removed and the new collection gets
+        /// one. Any change rebuilds the whole list.
         /// </summary>
         static void HandleItemsSourceChanged(BindableObject bindable, object oldValue, object newValue)
         {
@@ -63,6 +63,10 @@ namespace KiltaMobiili.CustomControls
             // Assigning the value it already holds does not raise propertyChanged again, so this
             // does not recurse.
             selector.ItemsSource = n_value;
+
+            var oldObservable = oldValue as INotifyCollectionChanged;
+            if (oldObservable != null)
+                oldObservable.CollectionChanged -= selector.ItemsSource_CollectionChanged;
 
             var observable = n_value as INotifyCollectionChanged;
             if (observable != null)
@@ -150,10 +154,12 @@ namespace KiltaMobiili.CustomControls
         }
 
         /// <summary>
-        /// Rebuilds both lists from scratch. A null source leaves the picker empty.
+        /// Rebuilds both lists from scratch. A null source leaves the picker empty. The selected
+        /// item is selected again if the new list still holds it.
         /// </summary>
         void SetItemsSource()
         {
+            var selectedItem = SelectedItem;
             Items.Clear();
             IndexedItems.Clear();
             if (ItemsSource == null)
@@ -185,6 +191,9 @@ namespace KiltaMobiili.CustomControls
                     Items.Add(s);
                 }
             }
+
+            if (IndexedItems.Contains(selectedItem))
+                SelectedItem = selectedItem;
         }
 
         void SetSelectedItem()

@@ -46,10 +46,10 @@ namespace KiltaMobiili.CustomControls {
 
       public string AnimatedText {
          get {
-            return Text;
+            return (string) GetValue (AnimatedTextProperty);
          }
          set {
-            Text = value;
+            SetValue (AnimatedTextProperty, value);
          }
       }
 

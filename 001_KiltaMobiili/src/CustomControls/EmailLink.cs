@@ -28,8 +28,8 @@ namespace KiltaMobiili.CustomControls {
 
          //If email address comes with a Name, Name is removed and just the actual email is used.
          if ( address.Contains (" ") ) {
-            // Keeps only the text after the first space, so "Name addr" gives "addr".
-            address = address.Substring (address.IndexOf (" ") + 1);
+            // Keeps only the text after the last space, so "First Last addr" gives "addr".
+            address = address.Substring (address.LastIndexOf (" ") + 1);
          }
 
          // The mailto: URI hands the address to the platform mail app.

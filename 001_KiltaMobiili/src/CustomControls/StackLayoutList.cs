@@ -51,7 +51,8 @@ namespace KiltaMobiili.CustomControls
              default(ICommand));
 
         public static readonly BindableProperty TemplateProperty =
-                 BindableProperty.CreateAttached("ItemTemplate", typeof(DataTemplate), typeof(StackLayoutList), default(DataTemplate));
+                 BindableProperty.CreateAttached("ItemTemplate", typeof(DataTemplate), typeof(StackLayoutList), default(DataTemplate),
+                    propertyChanged: (bindable, oldValue, newValue) => (bindable as StackLayoutList)?.SetItems());
 
         public static readonly BindableProperty TemplateProperty2 =
                BindableProperty.CreateAttached("ItemTemplate2", typeof(DataTemplate), typeof(StackLayoutList), default(DataTemplate));
@@ -115,6 +116,9 @@ namespace KiltaMobiili.CustomControls
 
         private static void OnItemsSourceChanged(BindableObject bindable, object oldValue, object newValue)
         {
+            if (oldValue is INotifyCollectionChanged oldCollection)
+                oldCollection.CollectionChanged -= ((StackLayoutList)bindable).ItemsSourceCollectionChanged_CollectionChanged;
+
             // Setting the source to null returns here, so the current children stay in place.
             if (newValue == null)
                 return;

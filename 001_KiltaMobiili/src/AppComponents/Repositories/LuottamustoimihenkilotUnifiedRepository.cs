@@ -41,7 +41,7 @@ namespace KiltaMobiili.AppComponents.Repositories
             _localRepo.Clear();
             if (luottamustoimitehtavaryhmat.Any())
             {
-                _ryhmanLuottamustoimetLocalRepo.AddOrUpdateAll(luottamustoimitehtavaryhmat.First().Luottamustoimet.Select(x => x));
+                _ryhmanLuottamustoimetLocalRepo.AddOrUpdateAll(luottamustoimitehtavaryhmat.SelectMany(x => x.Luottamustoimet));
             }
             _localRepo.AddOrUpdateAll(luottamustoimitehtavaryhmat);
         }
