@@ -9,6 +9,7 @@ using AndroidPhone;
 using KiltaMobiili.Asetukset;
 using KiltaMobiili.BLL;
 using KiltaMobiili.Language;
+using KiltaMobiili.ViewModels;
 using Xunit;
 using static Tests.Harness;
 
@@ -162,6 +163,34 @@ namespace Tests
             phone.Tap("Vakuutukset");
             phone.WaitForPage("EdutJaAlennuksetContent");
             Assert.DoesNotContain("Hotelli Aurora", phone.WaitFor("Vakuutusyhtiö Turva"));
+        }
+
+        [Fact]
+        public async Task Evdanor_ValinnanYhdistyskohtaisetEdutOvatYhdistyksenJaTyhjaListaEiKaada()
+        {
+            // Maija's association (Helsingin osasto) has the gym; the union's first category is travel.
+            var phone = await Harness.LoginEvdanor();
+            Assert.Equal("Liikunta ja vapaa-aika", LataaEdut(phone, EtuKategoriat.Yhdistyskohtaiset)?.Nimi);
+
+            // Liisa Laine's association (Tampereen osasto) has no benefits: no category, and no crash.
+            phone = await Harness.StartEvdanor();
+            phone.WaitForPage("LoginKirjautuminenEvdanor");
+            phone.Type("txtUsername", "100103");
+            phone.Type("txtPassword", "lintu103");
+            phone.TapWhenEnabled("btnKirjaudu");
+            phone.WaitForPage("EtusivuEvdanor");
+            Assert.Null(LataaEdut(phone, EtuKategoriat.Yhdistyskohtaiset));
+            Assert.Empty(phone.Errors);
+        }
+
+        /// <summary>Loads a category of the choice page (EtuKategoria.LataaEdut) and returns its first benefit category once loaded.</summary>
+        static JasenetukategoriaViewModel LataaEdut(Phone phone, EtuKategoriat id)
+        {
+            var kesken = phone.Invoke(() => new JasenetukategoriaViewModel(new Jasenetukategoria(), null));
+            var kategoria = new EtuKategoria { Id = id, Edut = kesken };
+            phone.Invoke(kategoria.LataaEdut);
+            Odota(() => kategoria.Edut != kesken || phone.Errors.Count > 0);
+            return kategoria.Edut;
         }
     }
 }

@@ -10,6 +10,7 @@ using Evdanor.Asetukset;
 using KiltaMobiili.AppComponents;
 using KiltaMobiili.Asetukset;
 using KiltaMobiili.Language;
+using KiltaMobiili.Views;
 using Xunit;
 using static Tests.Harness;
 
@@ -131,6 +132,26 @@ namespace Tests
                 Assert.Equal((101, 2, new DateTime(2025, 9, 1), new DateTime(2025, 12, 31)),
                     (vapautus.TahoId, vapautus.SyyId, vapautus.Alkupvm, vapautus.Loppupvm));
             }
+        }
+
+        [Fact]
+        public async Task Maksusivu_paluuosoite_ilman_parametreja_ilmoittaa_ja_sulkee_sivun()
+        {
+            var phone = await AvaaLaskuri();
+            var viestit = phone.Invoke(() => LanguageManager.Messages);
+
+            // Cancel: only the payment page leaves.
+            Avaa(phone, () => new PaymentWebViewPage("Maksu", Harness.Server.ApiUrl + "maksu/ktcancel"));
+            phone.WaitFor(viestit.JasenmaksuFeedbackCancelTitle);
+            phone.Answer("OK");
+            phone.WaitForPage("Jasenmaksulaskuri");
+
+            // Success: the calculator leaves with it.
+            Avaa(phone, () => new PaymentWebViewPage("Maksu", Harness.Server.ApiUrl + "maksu/ktsuccess"));
+            phone.WaitFor(viestit.JasenmaksuFeedbackSuccessTitle);
+            phone.Answer("OK");
+            phone.WaitForPage("JasenmaksutAmmattiliitto");
+            Assert.Empty(phone.Errors);
         }
 
         static async Task<Phone> AvaaLaskuri()

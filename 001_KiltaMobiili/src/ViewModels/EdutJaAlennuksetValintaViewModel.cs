@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using KiltaMobiili.BLL;
 using KiltaMobiili.WebApi;
 
@@ -22,13 +23,13 @@ namespace KiltaMobiili.ViewModels
             {
                 var edutJaAlennuksetVM = new EdutJaAlennuksetViewModel();
                 await edutJaAlennuksetVM.LoadData(true, false);
-                Edut = edutJaAlennuksetVM.Kategoriat[0];
+                Edut = edutJaAlennuksetVM.Kategoriat?.FirstOrDefault();
             }
             else if (Id == EtuKategoriat.Yhdistyskohtaiset)
             {
                 var edutJaAlennuksetVM = new EdutJaAlennuksetViewModel();
-                await edutJaAlennuksetVM.LoadData(true, false);
-                Edut = edutJaAlennuksetVM.Kategoriat[0];
+                await edutJaAlennuksetVM.LoadData(false, true);
+                Edut = edutJaAlennuksetVM.Kategoriat?.FirstOrDefault();
             }
         }
     }

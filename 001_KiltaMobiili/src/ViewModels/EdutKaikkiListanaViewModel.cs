@@ -93,6 +93,10 @@ namespace KiltaMobiili.ViewModels
                         }
                     }
                 }
+                else
+                {
+                    EiEtuja = true;
+                }
             }
             else
             {

@@ -59,8 +59,8 @@ namespace KiltaMobiili.ViewModels
             get
             {
                 return Palveluntarjoaja.Tyyppi == JasenetuTyyppi.Arvonta ?
-                    Palveluntarjoaja.KayttoKertoja == 0 ? Asetukset.Tyyli.JasenedutKaytettyTaustavari : Asetukset.Tyyli.JasenedutRajoitettuEtuTaustavari
-                    : Palveluntarjoaja.KayttoKertoja == 0 ? Asetukset.Tyyli.JasenedutKaytettyTaustavari : Asetukset.Tyyli.JasenedutArvontaTaustavari;
+                    Palveluntarjoaja.KayttoKertoja == 0 ? Asetukset.Tyyli.JasenedutKaytettyTaustavari : Asetukset.Tyyli.JasenedutArvontaTaustavari
+                    : Palveluntarjoaja.KayttoKertoja == 0 ? Asetukset.Tyyli.JasenedutKaytettyTaustavari : Asetukset.Tyyli.JasenedutRajoitettuEtuTaustavari;
             }
         }
         public string KaytaEtuNapinTeksti
@@ -70,7 +70,7 @@ namespace KiltaMobiili.ViewModels
                 return Palveluntarjoaja.Tyyppi == JasenetuTyyppi.Arvonta ?
                     Asetukset.Tekstit.OsallistuArvontaanPainike.ToUpper()
                     : Palveluntarjoaja.KayttoKertoja == 0 ?
-                    string.Format(Asetukset.Tekstit.KaytettyEtuPainike.ToUpper(), DateTime.Now.ToString("MM.dd.yyyy H:mm"))
+                    string.Format(Asetukset.Tekstit.KaytettyEtuPainike.ToUpper(), DateTime.Now.ToString("dd.MM.yyyy H:mm"))
                     : Asetukset.Tekstit.KaytaEtuPainike.ToUpper();
             }
         }

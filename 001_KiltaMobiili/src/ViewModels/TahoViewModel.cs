@@ -37,8 +37,8 @@ namespace KiltaMobiili.ViewModels
                 // Guards against the country list not being loaded yet.
                 if (Maat != null && Maat.Count > 0 && taho != null)
                 {
-                    // First throws if no country has this Id. A null MaaId is looked up as 0.
-                    return Maat.First(x => x.Id == taho.MaaId.GetValueOrDefault());
+                    // No country with this Id gives null. A null MaaId is looked up as 0.
+                    return Maat.FirstOrDefault(x => x.Id == taho.MaaId.GetValueOrDefault());
                 }
                 return null;
             }
@@ -54,6 +54,7 @@ namespace KiltaMobiili.ViewModels
             taho = KiltaAppContext.KiltaAuthenticationManager.UserData;
                 
             OnPropertyChanged("Etunimi");
+            OnPropertyChanged("Sukunimi");
             OnPropertyChanged("KokoNimi");
             OnPropertyChanged("JasenkortinTeksti");
             OnPropertyChanged("JasenkortinTekstiTaakse");

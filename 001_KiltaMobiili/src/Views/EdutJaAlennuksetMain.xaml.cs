@@ -58,7 +58,7 @@ namespace KiltaMobiili.Views
 
                 if (alueIdString != null)
                 {
-                    int.TryParse(alueIdString, out alueId);
+                    alueId = int.TryParse(alueIdString, out var id) ? id : -1;
                 }
             }
 
@@ -95,7 +95,7 @@ namespace KiltaMobiili.Views
             }
 
 
-            // -1 means the user data held no region id, so loading falls back to the page's flags.
+            // -1 means the user data held no usable region id, so loading falls back to the page's flags.
             if (alueellisetEdut && alueId != -1)
             {
                 await viewModel.LoadData(false, false, true, null, alueId);

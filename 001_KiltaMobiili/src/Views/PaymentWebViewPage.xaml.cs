@@ -103,8 +103,8 @@ namespace KiltaMobiili.Views
                 // alert or pop again.
                 dismissing = true;
 
-                // Split('?')[1] requires a query string; a return address without '?' throws here.
-                eventInfo.Add("URL params", e.Url.Split('?')[1]);
+                // A return address without '?' has no parameters.
+                eventInfo.Add("URL params", e.Url.Contains("?") ? e.Url.Split('?')[1] : string.Empty);
 
                 // The alert is not awaited so the page leaves at once while the alert is still
                 // shown.
@@ -121,7 +121,7 @@ namespace KiltaMobiili.Views
             {
                 dismissing = true;
 
-                eventInfo.Add("URL params", e.Url.Split('?')[1]);
+                eventInfo.Add("URL params", e.Url.Contains("?") ? e.Url.Split('?')[1] : string.Empty);
 
                 _ = DisplayAlert(LanguageManager.Messages.JasenmaksuFeedbackCancelTitle,
                     LanguageManager.Messages.JasenmaksuFeedbackCancelMessage, LanguageManager.Labels.Ok);
