@@ -72,6 +72,20 @@ namespace Tests
         }
 
         [Fact]
+        public async Task ThePhonesLanguageWhenTheSavedOneIsNoLongerSupported()
+        {
+            // Garvivel offers Finnish and English only.
+            var phone = await Harness.StartGarvivel("fi-FI");
+            phone.Invoke(() => PersistentSettings.SelectedLanguage = Kieli.Ruotsi.Value);
+
+            phone = await Harness.StartGarvivel("en-GB", sameDevice: true);
+            phone.WaitForPage("LoginGarvivel");
+            Assert.Equal("en", LanguageManager.SelectedLanguage.Value);
+            Assert.Equal("en-GB", CultureInfo.DefaultThreadCurrentCulture.Name);
+            phone.WaitFor("Membership number");
+        }
+
+        [Fact]
         public async Task TheFirstSupportedLanguageWhenThePhonesIsNotSupported()
         {
             // Garvivel offers Finnish and English only.

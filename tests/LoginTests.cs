@@ -236,6 +236,36 @@ namespace Tests
             }
         }
 
+        /// <summary>A version status name that the app does not know gives no notice: the start goes on to the front page.</summary>
+        [Fact]
+        public async Task Jaettu_kirjautumissivu_ohittaa_tuntemattoman_versiotilan()
+        {
+            var phone = await Harness.StartGarvivel();
+            phone.WaitForPage("LoginGarvivel");
+            try
+            {
+                phone.Invoke(() => AsetuksetBase.Konfiguraatiotunniste = AsetuksetLoginTesti.Tunniste);
+                NaytaKirjautumissivu(phone);
+                phone.WaitFor("Sallitko");
+                phone.Answer("Kyllä");
+                phone.Type("txtUsername", Harness.EvdanorJasennumero);
+                phone.Type("txtPassword", Harness.EvdanorSalasana);
+                phone.TapWhenEnabled("btnKirjaudu");
+                phone.WaitForPage("Etusivu");
+
+                Harness.Palvelimella(s => s.Versiot.Tila = "HuoltokatkoTulossa");
+                NaytaKirjautumissivu(phone);
+                phone.WaitForPage("Etusivu");
+                Assert.Empty(phone.Errors);
+            }
+            finally
+            {
+                Harness.Palvelimella(s => s.Versiot.Tila = null);
+                phone.Quit();
+                AsetuksetBase.Konfiguraatiotunniste = "Garvivel";
+            }
+        }
+
         /// <summary>Waits until the button so named is shown enabled (the login pages enable it once their start-up is done).</summary>
         static void OdotaKaytossa(Phone phone, string teksti)
         {

@@ -65,6 +65,25 @@ namespace Tests
         }
 
         [Fact]
+        public async Task Uutissivu_JasenyysIlmanYhdistystaOhitetaan()
+        {
+            var phone = await Harness.LoginEvdanor();
+            var jasenyys = new KiltaMobiili.BLL.Jasenyys { Id = 99, JasenId = 101, JasenyhdistysId = 999, Alkupvm = new DateTime(2000, 1, 1) };
+            try
+            {
+                Palvelimella(s => { s.Jasenyydet.Add(jasenyys); s.Taho(2).RSS = Harness.Server.FeedUrl + "helsinki/rss.xml"; });
+                Avaa(phone, pm => pm.GetNewsPage());
+                phone.WaitForPage("UutisetTabbed");
+                phone.WaitFor("[Jäsenliiton Helsingin osasto]");
+                Assert.Empty(phone.Errors);
+            }
+            finally
+            {
+                Palvelimella(s => { s.Jasenyydet.Remove(jasenyys); s.Taho(2).RSS = null; });
+            }
+        }
+
+        [Fact]
         public async Task Evdanor_TapahtumatPalvelimeltaJaTiedotAvautuvat()
         {
             var phone = await Harness.LoginEvdanor();

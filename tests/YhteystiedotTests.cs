@@ -277,6 +277,31 @@ namespace Tests
         }
 
         [Fact]
+        public async Task TilaaKyselyTaiViesti_TilausNakyyVaikkaListanHakuEpaonnistui()
+        {
+            var phone = await Harness.LoginEvdanor();
+            var alkuperaiset = Palvelimella(s => s.Tilaukset.ToList());
+            try
+            {
+                // A subscription to a code the server no longer has makes the list request fail.
+                Palvelimella(s => s.Tilaukset.Add(new Pari { TahoId = 101, Id = 99 }));
+                Avaa(phone, pm => pm.GetOrderSurveyPage());
+                phone.WaitForPage("TilaaKyselyTaiViesti");
+                phone.WaitFor(phone.Invoke(() => KiltaMobiili.Language.LanguageManager.Labels.TilauksiaEiSaatavilla));
+
+                Palvelimella(s => s.Tilaukset.RemoveAll(x => x.Id == 99));
+                phone.Type("txtKoodi", "tapahtumat");
+                phone.Tap("Tilaa");
+                phone.WaitFor("Tapahtumamuistutukset");
+                Assert.Empty(phone.Errors);
+            }
+            finally
+            {
+                Palvelimella(s => { s.Tilaukset.Clear(); s.Tilaukset.AddRange(alkuperaiset); });
+            }
+        }
+
+        [Fact]
         public async Task Materiaalit_LajiAlilajiJaMateriaalinLataus()
         {
             var phone = await Harness.LoginEvdanor();

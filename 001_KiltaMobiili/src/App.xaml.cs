@@ -78,11 +78,11 @@ namespace KiltaMobiili
 
         protected virtual Kieli GetCurrentLanguage()
         {
-            // A saved code that is not in TuetutKielet returns Kieli.Undefined rather than falling
-            // through to the phone language.
-            if (PersistentSettings.SelectedLanguage != Kieli.Undefined.Value)
+            // A saved code that is not in TuetutKielet falls through to the phone language.
+            Kieli tallennettuKieli = HaeKieliTuettujenJoukosta(PersistentSettings.SelectedLanguage);
+            if (tallennettuKieli.Value != Kieli.Undefined.Value)
             {
-                return HaeKieliTuettujenJoukosta(PersistentSettings.SelectedLanguage);
+                return tallennettuKieli;
             }
 
             string puhelimenkieliCode = DependencyService.Get<ILocale>().GetCurrentLanguageCode();

@@ -74,7 +74,8 @@ namespace Server
     /// <summary>A member's link to an item: a survey answered, a code ordered, a benefit used.</summary>
     public class Pari { public int TahoId { get; set; } public int Id { get; set; } }
 
-    public class Versiotila { public string Vahimmaisversio { get; set; } public string Uusinversio { get; set; } public string Tiedote { get; set; } }
+    /// <summary>Tila, when set, is the status name sent in place of the computed one (a newer server may send a name the app does not know).</summary>
+    public class Versiotila { public string Vahimmaisversio { get; set; } public string Uusinversio { get; set; } public string Tiedote { get; set; } public string Tila { get; set; } }
 
     /// <summary>A sign-in; RefreshToken holds the id of the OAuth token chain it belongs to.</summary>
     public class Sessio { public int TahoId; public int? KayttajaId; public DateTime? Vanhenee; public string RefreshToken; }

@@ -66,7 +66,7 @@ namespace Server
 
         /// <summary>
         /// VersionStatus reply: the outer StatusCode names a MobileAppVersionStatusCode, computed from the
-        /// version sent (a.b.c.d) against the stored lowest and newest versions.
+        /// version sent (a.b.c.d) against the stored lowest and newest versions, unless the store names one (Tila).
         /// </summary>
         public static string Versiotila(Versiotila v, string platform, string version)
         {
@@ -89,8 +89,8 @@ namespace Server
             }
             var tulos = new ApiResultOfMobileAppVersionStatusxX2II3o5
             {
-                Result = new ApiResultOfMobileAppVersionStatusxX2II3o5Result { MobileAppVersionInfo = v.Tiedote ?? v.Uusinversio, MobileAppVersionStatusCode = tila.ToString() },
-                StatusCode = tila.ToString()
+                Result = new ApiResultOfMobileAppVersionStatusxX2II3o5Result { MobileAppVersionInfo = v.Tiedote ?? v.Uusinversio, MobileAppVersionStatusCode = v.Tila ?? tila.ToString() },
+                StatusCode = v.Tila ?? tila.ToString()
             };
             var muisti = new MemoryStream();
             using (var writer = XmlWriter.Create(muisti, new XmlWriterSettings { Encoding = new UTF8Encoding(false), Indent = true }))

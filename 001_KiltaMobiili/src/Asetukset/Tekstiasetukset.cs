@@ -56,7 +56,7 @@ namespace KiltaMobiili.Asetukset
 
         public virtual string JasenkorttiTiedotLatautuvat => Messages.TiedotLatautuvat;
         public virtual string JasenkorttiJasenkorttiVuosi => Labels.JasenkorttiVuosi;
-        public virtual string JasenkorttiEiJasenyyksia => Messages.TiedotLatautuvat;
+        public virtual string JasenkorttiEiJasenyyksia => Messages.EiJasenyyksia;
         public virtual string GetPageTitleJasenedut(bool liitonEdut, bool yhdistystenEdut, bool alueellisetEdut = false)
         {
             if (yhdistystenEdut && !liitonEdut)

@@ -143,11 +143,10 @@ namespace KiltaMobiili.ViewModels
             // ServerNotificationData is returned with no fields set.
             var apiResult = await new AppUpdateWebRepository(Asetukset.WebApiUrl).GetVersionInfo(Device.RuntimePlatform, App.AppVersion);
             ServerNotificationData serverNotificationData = new ServerNotificationData();
-            if (apiResult.StatusOk)
+            // Enum.TryParse matches case-sensitively; a name that MobileAppVersionStatusCode does
+            // not define leaves the data object untouched.
+            if (apiResult.StatusOk && Enum.TryParse(apiResult.Result.StatusCode, out MobileAppVersionStatusCode statusCode))
             {
-                // Enum.Parse matches case-sensitively and throws if the server sends a name that
-                // MobileAppVersionStatusCode does not define.
-                MobileAppVersionStatusCode statusCode = (MobileAppVersionStatusCode)Enum.Parse(typeof(MobileAppVersionStatusCode), apiResult.Result.StatusCode);
                 switch (statusCode)
                 {
                     case MobileAppVersionStatusCode.SuostutellaanPaivityksuetta:

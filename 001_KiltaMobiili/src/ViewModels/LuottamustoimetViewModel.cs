@@ -109,6 +109,8 @@ namespace KiltaMobiili.ViewModels
         {
             IsBusy = true;
             IsError = false;
+            DataNotAvailable = false;
+            DataCountZero = false;
 
             LuottamustoimiUnifiedRepository luottamustoimiWebRepository = new LuottamustoimiUnifiedRepository(_asetukset.WebApiUrl, _authManager.AuthenticationToken);
             // Needs an authenticated user: TahoId is read from the current UserData.

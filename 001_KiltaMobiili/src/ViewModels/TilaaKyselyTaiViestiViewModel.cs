@@ -111,7 +111,11 @@ namespace KiltaMobiili.ViewModels
 
             if (result.StatusOk)
             {
-                // Assumes the list loaded successfully. Add on a null Tilaukset throws.
+                // After a failed first load Tilaukset is null, so the list starts with the new code.
+                if (Tilaukset == null)
+                {
+                    Tilaukset = new ObservableCollection<Tilauskoodi>();
+                }
                 Tilaukset.Add(result.Result);
                 OnPropertyChanged("LatausOk");
                 OnPropertyChanged("LatausFailed");

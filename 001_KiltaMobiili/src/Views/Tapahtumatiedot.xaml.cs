@@ -249,7 +249,7 @@ namespace KiltaMobiili.Views
             icoLisatiedot.IsVisible = naytaLisatiedot;
             stcLisatiedot.IsVisible = naytaLisatiedot;
             lblLisatiedot.IsVisible = naytaLisatiedot;
-            webLisatiedot.IsVisible = naytaLisatiedot;
+            webLisatiedot.IsVisible = naytaLisatiedot && Asetukset.TapahtumanLisatiedotHtmlMuodossa;
             stcPaikka.IsVisible = icoPaikka.IsVisible = !string.IsNullOrEmpty(_tapahtuma.Paikka);
 
             if (!string.IsNullOrWhiteSpace(_tapahtuma.Osoite))

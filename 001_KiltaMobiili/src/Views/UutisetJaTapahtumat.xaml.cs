@@ -70,12 +70,11 @@ namespace KiltaMobiili.Views
             // feeds from being added more than once.
             if (!ContentCreated)
             {
+                ContentCreated = true;
                 if (Asetukset.YhdistystenUutisetKaytossa)
                 {
                     await AlustaYhdistystenUutissivut();
                 }
-
-                ContentCreated = true;
             }
   
         }

@@ -30,8 +30,8 @@ namespace KiltaMobiili.Views
             base.OnAppearing();
             if (!ContentCreated)
             {
-                await AlustaYhdistystenUutissivut();
                 ContentCreated = true;
+                await AlustaYhdistystenUutissivut();
             }
         }
 
@@ -45,7 +45,8 @@ namespace KiltaMobiili.Views
             {
                 foreach (var jasenyhdistys in res.Result.Select(x => x.Jasenyhdistys))
                 {
-                    if (!string.IsNullOrEmpty(jasenyhdistys.RSS))
+                    // Memberships without an association get no tab.
+                    if (jasenyhdistys != null && !string.IsNullOrEmpty(jasenyhdistys.RSS))
                     {
                         //Kullakin jasenyydella oman rss-syote
                         Children.Add(new RSSPage(jasenyhdistys.RSS, jasenyhdistys.KokoNimi));
