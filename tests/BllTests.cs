@@ -37,5 +37,12 @@ namespace Tests
             tapahtuma.EiVaadiIlmoittautumista = true;
             Assert.False(tapahtuma.VoikoIlmoittautua);
         }
+
+        [Fact]
+        public void TapahtumanOtsikkoNimessaAaltosulkeet()
+        {
+            var tapahtuma = new Tapahtuma { Nimi = "Kokous {Tampere}", Alkupvm = new DateTime(2024, 5, 1) };
+            Assert.Equal("Kokous {Tampere} 01.05.2024", tapahtuma.Otsikko);
+        }
     }
 }

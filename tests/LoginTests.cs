@@ -107,6 +107,50 @@ namespace Tests
         }
 
         [Fact]
+        public async Task Garvivel_roolit_ladataan_uudelleen_kun_ensimmainen_haku_epaonnistui()
+        {
+            var phone = await Harness.StartGarvivel();
+            phone.WaitForPage("LoginGarvivel");
+            try
+            {
+                // No server answers the first role fetch.
+                Environment.SetEnvironmentVariable("KILTA_WEBAPI_URL", "http://127.0.0.1:9/api/");
+                Harness.Avaa(phone, () => new Garvivel.Views.RegisterGarvivel(new Garvivel.BLL.MobiilikorttiKayttaja()));
+                phone.WaitFor("Tietojen lataamisessa ilmeni tilapäinen ongelma");
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("KILTA_WEBAPI_URL", Harness.Server.ApiUrl);
+            }
+
+            // The page shows again (a page on top of it is closed): the roles load.
+            Harness.Avaa(phone, () => new ContentPage());
+            Harness.Odota(() => phone.Pages().Last().GetType() == typeof(ContentPage));
+            phone.Back();
+            phone.WaitForPage("RegisterGarvivel");
+            phone.WaitFor("Huoltovastaava");
+            Assert.DoesNotContain("Tietojen lataamisessa ilmeni tilapäinen ongelma", phone.Screen());
+        }
+
+        [Fact]
+        public async Task Rekisterointi_ja_sen_tarkistus_valittavat_plusmerkin_sahkopostiosoitteessa()
+        {
+            await Harness.NewServer();
+            try
+            {
+                Harness.Palvelimella(s => s.Jasen("100103").Email = "liisa+kilta@mail.example");
+                var login = new LoginManager(Harness.Server.ApiUrl);
+                Assert.True(await login.OnkoKayttajaRekisterissa("100103", "liisa+kilta@mail.example", "", ""));
+                Assert.True(await login.RegisterUser("100103", "liisa+kilta@mail.example", "", "33210"));
+            }
+            finally
+            {
+                // The registration gave the member a new password; the next tests get the seed again.
+                await Harness.NewServer();
+            }
+        }
+
+        [Fact]
         public async Task Garvivel_tyhja_sukunimi_tuntematon_peruttu_ja_paattynyt_jasen_ja_vaara_koodi_nayttavat_viestinsa()
         {
             var phone = await Harness.StartGarvivel();

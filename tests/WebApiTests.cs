@@ -31,6 +31,28 @@ namespace Tests
         }
 
         [Fact]
+        public async Task SisaltosivunTunnusKulkeeOtsakkeessaEikaOsoitteessa()
+        {
+            // A listener in place of the server reads the request line and headers of GetByCategory.
+            var kuuntelija = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            kuuntelija.Start();
+            var osoite = $"http://127.0.0.1:{((System.Net.IPEndPoint)kuuntelija.LocalEndpoint).Port}/api/";
+            var haku = new MobiilijasenkorttiSisaltoWebRepository(osoite, new AuthenticationToken("tunnus123", TokenType.OAuth)).GetByCategory(1);
+            var pyynto = new System.Collections.Generic.List<string>();
+            using (var yhteys = await kuuntelija.AcceptTcpClientAsync())
+            {
+                var lukija = new System.IO.StreamReader(yhteys.GetStream());
+                for (var rivi = await lukija.ReadLineAsync(); !string.IsNullOrEmpty(rivi); rivi = await lukija.ReadLineAsync())
+                    pyynto.Add(rivi);
+            }
+            kuuntelija.Stop();
+            await haku;
+
+            Assert.Equal("GET /api/MobiilijasenkorttiSisalto?kategoriaId=1 HTTP/1.1", pyynto[0]);
+            Assert.Contains("Authorization: Bearer tunnus123", pyynto);
+        }
+
+        [Fact]
         public async Task VanhentunutTunnusUusitaanKerranJaPyyntoToistetaan()
         {
             var phone = await Harness.LoginEvdanor();

@@ -66,7 +66,7 @@ namespace KiltaMobiili.BLL
             get
             {
             	string title = (Loppupvm.HasValue && Loppupvm.Value.Date != Alkupvm.Date) ? String.Format("{0:dd.MM.yyyy} - {1:dd.MM.yyyy}", Alkupvm, Loppupvm) : Alkupvm.ToString("dd.MM.yyyy");
-                return String.Format(Nimi + " " + title);
+                return String.Format("{0} {1}", Nimi, title);
             }	 
         }
        

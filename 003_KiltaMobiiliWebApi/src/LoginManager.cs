@@ -110,9 +110,8 @@ namespace KiltaMobiili.WebApi
         public async Task<bool> RegisterUser(string jasennumero, string email, string puhelin, string postinumero)
         {
 
-            // Values go into the query unencoded, so an address containing '+' or '&' changes the
-            // request.
-            var result = await ReadDataAsync("register?jasennumero=" + jasennumero + "&email=" + email + "&puhelin=" + puhelin + "&postinumero=" + postinumero);
+            // Values are URL-encoded, so an address containing '+' or '&' reaches the server as given.
+            var result = await ReadDataAsync("register?jasennumero=" + System.Net.WebUtility.UrlEncode(jasennumero) + "&email=" + System.Net.WebUtility.UrlEncode(email) + "&puhelin=" + System.Net.WebUtility.UrlEncode(puhelin) + "&postinumero=" + System.Net.WebUtility.UrlEncode(postinumero));
             bool rekisteroity = false;
 
             if (result.StatusOk)
@@ -136,7 +135,7 @@ namespace KiltaMobiili.WebApi
         {
             // The query starts with a bare OnkoKayttajaRekisterissa flag, followed by the check
             // fields.
-            var result = await ReadDataAsync(controllerName + "?OnkoKayttajaRekisterissa&jasennumero=" + jasennumero + "&email=" + email + "&puhelin=" + puhelin + "&hetunLoppu=" + hetunLoppu);
+            var result = await ReadDataAsync(controllerName + "?OnkoKayttajaRekisterissa&jasennumero=" + System.Net.WebUtility.UrlEncode(jasennumero) + "&email=" + System.Net.WebUtility.UrlEncode(email) + "&puhelin=" + System.Net.WebUtility.UrlEncode(puhelin) + "&hetunLoppu=" + System.Net.WebUtility.UrlEncode(hetunLoppu));
             bool onkoKayttaja = false;
 
             if (result.StatusOk)

@@ -22,8 +22,8 @@ namespace KiltaMobiili.WebApi
 
         public async Task<ApiResult<IEnumerable<MobiilijasenkorttiSisalto>>> GetByCategory(int kategoriaId)
         {
-            // The token is always put in the query string, whatever its type.
-            var result = await ReadDataAsync($"{controllerName}?kategoriaId={kategoriaId}&authToken={AuthToken}");
+            // The token goes as the base sends it: a bearer token in the Authorization header.
+            var result = await ReadDataAsync($"{controllerName}?kategoriaId={kategoriaId}");
             if (result.StatusOk)
             {
                 return DeserializeCollection(result.Result);
@@ -33,7 +33,7 @@ namespace KiltaMobiili.WebApi
 
         public async Task<ApiResult<IEnumerable<MobiilijasenkorttiSisalto>>> GetByParent(int parentId)
         {
-            // No token is added here, unlike GetByCategory; only the parent id is sent.
+            // Only the parent id is in the query; the token goes as in GetByCategory.
             var result = await ReadDataAsync($"{controllerName}?parentId={parentId}");
             if (result.StatusOk)
             {

@@ -68,6 +68,7 @@ namespace KiltaMobiili.WebApi
                 // Any failure, including cancellation or HTTP errors, is reported only as null
                 // Data.
                 file.Data = null;
+                _client = null;
             }
 
             return file;

@@ -151,6 +151,7 @@ namespace Garvivel.ViewModels
                 Roolitiedot = new ObservableCollection<Rooli>(data.Result);
                 Failed = false;
                 Virheviesti = null;
+                _dataLoaded = true;
             }
             else
             {
@@ -158,7 +159,6 @@ namespace Garvivel.ViewModels
                 Virheviesti = LanguageManagerGarvivel.CustomContent.Tiedonhakuvirheviesti;
             }
             IsBusy = false;
-            _dataLoaded = true;
         }
 
         public ICommand RegisterCommand { get; }

@@ -22,7 +22,7 @@ namespace Garvivel.WebApi
 		public async Task<ApiResult<int?>> OnkoKayttajaRekisterissa(string jasennumero, DateTime syntymaaika, string sukunimi)
 		{
 			var result = await ReadDataAsync(
-				$"{controllerName}/?jasennumero={jasennumero}&syntymaaika={syntymaaika:yyyy-MM-dd}&sukunimi={sukunimi}");
+				$"{controllerName}/?jasennumero={System.Net.WebUtility.UrlEncode(jasennumero)}&syntymaaika={syntymaaika:yyyy-MM-dd}&sukunimi={System.Net.WebUtility.UrlEncode(sukunimi)}");
 
 			if (result.StatusOk)
 			{

@@ -45,7 +45,7 @@ namespace Garvivel.WebApi
 		/// <param name="sukunimi">Kiltakortin sukunimi</param>
 		public async Task<ApiResult<MobiilikorttiKayttaja>> Get(string jasennumero, DateTime syntymaaika, string sukunimi)
         {
-			var _url = $"{controllerName}/?jasennumero={jasennumero}&syntymaaika={syntymaaika:yyyy-MM-dd}&sukunimi={sukunimi}";
+			var _url = $"{controllerName}/?jasennumero={WebUtility.UrlEncode(jasennumero)}&syntymaaika={syntymaaika:yyyy-MM-dd}&sukunimi={WebUtility.UrlEncode(sukunimi)}";
             var result = await ReadDataAsync(_url);
 
             if (result.StatusOk)
