@@ -183,7 +183,7 @@ namespace SQLiteRepository
             foreach (var entity in entities)
             {
                 Config.CreateMapper();
-                AddOrUpdate(entity);
+                connection.InsertOrReplace(ConvertEntityToProxyType(entity));
             }
             
             OnAddOrUpdate(entities);
@@ -295,7 +295,7 @@ namespace SQLiteRepository
             
             foreach (var entity in entities)
             {
-                count += Delete(entity);
+                count += connection.Delete(ConvertEntityToProxyType(entity));
             }
 
             return count;

@@ -55,7 +55,7 @@ namespace Evdanor.Language
         public override string YhteydenottoTyosuhdeasiaOtsikko => "";
         public override string YhteydenottoJasenasiaSelostus => "";
         public override string YhteydenottoTyosuhdeasiaSelostus => "";
-		public override string YhteydenottoUusiYhteydenotto => "UUSI YHTEYDENOTTTO \uF08E";
+		public override string YhteydenottoUusiYhteydenotto => "NYTT ÄRENDE \uF08E";
         public override string YhteydenottoCardOtsikkoJasenasia => "";
         public override string YhteydenottoCardOtsikkoTyosuhdeasia => "";
         public override string YhteydenottoCardJatetty => "Ansökan har lämnats";

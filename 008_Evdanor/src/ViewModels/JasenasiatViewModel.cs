@@ -74,6 +74,7 @@ namespace Evdanor.ViewModels
                 }
                 else
                 {
+                    JasenasiaItems.Clear();
                     TemplateState = EmptyViewTemplateState.Empty;
                 }
             }
