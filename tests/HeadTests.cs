@@ -83,6 +83,19 @@ namespace Tests
         }
 
         [Fact]
+        public async Task Evdanor_LabelsAndWebLinksGetTheirOwnRenderers()
+        {
+            var phone = await Harness.StartEvdanor();
+            phone.WaitForPage("LoginKirjautuminenEvdanor");
+
+            // A label gets OwnLabelRenderer (the brand's default fonts), a web link WebLinkRenderer.
+            var renderer = (System.Type element) => phone.Invoke(() => Xamarin.Forms.Internals.Registrar.Registered.GetHandlerType(element));
+            Assert.Equal(typeof(KiltaMobiili.Droid.ExportRenderers.OwnLabelRenderer), renderer(typeof(Xamarin.Forms.Label)));
+            Assert.Equal(typeof(KiltaMobiili.Droid.ExportRenderers.WebLinkRenderer), renderer(typeof(KiltaMobiili.CustomControls.WebLink)));
+            Assert.Empty(phone.Errors);
+        }
+
+        [Fact]
         public async Task TheLanguagesOwnRegionWhenThePhoneHasNone()
         {
             var phone = await Harness.StartGarvivel("en");

@@ -2,7 +2,10 @@
 // calculator with its payment, and exemption requests. Garvivel shows no fees, and no brand leads to the
 // default fee page JasenmaksutUusi or to a payment page (Evdanor's provider, Bambora, has none).
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Linq;
 using System.Threading.Tasks;
 using AndroidPhone;
@@ -131,6 +134,29 @@ namespace Tests
                 Assert.Equal((101, 2, new DateTime(2025, 9, 1), new DateTime(2025, 12, 31)),
                     (vapautus.TahoId, vapautus.SyyId, vapautus.Alkupvm, vapautus.Loppupvm));
             }
+        }
+
+        [Fact]
+        public async Task Maksusivu_lahettaa_maksun_kentat_muuttumattomina()
+        {
+            var phone = await Harness.LoginEvdanor();
+            var kentat = new Dictionary<string, string>
+            {
+                ["AMOUNT"] = "108.00", ["ORDER_DESCRIPTION"] = "Jäsenmaksu & liittymismaksu 100101", ["EMAIL"] = "maija+maksut@example.fi",
+            };
+            var portti = new TcpListener(IPAddress.Loopback, 0);
+            portti.Start();
+            var url = $"http://127.0.0.1:{((IPEndPoint)portti.LocalEndpoint).Port}/maksu/";
+            portti.Stop();
+            using var maksupalvelu = new HttpListener { Prefixes = { url } };
+            maksupalvelu.Start();
+            var pyynto = maksupalvelu.GetContextAsync();
+
+            Avaa(phone, () => new KiltaMobiili.Views.PaymentWebViewPage("Maksu", url, kentat));
+            var c = await pyynto.WaitAsync(TimeSpan.FromSeconds(10));
+            var lomake = System.Web.HttpUtility.ParseQueryString(new StreamReader(c.Request.InputStream).ReadToEnd());
+            c.Response.Close();
+            Assert.Equal(kentat.Select(k => k.Key + "=" + k.Value), lomake.AllKeys.Select(k => k + "=" + lomake[k]));
         }
 
         static async Task<Phone> AvaaLaskuri()

@@ -190,6 +190,20 @@ namespace Tests
         }
 
         [Fact]
+        public async Task Garvivel_Poller_NotifiesAfterARestart_WithTheAppNotRunning()
+        {
+            var phone = await Harness.LoginGarvivel();
+            phone.Back();
+            Assert.True(phone.Closed);
+
+            // The restart ends the closed app's process: the poller runs with no Forms context.
+            phone.Boot();
+            Assert.Contains(phone.Events, e => e.StartsWith("notification: Lukemattomia viestejä"));
+            Assert.Contains(phone.Events, e => e.StartsWith("badge: "));
+            Assert.Empty(phone.Errors);
+        }
+
+        [Fact]
         public async Task Garvivel_Poller_WaitsForTheNetwork()
         {
             var phone = await Harness.LoginGarvivel();

@@ -129,7 +129,8 @@ namespace Android.App
         Intent next;
 
         public static TaskStackBuilder Create(Context context) => new TaskStackBuilder();
-        public TaskStackBuilder AddParentStack(Activity sourceActivity) => this;
+        /// <summary>Android reads the activity's parent from it: a null activity throws.</summary>
+        public TaskStackBuilder AddParentStack(Activity sourceActivity) => sourceActivity != null ? this : throw new Java.Lang.RuntimeException("java.lang.NullPointerException: sourceActivity");
         public TaskStackBuilder AddNextIntent(Intent nextIntent) { next = nextIntent; return this; }
         public PendingIntent GetPendingIntent(int requestCode, PendingIntentFlags flags) => new PendingIntent { Intent = next };
     }

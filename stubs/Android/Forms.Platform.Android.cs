@@ -16,7 +16,7 @@ namespace Xamarin.Forms
 {
     public static class Forms
     {
-        public static Context Context { get; private set; }
+        public static Context Context { get; internal set; }
 
         public static bool IsInitialized { get; private set; }
 

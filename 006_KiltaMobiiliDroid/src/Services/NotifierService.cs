@@ -88,16 +88,19 @@ namespace KiltaMobiili.Droid.Services
             Intent intent = new Intent(this, typeof(Garvivel.Droid.SplashActivity));
             intent.PutExtra("StartedFromPushNotification", true);
             TaskStackBuilder task = TaskStackBuilder.Create(this);
-            task.AddParentStack(activity); task.AddNextIntent(intent);
+            // After a reboot or with the app closed Forms has no context: the service builds the notification itself.
+            if (null != activity)
+                task.AddParentStack(activity);
+            task.AddNextIntent(intent);
             PendingIntent pendingIntent = task.GetPendingIntent(0, PendingIntentFlags.OneShot);
 
             if (null != pendingIntent)
             {
-                int resourceId = Resources.GetIdentifier("icon", "drawable", Forms.Context.PackageName);
+                int resourceId = Resources.GetIdentifier("icon", "drawable", PackageName);
 
                 Notification notification = new Notification.Builder(this)
                   .SetContentTitle(title).SetContentText(message)
-                  .SetSmallIcon(Icon.CreateWithResource(Forms.Context, resourceId))
+                  .SetSmallIcon(Icon.CreateWithResource(this, resourceId))
                   .SetContentIntent(pendingIntent).SetAutoCancel(true).Build();
 
                 NotificationManager notificationManager = this.GetSystemService(Context.NotificationService) as NotificationManager;

@@ -3,6 +3,7 @@ using Android.Content;
 using Android.Graphics;
 using Android.Webkit;
 using System.Collections.Generic;
+using System.Net;
 using System.Text;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
@@ -56,9 +57,9 @@ namespace KiltaMobiili.Droid.ExportRenderers
             var list = new List<string>();
             foreach (var item in dict)
             {
-                // Keys and values are joined without URL encoding, for example {a=1, b=2} gives
-                // "a=1&b=2".
-                list.Add(item.Key + "=" + item.Value);
+                // Keys and values are URL encoded and joined, for example {a=1, b=x&y} gives
+                // "a=1&b=x%26y".
+                list.Add(WebUtility.UrlEncode(item.Key) + "=" + WebUtility.UrlEncode(item.Value));
             }
             return string.Join("&", list);
         }

@@ -3,7 +3,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Android.Graphics;
 
-[assembly: ExportRenderer(typeof(Label), typeof(KiltaMobiili.Droid.ExportRenderers.WebLinkRenderer))]
+[assembly: ExportRenderer(typeof(KiltaMobiili.CustomControls.WebLink), typeof(KiltaMobiili.Droid.ExportRenderers.WebLinkRenderer))]
 namespace KiltaMobiili.Droid.ExportRenderers
 {
     // Own Label renderer to change Title text font

@@ -5,7 +5,7 @@
 // Android's part for push messages (Firebase hands them and new tokens to the head's messaging service,
 // or shows a notification message itself while the app is in the background), for notifications (a tap
 // starts the launcher activity with the notification's extras), and for broadcasts, services and alarms
-// (boot sends BOOT_COMPLETED to the head's receivers; started services run; alarms fire when told).
+// (boot sends BOOT_COMPLETED to the head's receivers, and ends a closed app's process; started services run; alarms fire when told).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -309,11 +309,16 @@ namespace AndroidPhone
             return 0;
         });
 
-        /// <summary>The phone restarts: alarms are gone, and the head's receivers get BOOT_COMPLETED. Returns once the services they started are done.</summary>
+        /// <summary>
+        /// The phone restarts: alarms are gone, a closed app's process is gone too (Forms has no context until an
+        /// activity starts again), and the head's receivers get BOOT_COMPLETED. Returns once the services they
+        /// started are done.
+        /// </summary>
         public void Boot()
         {
             lock (alarms)
                 alarms.Clear();
+            Main.Invoke(() => { if (Closed) Forms.Context = null; return 0; });
             Record("boot: " + Intent.ActionBootCompleted);
             Main.Invoke(() => Broadcast(new Intent(Intent.ActionBootCompleted)));
             AwaitWork();

@@ -105,9 +105,9 @@ namespace Evdanor.Droid
             switch (requestCode)
             {
                 // Request code 0 is the contacts request, and only the first grant result decides
-                // it.
+                // it; an interrupted request (no results) counts as refused.
                 case 0:
-                    if (grantResults[0] == Android.Content.PM.Permission.Granted)
+                    if (grantResults.Length > 0 && grantResults[0] == Android.Content.PM.Permission.Granted)
                     {
                         Xamarin.Forms.DependencyService.Get<KiltaMobiili.AppComponents.IContactHandler>().AddContact();
                     }
@@ -121,7 +121,7 @@ namespace Evdanor.Droid
                     break;
                 case 1:
                     // Request code 1 proceeds only when both requested permissions were granted.
-                    if (grantResults[0] == Android.Content.PM.Permission.Granted && grantResults[1] == Android.Content.PM.Permission.Granted)
+                    if (grantResults.Length > 1 && grantResults[0] == Android.Content.PM.Permission.Granted && grantResults[1] == Android.Content.PM.Permission.Granted)
                     {
                         Xamarin.Forms.DependencyService.Get<KiltaMobiili.AppComponents.ICalendarHandler>().AddEventToCalendar();
                     }
