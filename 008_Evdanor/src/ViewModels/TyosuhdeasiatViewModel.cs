@@ -73,6 +73,7 @@ namespace Evdanor.ViewModels
                 }
                 else
                 {
+                    TyosuhdeasiaItems.Clear();
                     TemplateState = EmptyViewTemplateState.Empty;
                 }
             }

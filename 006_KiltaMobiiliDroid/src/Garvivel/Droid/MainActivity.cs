@@ -52,9 +52,10 @@ namespace Garvivel.Droid
             Messages m = LanguageManager.Messages;
             switch (requestCode)
             {
-                // 0: contacts (ContactHandler_Android), 1: calendar (CalendarHandler_Android).
+                // 0: contacts (ContactHandler_Android), 1: calendar (CalendarHandler_Android). An
+                // interrupted request (no results) counts as refused.
                 case 0:
-                    if (grantResults[0] == Android.Content.PM.Permission.Granted)
+                    if (grantResults.Length > 0 && grantResults[0] == Android.Content.PM.Permission.Granted)
                     {
                         DependencyService.Get<KiltaMobiili.AppComponents.IContactHandler>().AddContact();
                     }
@@ -64,7 +65,7 @@ namespace Garvivel.Droid
                     }
                     break;
                 case 1:
-                    if (grantResults[0] == Android.Content.PM.Permission.Granted && grantResults[1] == Android.Content.PM.Permission.Granted)
+                    if (grantResults.Length > 1 && grantResults[0] == Android.Content.PM.Permission.Granted && grantResults[1] == Android.Content.PM.Permission.Granted)
                     {
                         DependencyService.Get<KiltaMobiili.AppComponents.ICalendarHandler>().AddEventToCalendar();
                     }
