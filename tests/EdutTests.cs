@@ -173,12 +173,7 @@ namespace Tests
             Assert.Equal("Liikunta ja vapaa-aika", LataaEdut(phone, EtuKategoriat.Yhdistyskohtaiset)?.Nimi);
 
             // Liisa Laine's association (Tampereen osasto) has no benefits: no category, and no crash.
-            phone = await Harness.StartEvdanor();
-            phone.WaitForPage("LoginKirjautuminenEvdanor");
-            phone.Type("txtUsername", "100103");
-            phone.Type("txtPassword", "lintu103");
-            phone.TapWhenEnabled("btnKirjaudu");
-            phone.WaitForPage("EtusivuEvdanor");
+            phone = await Harness.LoginEvdanor("100103", "lintu103");
             Assert.Null(LataaEdut(phone, EtuKategoriat.Yhdistyskohtaiset));
             Assert.Empty(phone.Errors);
         }

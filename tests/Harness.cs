@@ -108,13 +108,13 @@ namespace Tests
             return Phone;
         }
 
-        /// <summary>Starts Evdanor, signs the seed member in on LoginKirjautuminenEvdanor and waits for the front page.</summary>
-        public static async Task<Phone> LoginEvdanor()
+        /// <summary>Starts Evdanor, signs a member (the seed member unless told) in on LoginKirjautuminenEvdanor and waits for the front page.</summary>
+        public static async Task<Phone> LoginEvdanor(string jasennumero = EvdanorJasennumero, string salasana = EvdanorSalasana)
         {
             var phone = await StartEvdanor();
             phone.WaitForPage("LoginKirjautuminenEvdanor");
-            phone.Type("txtUsername", EvdanorJasennumero);
-            phone.Type("txtPassword", EvdanorSalasana);
+            phone.Type("txtUsername", jasennumero);
+            phone.Type("txtPassword", salasana);
             phone.TapWhenEnabled("btnKirjaudu");
             phone.WaitForPage("EtusivuEvdanor");
             return phone;

@@ -96,7 +96,7 @@ namespace Tests
         public async Task NotificationShownByTheApp_OpensMessages()
         {
             // On the screen the app shows the message itself; its notification starts SplashActivity with StartedFromPushNotification.
-            foreach (var login in new Func<Task<Phone>>[] { Harness.LoginEvdanor, Harness.LoginGarvivel })
+            foreach (var login in new Func<Task<Phone>>[] { () => Harness.LoginEvdanor(), Harness.LoginGarvivel })
             {
                 var phone = await login();
                 phone.DeliverPush(Data(), "Liitto", "Lue viesti");

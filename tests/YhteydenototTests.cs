@@ -19,17 +19,6 @@ namespace Tests
         /// <summary>Evdanor seed member with no contact requests (Liisa Laine).</summary>
         const string JasenIlmanYhteydenottoja = "100103", SalasanaIlmanYhteydenottoja = "lintu103";
 
-        static async Task<Phone> Kirjaudu(string jasennumero, string salasana)
-        {
-            var phone = await Harness.StartEvdanor();
-            phone.WaitForPage("LoginKirjautuminenEvdanor");
-            phone.Type("txtUsername", jasennumero);
-            phone.Type("txtPassword", salasana);
-            phone.Tap("btnKirjaudu");
-            phone.WaitForPage("EtusivuEvdanor");
-            return phone;
-        }
-
         static string Token(Phone phone) =>
             phone.Invoke(() => KiltaAppContext.Current.KiltaAuthenticationManager.AuthenticationToken.Data);
 
@@ -87,7 +76,7 @@ namespace Tests
         [Fact]
         public async Task JasenellaEiYhteydenottoja_TyhjaTilaMolemmillaSivuilla()
         {
-            var phone = await Kirjaudu(JasenIlmanYhteydenottoja, SalasanaIlmanYhteydenottoja);
+            var phone = await Harness.LoginEvdanor(JasenIlmanYhteydenottoja, SalasanaIlmanYhteydenottoja);
 
             Avaa(phone, PageManagerEvdanor.GetJasenasiatPage);
             phone.WaitForPage("Jasenasiat");
