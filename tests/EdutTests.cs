@@ -176,6 +176,18 @@ namespace Tests
             phone = await Harness.LoginEvdanor("100103", "lintu103");
             Assert.Null(LataaEdut(phone, EtuKategoriat.Yhdistyskohtaiset));
             Assert.Empty(phone.Errors);
+
+            // Offline the request fails and leaves no categories at all: no category, and no crash.
+            phone.Online = false;
+            try
+            {
+                Assert.Null(LataaEdut(phone, EtuKategoriat.Valtakunnalliset));
+                Assert.Empty(phone.Errors);
+            }
+            finally
+            {
+                phone.Online = true;
+            }
         }
 
         /// <summary>Loads a category of the choice page (EtuKategoria.LataaEdut) and returns its first benefit category once loaded.</summary>
