@@ -1,4 +1,4 @@
-// Issue 13: member benefits: the pages of the PageManager benefit getters (regional with the choice of
+// Member benefits: the pages of the PageManager benefit getters (regional with the choice of
 // areas, association, national, both, one tab, the choice page, all as a list, categories as a list),
 // a category's providers, a provider's benefits, using a limited benefit or a draw (409 when used up)
 // and a provider's address through the launcher.

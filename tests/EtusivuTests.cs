@@ -1,4 +1,4 @@
-// Issue 11: the front page (Etusivu with its brand subclasses), the member card, the main menu per
+// The front page (Etusivu with its brand subclasses), the member card, the main menu per
 // brand, the notices, the toolbar menu (about page, log out).
 using System;
 using System.Collections.Generic;

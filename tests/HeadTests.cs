@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>The Android heads start from their launcher on the phone stand-in and show the brand's
-    /// login page; the app picks its settings, language and culture (issues 7, 8, 9).</summary>
+    /// login page; the app picks its settings, language and culture.</summary>
     public class HeadTests
     {
         [Fact]

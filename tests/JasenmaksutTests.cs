@@ -1,4 +1,4 @@
-// Issue 15: membership fees and invoices (JasenmaksutAmmattiliitto, Evdanor's fee page), the fee
+// Membership fees and invoices (JasenmaksutAmmattiliitto, Evdanor's fee page), the fee
 // calculator with its payment, and exemption requests. Garvivel shows no fees, and no brand leads to the
 // default fee page JasenmaksutUusi or to a payment page (Evdanor's provider, Bambora, has none).
 using System;

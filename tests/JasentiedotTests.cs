@@ -9,7 +9,7 @@ using static Tests.Harness;
 namespace Tests
 {
     /// <summary>
-    /// Member data (issue 12): own data, its editing, association cards, users, positions of trust
+    /// Member data: own data, its editing, association cards, users, positions of trust
     /// and badges, driven through the apps' pages against the server stand-in.
     /// </summary>
     public class JasentiedotTests

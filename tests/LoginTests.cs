@@ -1,4 +1,4 @@
-// Issue 10: the login flows of both brands and of the shared login page, driven on the phone
+// The login flows of both brands and of the shared login page, driven on the phone
 // stand-in against the server stand-in as a user would.
 using System;
 using System.IO;

@@ -1,4 +1,4 @@
-// Issue 18: push messages on both heads (KiltaMessagingService on the Firebase stand-in), the launch from a
+// Push messages on both heads (KiltaMessagingService on the Firebase stand-in), the launch from a
 // notification into the messages page, the push token sent at login, Garvivel's message poller
 // (NotifierServiceStartupReceiver and NotifierServiceKT), and the renderers of the shown pages.
 using System;

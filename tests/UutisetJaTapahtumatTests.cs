@@ -1,4 +1,4 @@
-// Issue 14: news (Evdanor's own feed and RSS 2.0), events from the server, sign-up (Evdanor's quick
+// News (Evdanor's own feed and RSS 2.0), events from the server, sign-up (Evdanor's quick
 // sign-up, Garvivel's sign-up form), adding an event to the calendar and its address's map link.
 using System;
 using System.Linq;

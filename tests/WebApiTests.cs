@@ -1,4 +1,4 @@
-// Issues 4 and 6: the rules of WebRepositoryBase (the result of an HTTP error and of no connection, the
+// The rules of WebRepositoryBase (the result of an HTTP error and of no connection, the
 // refresh of an expired bearer token) and the local cache that the unified repositories keep (LoadEntities).
 using System;
 using System.Linq;

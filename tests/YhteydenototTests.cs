@@ -11,7 +11,7 @@ using static Tests.Harness;
 namespace Tests
 {
     /// <summary>
-    /// Evdanor's member affairs, employment affairs and their conversations (issue 17): each getter
+    /// Evdanor's member affairs, employment affairs and their conversations: each getter
     /// of PageManagerEvdanor pushed on a logged-in Evdanor, against the server stand-in.
     /// </summary>
     public class YhteydenototTests

@@ -16,7 +16,7 @@ using static Tests.Harness;
 namespace Tests
 {
     /// <summary>
-    /// Contacts, messages, feedback, links, orders, materials and content pages (issue 16), driven
+    /// Contacts, messages, feedback, links, orders, materials and content pages, driven
     /// through the apps' pages against the server stand-in. Pages that no menu of the brands shows
     /// are pushed through the app's PageManager.
     /// </summary>
