@@ -38,8 +38,8 @@ namespace KiltaMobiili.DAL.Repositories
 
         protected override void LoadSubEntities(IEnumerable<Jasenetukategoria> entities)
         {
-            string palveluntarjoajaIdLista = entities.Select(x => x.Id).CollectionToCsv(",");
-            var palveluntarjoajat = _jasenpalvelukuvausRepo.Query(string.Format("ToimialaId IN ({0})", palveluntarjoajaIdLista));
+            string kategoriaIdLista = entities.Select(x => x.Id).CollectionToCsv(",");
+            var palveluntarjoajat = _jasenpalvelukuvausRepo.Query(string.Format("ToimialaId IN ({0})", kategoriaIdLista));
             CollectionUtils.JoinEntitiesManyToOne(entities, palveluntarjoajat, (x, y) => y.ToimialaId == x.Id, (a, b) => a.Palveluntarjoajat = b);
         }
     }

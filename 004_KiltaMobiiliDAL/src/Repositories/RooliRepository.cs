@@ -12,8 +12,8 @@ namespace KiltaMobiili.DAL.Repositories
         {
             var repo = new TahoRepository();
             var liittyvaTahoIdLista = entities.Select(x => x.HenkiloId).CollectionToCsv(",");
-            var yhdistykset = repo.Query("TahoId IN (" + liittyvaTahoIdLista + ")");
-            CollectionUtils.JoinEntities(entities, yhdistykset,
+            var henkilot = repo.Query("TahoId IN (" + liittyvaTahoIdLista + ")");
+            CollectionUtils.JoinEntities(entities, henkilot,
                                          (x, y) => x.HenkiloId == y.TahoId,
                                          (a, b) => a.Henkilo = b);
         }
