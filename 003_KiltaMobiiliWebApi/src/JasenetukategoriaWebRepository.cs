@@ -88,9 +88,7 @@ namespace KiltaMobiili.WebApi
 
         public async Task<ApiResult<IEnumerable<Jasenetukategoria>>> HaeJasenetukategoriatZalberiaille(string accessToken)
         {
-            var result = await GetAll(accessToken);
-
-            return result;
+            return await GetAll(accessToken);
         }
 
         public async Task<ApiResult<IEnumerable<Jasenetukategoria>>> HaeJasenetukategoriat(IEnumerable<int> yhdistysIdt)

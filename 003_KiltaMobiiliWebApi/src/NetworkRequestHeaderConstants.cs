@@ -23,13 +23,12 @@ namespace KiltaMobiili.WebApi
         /// </summary>
         public static Dictionary<string, string> GetHeaders()
         {
-            var headers = new Dictionary<string, string>()
+            return new Dictionary<string, string>()
             {
                 { "platform", platform },
                 { "version", version },
                 { "language", language }
             };
-            return headers;
         }
     }
 }

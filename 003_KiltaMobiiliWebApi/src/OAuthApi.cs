@@ -156,9 +156,8 @@ namespace KiltaMobiili.WebApi
         /// <returns></returns>
         public async Task<ApiResult<string>> Logout(string refreshTokenData)
         {
-            var tokenModel = refreshTokenData;
             // The raw refresh token string is serialised as a JSON string body.
-            var json = SerializeEntity(tokenModel);
+            var json = SerializeEntity(refreshTokenData);
 
             return await PostDataAsync("logout", null, json);
         }
