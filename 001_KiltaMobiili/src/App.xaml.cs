@@ -147,14 +147,12 @@ namespace KiltaMobiili
 
         private async void PopModalAsync()
         {
-            Task goBackToMainPage = MainPage.Navigation.PopModalAsync();
-            await goBackToMainPage;
+            await MainPage.Navigation.PopModalAsync();
         }
 
         private async void PopToRootAsync()
         {
-            Task goBackToMainPage = MainPage.Navigation.PopToRootAsync();
-            await goBackToMainPage;
+            await MainPage.Navigation.PopToRootAsync();
         }
 
         protected override void OnSleep()

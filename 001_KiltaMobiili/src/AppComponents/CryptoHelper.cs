@@ -40,8 +40,7 @@ namespace KiltaMobiili.AppComponents
         /// <summary>Gets the bytes of the key.</summary>
         private byte[] GetKeyMaterial(string key)
         {
-            var keyBuffer = WinRTCrypto.CryptographicBuffer.ConvertStringToBinary(key, Encoding.UTF8);
-            return keyBuffer;
+            return WinRTCrypto.CryptographicBuffer.ConvertStringToBinary(key, Encoding.UTF8);
         }
 
         /// <summary>Encrypts the given data.</summary>

@@ -166,9 +166,7 @@ namespace KiltaMobiili.AppComponents {
 
         async Task<ApiResult<Taho>> GetLoginResult( string username, string password, bool oAuthLoginInUse = false )
         {
-            var loginResult = await new LoginManager( webApiUrl ).Login( username, password, oAuthLoginInUse, "password" );
-
-            return loginResult;
+            return await new LoginManager( webApiUrl ).Login( username, password, oAuthLoginInUse, "password" );
         }
 
         public async Task InvalidateAuthentication()
@@ -269,14 +267,12 @@ namespace KiltaMobiili.AppComponents {
 
         public async Task<bool> RegisterUser( string jasennumero, string email, string puhelin, string postinumero )
         {
-            var registerResult = await new LoginManager( webApiUrl ).RegisterUser( jasennumero, email, puhelin, postinumero );
-            return registerResult;
+            return await new LoginManager( webApiUrl ).RegisterUser( jasennumero, email, puhelin, postinumero );
         }
 
         public async Task<bool> IsExistingUser( string jasennumero, string email, string puhelin, string hetunLoppu )
         {
-            var isExistingResult = await new LoginManager( webApiUrl ).OnkoKayttajaRekisterissa( jasennumero, email, puhelin, hetunLoppu );
-            return isExistingResult;
+            return await new LoginManager( webApiUrl ).OnkoKayttajaRekisterissa( jasennumero, email, puhelin, hetunLoppu );
         }
 
         private Taho LoadUserFromLocalStorage()

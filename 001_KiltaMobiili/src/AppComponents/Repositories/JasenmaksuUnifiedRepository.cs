@@ -26,8 +26,7 @@ namespace KiltaMobiili.AppComponents.Repositories
 
         private async Task<ApiResult<IEnumerable<Jasenmaksu>>> HaeKayttajanJasenmaksutWebista()
         {
-            var result = await _webRepo.GetAll(_jasenId);
-            return result;
+            return await _webRepo.GetAll(_jasenId);
         }
 
         private void Tallenna(IEnumerable<Jasenmaksu> jasenmaksut)

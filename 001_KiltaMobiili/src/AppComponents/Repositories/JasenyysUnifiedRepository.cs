@@ -27,8 +27,7 @@ namespace KiltaMobiili.AppComponents.Repositories
 
         private async Task<ApiResult<IEnumerable<Jasenyys>>> HaeKayttajanJasenyydetWebista()
         {
-            var result = await _webRepository.GetAll(_jasenId);
-            return result;
+            return await _webRepository.GetAll(_jasenId);
         }
 
         private void Tallenna(IEnumerable<Jasenyys> jasenyydet)

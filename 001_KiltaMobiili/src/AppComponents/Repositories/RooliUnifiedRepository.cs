@@ -27,8 +27,7 @@ namespace KiltaMobiili.AppComponents.Repositories
 
         private async Task<ApiResult<IEnumerable<Rooli>>> HaeKayttajanYhdistystenRoolitWebista()
         {
-            var result = await _webRepository.GetAllByMemberId(_jasenId);
-            return result;
+            return await _webRepository.GetAllByMemberId(_jasenId);
         }
 
         private void Tallenna(IEnumerable<Rooli> roolit)

@@ -233,8 +233,7 @@ namespace KiltaMobiili.ViewModels.Jasenmaksut
         public async Task<ApiResult<string>> GetPaymentContent()
         {
             var paymentUtilities = new PaymentUtilities();
-            ApiResult<string> result = await paymentUtilities.GetPaymentContent( maksutiedot );
-            return result;
+            return await paymentUtilities.GetPaymentContent( maksutiedot );
         }
 
         public async Task<bool> CalculateMembershipFee( string palkkatieto, DateTime alku, DateTime loppu )

@@ -136,9 +136,7 @@ namespace KiltaMobiili.ViewModels.Jasenmaksut
             var paymentUtilities = new PaymentUtilities();
             var result = new ItsemaksavanViitetieto();
             result.MaksuParams = maksuParams;
-            ApiResult<string> paymentContentResult = await paymentUtilities.GetPaymentContent(result);
-
-            return paymentContentResult;
+            return await paymentUtilities.GetPaymentContent(result);
         }
     }
 }
