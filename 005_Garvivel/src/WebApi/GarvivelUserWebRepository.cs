@@ -63,9 +63,7 @@ namespace Garvivel.WebApi
 			var url = apiUrl + controllerName;
 			var data = SerializeEntity(kayttaja);
 			
-			var result = await Save2<MobiilikorttiKayttaja>(url, data);
-
-			return result;
+			return await Save2<MobiilikorttiKayttaja>(url, data);
 		}
 
 		protected async Task<ApiResult<TResult>> Save2<TResult>(string url, string data)

@@ -16,8 +16,7 @@ namespace KiltaMobiili.Droid.DependencyServices
             string documentsPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
             var path = Path.Combine(documentsPath, sqliteFilename);
 
-            var conn = new SQLiteConnection(path, true);
-            return conn;
+            return new SQLiteConnection(path, true);
         }
     }
 }
