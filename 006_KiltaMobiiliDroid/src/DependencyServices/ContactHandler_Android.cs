@@ -84,7 +84,7 @@ namespace KiltaMobiili.Droid.DependencyServices
             try
             {
                 // API request is less than 23, grant access
-                if ((int)Build.VERSION.SdkInt < 23)
+                if (Build.VERSION.SdkInt < BuildVersionCodes.M)
                 {
                     AddContact();
                     return;
