@@ -106,7 +106,7 @@ namespace KiltaMobiili.Views.Jasenmaksut
             var jasenmaksuTemplate = new DataTemplate(() => CreateJasenmaksuTemplate());
             resources.Add("Jasenmaksu", jasenmaksuTemplate);
 
-            var maksuVapautusTemplate = new DataTemplate(() => new eh().LoadDataTemplate());
+            var maksuVapautusTemplate = new DataTemplate(() => new MaksuvapautusTemplateLoader().LoadDataTemplate());
             resources.Add("MaksuVapautus", maksuVapautusTemplate);
 
             resources.Add("JasenmaksuTemplateSelector", new JasenmaksuTemplateSelector
@@ -417,7 +417,7 @@ namespace KiltaMobiili.Views.Jasenmaksut
             return Application.Current.Resources[key];
         }
 
-        private sealed partial class eh {
+        private sealed partial class MaksuvapautusTemplateLoader {
             internal object[] parentValues = new object[0];
 
             internal object LoadDataTemplate() {
