@@ -89,7 +89,7 @@ namespace KiltaMobiili.CustomControls
 
         public object SelectedItem
         {
-            get { return (object)GetValue(SelectedItemProperty); }
+            get { return GetValue(SelectedItemProperty); }
             set
             {
                 SetValue(SelectedItemProperty, value);
