@@ -263,7 +263,7 @@ namespace KiltaMobiili.Views
         {
             if (_tapahtuma.PoikkeavaIlmoittautumisUrl != null)
             {
-                if (_tapahtuma.IlmoittautumistyyppiId != null && _tapahtuma.IlmoittautumistyyppiId.Value == 3)
+                if (_tapahtuma.IlmoittautumistyyppiId != null && _tapahtuma.IlmoittautumistyyppiId.Value == (int)IlmoittaumisTyyppiIdGarvivel.PoikkeavaUrl)
                 {
                     Launcher.OpenAsync(new Uri(WebUtils.FormatUrl(_tapahtuma.PoikkeavaIlmoittautumisUrl, false)));
                     return;
