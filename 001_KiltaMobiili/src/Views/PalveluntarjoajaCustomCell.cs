@@ -76,8 +76,8 @@ namespace KiltaMobiili.Views
 		/// <returns>The tools layout.</returns>
 		private StackLayout CreateToolsLayout()
 		{
-			var TapContainstockTakeGestureRecognizer = new TapGestureRecognizer();
-			TapContainstockTakeGestureRecognizer.SetBinding(TapGestureRecognizer.CommandProperty, "NaytaEdutCommand");
+			var toolsTapGestureRecognizer = new TapGestureRecognizer();
+			toolsTapGestureRecognizer.SetBinding(TapGestureRecognizer.CommandProperty, "NaytaEdutCommand");
 
 			var stackLayout = new StackLayout
 			{
@@ -99,7 +99,7 @@ namespace KiltaMobiili.Views
 				}
 			};
 
-			stackLayout.GestureRecognizers.Add(TapContainstockTakeGestureRecognizer);
+			stackLayout.GestureRecognizers.Add(toolsTapGestureRecognizer);
 			return stackLayout;
 		}
 
