@@ -10,9 +10,9 @@ namespace KiltaMobiili.Views
         public TietojaSovelluksesta ()
         {
             InitializeComponent ();
-            AboutAppViewModel Kuvat = new AboutAppViewModel();
-            BindingContext = Kuvat;
-            Title = Kuvat.Otsikko;
+            AboutAppViewModel viewModel = new AboutAppViewModel();
+            BindingContext = viewModel;
+            Title = viewModel.Otsikko;
         }
     }
 }
