@@ -60,7 +60,7 @@ namespace KiltaMobiili.Views.Jasenmaksut
             var button = sender as Button;
             var item = button.CommandParameter as JasenmaksuViewModel;
 
-            if (Xamarin.Forms.Device.RuntimePlatform == "iOS")
+            if (Xamarin.Forms.Device.RuntimePlatform == Xamarin.Forms.Device.iOS)
             {
                 await Launcher.OpenAsync(new Uri(WebUtils.FormatUrl(item.Jasenmaksu.LaskutiedostoUrl, false)));
             }
