@@ -19,7 +19,7 @@ namespace Evdanor.Views {
 		private async void Button_OnClicked(object sender, System.EventArgs e) {
 			{
 				_viewModel.DataLoaded = false;
-				await Xamarin.Essentials.Browser.OpenAsync(new System.Uri(KiltaMobiili.AppComponents.WebUtils.FormatUrl(string.Format(global::Evdanor.Language.LanguageManagerEvdanor.CustomContent.UusiTyosuhdeasiaUrl, ((global::Evdanor.Views.Tyosuhdeasiat)this).KiltaAuthenticationManager.AuthenticationToken), true)), Xamarin.Essentials.BrowserLaunchMode.SystemPreferred);
+				await Xamarin.Essentials.Browser.OpenAsync(new System.Uri(KiltaMobiili.AppComponents.WebUtils.FormatUrl(string.Format(global::Evdanor.Language.LanguageManagerEvdanor.CustomContent.UusiTyosuhdeasiaUrl, this.KiltaAuthenticationManager.AuthenticationToken), true)), Xamarin.Essentials.BrowserLaunchMode.SystemPreferred);
 			}
 		}
 	}
