@@ -41,7 +41,7 @@ namespace KiltaMobiili.Droid.ExportRenderers
 
             if (e.PropertyName == AdvancedPicker.TextColorProperty.PropertyName)
             {
-                ((TextView)Control).SetTextColor(element.TextColor.ToAndroid());
+                Control.SetTextColor(element.TextColor.ToAndroid());
             }
         }
 
@@ -50,7 +50,7 @@ namespace KiltaMobiili.Droid.ExportRenderers
         /// </summary>
         void SetPickerUi(AdvancedPicker picker)
         {
-            ((TextView)Control).SetTextColor(picker.TextColor.ToAndroid());
+            Control.SetTextColor(picker.TextColor.ToAndroid());
 
             var gradientDrawable = new GradientDrawable();
             gradientDrawable.SetShape(ShapeType.Rectangle);

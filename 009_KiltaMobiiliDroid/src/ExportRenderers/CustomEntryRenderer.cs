@@ -31,7 +31,7 @@ namespace KiltaMobiili.Droid.ExportRenderers
 
                 // Only numeric entries get a restricted input type; the other keyboards keep their
                 // defaults.
-                if (((InputView)element).Keyboard == Keyboard.Numeric)
+                if (element.Keyboard == Keyboard.Numeric)
                 {
                    // The manufacturer check ignores case, so "samsung" and "SAMSUNG" both match.
                    if (Build.Manufacturer.Equals("Samsung", System.StringComparison.CurrentCultureIgnoreCase))

@@ -24,7 +24,7 @@ namespace KiltaMobiili.Droid.ExportRenderers
             // Plain TimePickers pass through without a color change.
             if (Control != null && element != null)
             {
-                ((TextView)Control).SetTextColor(element.TextColor.ToAndroid());
+                Control.SetTextColor(element.TextColor.ToAndroid());
             }
 
             // element comes from the 'as' cast, so this block expects the new element to be a
@@ -55,7 +55,7 @@ namespace KiltaMobiili.Droid.ExportRenderers
             var picker = (CustomTimePicker)Element;
             if (e.PropertyName == CustomTimePicker.TextColorProperty.PropertyName)
             {
-                ((TextView)Control).SetTextColor(picker.TextColor.ToAndroid());
+                Control.SetTextColor(picker.TextColor.ToAndroid());
             }
         }
     }
