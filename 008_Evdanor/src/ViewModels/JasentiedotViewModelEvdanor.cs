@@ -32,10 +32,9 @@ namespace Evdanor.ViewModels
 
             // Result is read without checking the status code, so it must be non-null for this to
             // work.
-            var voimassaolevaJasenyys = jasenyydetResult.Result
+            return jasenyydetResult.Result
                                     .FirstOrDefault(x => x.Alkupvm < DateTime.Now
                                         && (x.Loppupvm == null || x.Loppupvm > DateTime.Now));
-            return voimassaolevaJasenyys;
         }
 
         protected override async Task<ObservableCollection<GenericListItem>> CreateJasentiedotCollection()

@@ -83,8 +83,7 @@ namespace KiltaMobiili.Droid.DependencyServices
         public byte[] LoadPublicFile(string filename)
         {
             var filepath = GetFullPath(filename);
-            var data = File.ReadAllBytes(filepath);
-            return data;
+            return File.ReadAllBytes(filepath);
         }
 
         public bool IsLocalFile(string filename)

@@ -25,8 +25,7 @@ namespace KiltaMobiili.Droid.DependencyServices
         public string GetCurrentLanguageCode()
         {
             // Lower-cased language only, e.g. "fi".
-            var tag = Locale.Default.Language.ToLower();
-            return tag;
+            return Locale.Default.Language.ToLower();
         }
     }
 }

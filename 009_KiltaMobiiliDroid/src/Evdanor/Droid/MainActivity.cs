@@ -69,8 +69,7 @@ namespace Evdanor.Droid
         private string GetVersion()
         {
             // Flags of 0 request only the basic package info, which includes VersionName.
-            var ver = this.ApplicationContext.PackageManager.GetPackageInfo(this.ApplicationContext.PackageName, 0).VersionName;
-            return ver;
+            return this.ApplicationContext.PackageManager.GetPackageInfo(this.ApplicationContext.PackageName, 0).VersionName;
         }
 
         protected override void OnActivityResult(int requestCode, Android.App.Result resultCode, Intent intent)
