@@ -52,7 +52,7 @@ namespace KiltaMobiili.Droid.DependencyServices
             // the event is simply not added.
             try
             {
-                if ((int)Build.VERSION.SdkInt < 23)
+                if (Build.VERSION.SdkInt < BuildVersionCodes.M)
                 {
                     AddEventToCalendar();
                     return;

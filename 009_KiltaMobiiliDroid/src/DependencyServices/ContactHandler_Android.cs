@@ -111,7 +111,7 @@ namespace KiltaMobiili.Droid.DependencyServices
             {
                 // Below API 23 permissions are granted at install time, so the contact is added
                 // straight away.
-                if ((int)Build.VERSION.SdkInt < 23)
+                if (Build.VERSION.SdkInt < BuildVersionCodes.M)
                 {
                     AddContact();
                     return;

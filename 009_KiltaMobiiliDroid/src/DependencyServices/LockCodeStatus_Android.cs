@@ -20,7 +20,7 @@ namespace KiltaMobiili.Droid.DependencyServices
         /// </summary>
         public bool IsLockCodeSet()
         {
-            if ((int)Build.VERSION.SdkInt >= 23)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.M)
             {
                 KeyguardManager keyguardManager = (KeyguardManager)global::Android.App.Application.Context.GetSystemService("keyguard");
                 return keyguardManager.IsDeviceSecure;
