@@ -75,10 +75,9 @@ namespace Evdanor.Droid
         protected override void OnActivityResult(int requestCode, Android.App.Result resultCode, Intent intent)
         {
             base.OnActivityResult(requestCode, resultCode, intent);
-            var result = (int)resultCode;
             // -1 is Result.Ok. Cancelled and every other code report false to the completion
             // callback.
-            if (result == -1)
+            if (resultCode == Android.App.Result.Ok)
             {
                 try
                 {
