@@ -88,7 +88,7 @@ namespace KiltaMobiili.Droid.DependencyServices
                 .WithValueBackReference("raw_contact_id", 0)
                 .WithValue("mimetype", "vnd.android.cursor.item/phone_v2")
                 .WithValue("data1", contact.PhoneNumber)
-                .WithValue("data2", 0) //0 indicates custom value for the type see docs 
+                .WithValue("data2", (int)PhoneDataKind.Custom) //0 indicates custom value for the type see docs 
                 .WithValue("data3", "Työ"); //Custom label name
             ops.Add(op.Build());
 
@@ -97,7 +97,7 @@ namespace KiltaMobiili.Droid.DependencyServices
                 .WithValueBackReference("raw_contact_id", 0)
                 .WithValue("mimetype", "vnd.android.cursor.item/email_v2")
                 .WithValue("data1", contact.Email)
-                .WithValue("data2", 0) //0 indicates custom value for the type see docs 
+                .WithValue("data2", (int)EmailDataKind.Custom) //0 indicates custom value for the type see docs 
                 .WithValue("data3", "Työ");
             ops.Add(op.Build());
 
