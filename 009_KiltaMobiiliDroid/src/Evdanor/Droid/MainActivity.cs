@@ -69,17 +69,15 @@ namespace Evdanor.Droid
         private string GetVersion()
         {
             // Flags of 0 request only the basic package info, which includes VersionName.
-            var ver = this.ApplicationContext.PackageManager.GetPackageInfo(this.ApplicationContext.PackageName, 0).VersionName;
-            return ver;
+            return this.ApplicationContext.PackageManager.GetPackageInfo(this.ApplicationContext.PackageName, 0).VersionName;
         }
 
         protected override void OnActivityResult(int requestCode, Android.App.Result resultCode, Intent intent)
         {
             base.OnActivityResult(requestCode, resultCode, intent);
-            var result = (int)resultCode;
             // -1 is Result.Ok. Cancelled and every other code report false to the completion
             // callback.
-            if (result == -1)
+            if (resultCode == Android.App.Result.Ok)
             {
                 try
                 {
